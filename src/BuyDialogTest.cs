@@ -1,0 +1,11 @@
+using UnityEngine;
+using Welrinor;
+
+public class BuyDialogTest : WelrinorButtonBase
+{
+	protected override void OnClick ()
+	{
+		base.OnClick ();
+		WelrinorSingletonSafe<AdvManager>.Instance.ShowingAd();
+	}
+}

@@ -1,0 +1,10 @@
+public class LTEvent {
+
+	public int id;
+	public object data;
+
+	public LTEvent(int id, object data) { 
+		this.id = id;
+		this.data = data;
+	}
+}

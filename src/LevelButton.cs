@@ -1,0 +1,15 @@
+using UnityEngine;
+using Welrinor;
+
+public class LevelButton : WelrinorButtonBase {
+
+    public string levelName;
+    public RectTransform destination;
+
+    protected override void OnClick()
+    {
+        // Scene loading is deferred to the callback given to Move.
+        CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(destination.position, 
+		                                                   () => Application.LoadLevel(levelName) );
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using Welrinor;
+
+public class ShowUserId : MonoBehaviour {
+	
+	/// <summary>
+	/// Shows the object id only once the manager exists and holds a user.
+	/// </summary>
+	void OnGUI () {
+		if (WelrinorSingleton<ParseManager>.HasInstance && WelrinorSingleton<ParseManager>.Instance.HasUser) {
+			GUI.Label (new Rect (100, 200, 500, 200), ((Parse.ParseObject)WelrinorSingleton<ParseManager>.Instance.User).ObjectId); 
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using Welrinor;
+using UnityEngine;
+
+public class VehicleCanvas : CanvasUISingletonSafe<VehicleCanvas>
+{
+    public VehicleManager manager;
+    private bool isMoving;
+
+	/// <summary>
+	/// Calls made during a trip are ignored. HeadingCanvas is locked for the trip and unlocked
+	/// before onComplete runs, and isMoving clears only after that.
+	/// </summary>
+	public void Move(Vector3 to, System.Action onComplete)
+	{
+        if(isMoving)
+            return;
+
+        isMoving = true;
+        Show();
+        if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+        {
+            WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(false);
+        }
+        if(manager != null)
+        {
+            // 2.6f matches VehicleManager's TRAVEL_TIME.
+            manager.Move(to, delegate {
+                Hide();
+                if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+                {
+                    WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(true);
+                }
+                if(onComplete != null)
+                    onComplete();
+                isMoving = false;            
+            }, 2.6f);
+        }
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Welrinor
+{
+	public class NonAndroidOnly : MonoBehaviour
+	{
+		/// <summary>
+		/// Destroys its object as soon as it wakes, on every platform, after logging the object's
+		/// name.
+		/// </summary>
+		void Awake()
+		{
+			if (gameObject != null) {
+				WelrinorLog.Error(gameObject.name + " is destroying");
+				Destroy(gameObject);
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Welrinor
+{
+	/// <summary>
+	/// Has no members; it only marks the object it is attached to.
+	/// </summary>
+	public class NonIosOnly : MonoBehaviour
+	{
+
+	}
+}
