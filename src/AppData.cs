@@ -335,15 +335,15 @@ public class AppData : WelrinorSingleton<AppData>
     /// </summary>
     public ManaCanvasUI.Objective GetNextBadgeObjective()
     {
-        if (Welrinor.ManaManager.Instance.Level < 4)
+        if (ManaManager.Instance.Level < 4)
             return new ManaCanvasUI.Objective("Follower", 4);
-        if (Welrinor.ManaManager.Instance.Level < 10)
+        if (ManaManager.Instance.Level < 10)
             return new ManaCanvasUI.Objective("Fan", 10);
-        if (Welrinor.ManaManager.Instance.Level < 20)
+        if (ManaManager.Instance.Level < 20)
             return new ManaCanvasUI.Objective("Supporter", 20);
-        if (Welrinor.ManaManager.Instance.Level < 40)
+        if (ManaManager.Instance.Level < 40)
             return new ManaCanvasUI.Objective("RisingStar", 40);
-        if (Welrinor.ManaManager.Instance.Level < 100)
+        if (ManaManager.Instance.Level < 100)
             return new ManaCanvasUI.Objective("Star", 100);
         return new ManaCanvasUI.Objective("SuperStar", 1000);
     }

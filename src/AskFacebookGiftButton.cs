@@ -14,7 +14,7 @@ public class AskFacebookGiftButton : WelrinorButtonBase
         base.OnClick();
         if (!FB.IsLoggedIn)
         {
-            WelrinorDialog.Instance.ShowYesNo("Play with friends by connecting with facebook.", "Facebook", yesButtonText: null, dimScreen:true).Closed += (buttonText) => {
+            WelrinorDialog.Instance.ShowYesNo("Play with friends by connecting with facebook.", "Facebook", null, true).Closed += (buttonText) => {
                 // Compares against the literal button text "yes".
                 if (buttonText == "yes")
                     FacebookManager.Instance.Login();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welrinor;
-using Timer = Welrinor.Timer;
 using UnityEngine.UI;
 
 public class BalloonGameController : WelrinorSingletonScene<BalloonGameController>, IGameController

@@ -163,7 +163,7 @@ public class FbGiftsUI : CanvasUISingletonSafe<FbGiftsUI> {
 
 			FbGiftItem item = (FbGiftItem) Instantiate (giftItemPrefab);
 			item.transform.SetParent (parent, false);
-			item.Initialize (req, AcceptRequest);
+			item.Initialize (req, r => AcceptRequest (r));
 		}
 	}
 

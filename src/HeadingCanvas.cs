@@ -1,5 +1,6 @@
 using System;
 using Welrinor;
+using WelrinorShop = Welrinor.WelrinorShop;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using MiniJSON;
 
 using Parse;
 

@@ -4,10 +4,7 @@ using System.Linq;
 using Parse;
 using UnityEngine;
 using Welrinor;
-using WelrinorServer.Facebook;
-using WelrinorServer.Utility;
 using SimpleJSON;
-using SampleClassLibrary;
 
 public class ParseManager : WelrinorSingleton<ParseManager>
 {

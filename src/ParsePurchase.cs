@@ -3,6 +3,15 @@ using Parse;
 [ParseClassName("ParsePurchase")]
 public class ParsePurchase : ParseObject {
 
+	/// <summary>
+	/// The receipt check's state, stored in Verify.
+	/// </summary>
+	public class VERIFY {
+		public const int PENDING = 0;
+		public const int VALID = 1;
+		public const int INVALID = 2;
+	}
+
 	[ParseFieldName ("productId")]
 	public string ProductId {
 		get { return GetProperty<string> ("ProductId"); }

@@ -1,5 +1,4 @@
 using Parse;
-using SampleClassLibrary;
 
 [ParseClassName("ParseRanking")]
 public class ParseRanking : ParseObject {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Parse;
-using WelrinorServer.Utility;
-using FullSerializer;
 using Welrinor;
-using SampleClassLibrary;
 
 
 public class ParseRankingDownloader : WelrinorSingleton<ParseRankingDownloader>

@@ -11,5 +11,7 @@ using Welrinor;
 		void OnEnable ()
 		{
 			GetComponent<Text>().text = "Come later for more fame";
+			// This version's bedroom has nothing to teach, so reaching it completes its training step.
+			WelrinorSingleton<HelpScreenConfig>.Instance.CompletedBedroom();
 		}
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShowAdVisibility : MonoBehaviour
 {
-    private const string productId = "bollywoodgames.removeads";
+    private const string productId = Welrinor.BillingManager.Ids.REMOVE_ADS;
     public GameObject backupObj;
 
     void Awake()

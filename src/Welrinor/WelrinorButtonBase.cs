@@ -17,7 +17,7 @@ namespace Welrinor
 		private List<System.Action> dynamicActions = new List<System.Action>();
 
 		// Use this for initialization
-		protected void Awake () 
+		protected virtual void Awake () 
 		{
 			button = GetComponent<Button>();
 		}

@@ -1,0 +1,5 @@
+public enum AnimCharacter
+{
+	HERO,
+	HOST,
+}

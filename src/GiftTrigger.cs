@@ -1,0 +1,8 @@
+/// <summary>
+/// The names are the gift Animator's triggers.
+/// </summary>
+public enum GiftTrigger
+{
+	Start,
+	Stop,
+}

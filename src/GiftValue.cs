@@ -1,0 +1,6 @@
+public enum GiftValue
+{
+	GOLD,
+	DIAMOND,
+	AUTO,
+}

@@ -1,0 +1,6 @@
+public enum HostPosition
+{
+	LEFT,
+	RIGHT,
+	RANDOM,
+}

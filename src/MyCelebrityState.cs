@@ -1,0 +1,4 @@
+public static class MyCelebrityState
+{
+	public const Celebrity NotDefined = Celebrity.NONE;
+}

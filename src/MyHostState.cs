@@ -1,0 +1,4 @@
+public static class MyHostState
+{
+	public const Host NotDefined = Host.NONE;
+}

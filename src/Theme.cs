@@ -1,0 +1,7 @@
+public enum Theme
+{
+	NONE,
+	RED_SWEET,
+	GREEN_LEAVES,
+	DEFAULT = NONE,
+}

@@ -1,0 +1,47 @@
+// Stand-in for the Parse SDK's ParseConfig and ParseCloud: config from ParseConfig.json (embedded), no cloud code.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+
+namespace Parse
+{
+	public class ParseConfig
+	{
+		JObject values;
+
+		public static Task<ParseConfig> GetAsync()
+		{
+			return ParseObject.Run(() =>
+			{
+				var asm = typeof(ParseConfig).Assembly;
+				var name = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("ParseConfig.json"));
+				if (name == null) throw new ParseException("Config not found.");
+				using (var r = new StreamReader(asm.GetManifestResourceStream(name)))
+					return new ParseConfig { values = JObject.Parse(r.ReadToEnd()) };
+			});
+		}
+
+		public T Get<T>(string key)
+		{
+			var v = values[key];
+			if (v == null) throw new KeyNotFoundException(key);
+			return v.ToObject<T>();
+		}
+	}
+
+	public static class ParseCloud
+	{
+		// No cloud code here: every function is undefined, except that receipt validation answers "invalid".
+		public static Task<T> CallFunctionAsync<T>(string name, IDictionary<string, object> parameters)
+		{
+			return ParseObject.Run(() =>
+			{
+				UnityEngine.Debug.Log("Parse cloud function " + name + ": " + (name.StartsWith("validateReceipt") ? "invalid" : "not found"));
+				if (!name.StartsWith("validateReceipt")) throw new ParseException("function not found: " + name);
+				return (T)(object)"invalid";
+			});
+		}
+	}
+}

@@ -1,0 +1,136 @@
+// Stand-in for the Parse SDK's ParseUser and ParseFacebookUtils: sign-up, log-in and Facebook links against the local server file.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+
+namespace Parse
+{
+	[ParseClassName("_User")]
+	public class ParseUser : ParseObject
+	{
+		static ParseUser current;
+		static string currentPath;
+		string password;
+
+		[ParseFieldName("username")]
+		public string Username
+		{
+			get { return GetProperty<string>(); }
+			set { SetProperty(value); }
+		}
+
+		public string Password { set { password = value; } }
+
+		// The session is read from the file once per server file (a new GAME_DATA_DIR or ParseLocalServer.Reset reads it again).
+		public static ParseUser CurrentUser
+		{
+			get
+			{
+				if (currentPath != ParseLocalServer.FilePath)
+				{
+					var s = ParseLocalServer.Load();
+					var id = (string)s["session"];
+					var rec = id == null ? null : ParseLocalServer.Class(s, "_User")[id] as JObject;
+					SetCurrent(rec == null ? null : (ParseUser)Load("_User", id, rec), ParseLocalServer.FilePath);
+				}
+				return current;
+			}
+		}
+
+		internal static ParseUser SetCurrent(ParseUser user, string path)
+		{
+			currentPath = path;
+			return current = user;
+		}
+
+		public Task SignUpAsync()
+		{
+			return Run(() =>
+			{
+				if (string.IsNullOrEmpty(Username) || string.IsNullOrEmpty(password)) throw new ParseException("Username and password are required.");
+				if (Find(ParseLocalServer.Load(), "username", Username) != null) throw new ParseException("Account already exists for this username.");
+				Save(new[] { this }, s =>
+				{
+					s["passwords"][ObjectId] = password;
+					s["session"] = ObjectId;
+				});
+				SetCurrent(this, ParseLocalServer.FilePath);
+			});
+		}
+
+		public static Task<ParseUser> LogInAsync(string username, string password)
+		{
+			return Run(() =>
+			{
+				var s = ParseLocalServer.Load();
+				var p = Find(s, "username", username);
+				if (p == null || (string)s["passwords"][p.Name] != password) throw new ParseException("Invalid username/password.");
+				return StartSession(s, p);
+			});
+		}
+
+		public static void LogOut()
+		{
+			var s = ParseLocalServer.Load();
+			s["session"] = null;
+			ParseLocalServer.Write(s);
+			SetCurrent(null, ParseLocalServer.FilePath);
+		}
+
+		internal static JProperty Find(JObject s, string path, string value)
+		{
+			return ParseLocalServer.Class(s, "_User").Properties().FirstOrDefault(p => (string)p.Value.SelectToken(path) == value);
+		}
+
+		internal static ParseUser StartSession(JObject s, JProperty p)
+		{
+			s["session"] = p.Name;
+			ParseLocalServer.Write(s);
+			return SetCurrent((ParseUser)Load("_User", p.Name, (JObject)p.Value), ParseLocalServer.FilePath);
+		}
+	}
+
+	public static class ParseFacebookUtils
+	{
+		// Finds the user linked to this Facebook id, or signs up a new one linked to it.
+		public static Task<ParseUser> LogInAsync(string userId, string accessToken, DateTime expiration)
+		{
+			return ParseObject.Run(() =>
+			{
+				var s = ParseLocalServer.Load();
+				var p = ParseUser.Find(s, "authData.facebook.id", userId);
+				if (p != null) return ParseUser.StartSession(s, p);
+				var user = (ParseUser)ParseObject.Create("_User");
+				user.Username = "fb:" + Guid.NewGuid().ToString("N");
+				user["authData"] = AuthData(userId, accessToken, expiration);
+				ParseObject.Save(new[] { user }, st => st["session"] = user.ObjectId);
+				return ParseUser.SetCurrent(user, ParseLocalServer.FilePath);
+			});
+		}
+
+		public static Task LinkAsync(ParseUser user, string userId, string accessToken, DateTime expiration)
+		{
+			return ParseObject.Run(() =>
+			{
+				var p = ParseUser.Find(ParseLocalServer.Load(), "authData.facebook.id", userId);
+				if (p != null && p.Name != user.ObjectId) throw new ParseException("This Facebook account is already linked to another user.");
+				user["authData"] = AuthData(userId, accessToken, expiration);
+				ParseObject.Save(new[] { user });
+			});
+		}
+
+		public static bool IsLinked(ParseUser user)
+		{
+			object a;
+			return user != null && user.data.TryGetValue("authData", out a) && a is IDictionary<string, object> && ((IDictionary<string, object>)a).ContainsKey("facebook");
+		}
+
+		static Dictionary<string, object> AuthData(string id, string token, DateTime expiration)
+		{
+			var fb = new Dictionary<string, object> { { "id", id }, { "access_token", token }, { "expiration_date", expiration } };
+			return new Dictionary<string, object> { { "facebook", fb } };
+		}
+	}
+}

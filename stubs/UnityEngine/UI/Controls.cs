@@ -1,0 +1,139 @@
+// Stand-in for Unity's UnityEngine.UI controls (Selectable, Button, Toggle, ToggleGroup, InputField): they hold their values; Press() is the stand-in's tap.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Selectable : UIBehaviour
+	{
+		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public bool interactable = true;
+		public Transition transition = Transition.ColorTint;
+		Graphic target;
+		public Graphic targetGraphic { get => target != null ? target : GetComponent<Graphic>(); set => target = value; }
+		public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+
+		// Also false when an enabled CanvasGroup above says so, up to one that ignores its parents.
+		public bool IsInteractable()
+		{
+			if (!interactable)
+				return false;
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				var group = t.GetComponent<CanvasGroup>();
+				if (group != null && group.enabled)
+				{
+					if (!group.interactable)
+						return false;
+					if (group.ignoreParentGroups)
+						break;
+				}
+			}
+			return true;
+		}
+
+		public void Select()
+		{
+			if (EventSystem.current != null)
+				EventSystem.current.SetSelectedGameObject(gameObject);
+		}
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		// Stand-in only: a tap; clicks only when active, enabled and interactable.
+		public bool Press()
+		{
+			if (!isActiveAndEnabled || !IsInteractable())
+				return false;
+			onClick.Invoke();
+			return true;
+		}
+		public void OnPointerClick(PointerEventData eventData) { Press(); }
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool on;
+		ToggleGroup toggleGroup;
+
+		public ToggleGroup group
+		{
+			get => toggleGroup;
+			set
+			{
+				if (toggleGroup != null)
+					toggleGroup.UnregisterToggle(this);
+				toggleGroup = value;
+				if (value != null)
+				{
+					value.RegisterToggle(this);
+					if (on && isActiveAndEnabled)
+						value.NotifyToggleOn(this);
+				}
+			}
+		}
+
+		// A copy made by Instantiate joins its group here.
+		void OnEnable()
+		{
+			if (toggleGroup != null)
+				toggleGroup.RegisterToggle(this);
+		}
+
+		// Setting raises onValueChanged only on a change; in a group the last one on cannot go off
+		// unless the group allows it.
+		public bool isOn
+		{
+			get => on;
+			set
+			{
+				if (on == value)
+					return;
+				on = value;
+				if (toggleGroup != null && isActiveAndEnabled && (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+				{
+					on = true;
+					toggleGroup.NotifyToggleOn(this);
+				}
+				onValueChanged.Invoke(on);
+			}
+		}
+
+		// Stand-in only: a tap flips the toggle.
+		public bool Press()
+		{
+			if (!isActiveAndEnabled || !IsInteractable())
+				return false;
+			isOn = !isOn;
+			return true;
+		}
+		public void OnPointerClick(PointerEventData eventData) { Press(); }
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		public bool allowSwitchOff;
+		List<Toggle> toggles = new List<Toggle>();
+		public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
+		public void UnregisterToggle(Toggle toggle) { toggles.Remove(toggle); }
+		public bool AnyTogglesOn() => toggles.Exists(t => t != null && t.isOn);
+		public void NotifyToggleOn(Toggle toggle)
+		{
+			foreach (var t in toggles.ToArray())
+				if (t != toggle && t != null)
+					t.isOn = false;
+		}
+	}
+
+	public class InputField : Selectable
+	{
+		public string text = "";
+	}
+}
