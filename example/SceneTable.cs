@@ -604,7 +604,7 @@ public static class SceneTable
 		win.cards = Enumerable.Range(1, 3).Select(i => Btn<CardUI>("Card" + i, canvas)).ToArray();
 	}
 
-	// Fill: serialized fields left empty get blank objects, as a scene file with unset references would not.
+	// Fill: serialized fields the table left empty get blank objects of their type.
 
 	static void FillObject(GameObject go, List<Component> pool, int depth)
 	{
