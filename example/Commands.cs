@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public class Commands
@@ -31,7 +32,7 @@ public class Commands
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); Engine.Frame(); break;
 			case "wait": Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "show": Show(); break;
-			case "quit": return false;
+			case "quit": Engine.Call(Application.Quit); return false;
 			default: output.WriteLine("unknown command: " + words[0]); break;
 			}
 		}
@@ -93,6 +94,8 @@ public class Commands
 			return Find(text).GetComponent(type);
 		if (type == typeof(Collision2D))
 			return new Collision2D(Find(text));
+		if (type == typeof(PointerEventData))
+			return new PointerEventData(null) { pointerDrag = Find(text) };
 		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
@@ -110,7 +113,7 @@ public class Commands
 		foreach (Text text in ActiveOf<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
 			output.WriteLine("  text " + text.name + ": " + text.text.Replace("\n", " / "));
 		foreach (Button button in ActiveOf<Button>())
-			output.WriteLine("  button " + button.name + (button.interactable ? "" : " (off)"));
+			output.WriteLine("  button " + button.name + (button.IsInteractable() ? "" : " (off)"));
 		foreach (Toggle toggle in ActiveOf<Toggle>())
 			output.WriteLine("  toggle " + toggle.name + (toggle.isOn ? " on" : " off"));
 	}

@@ -4,10 +4,11 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	// A scene name as argument starts in that scene, as the editor plays the scene it has open (the admin tools).
+	public static void Main(string[] args)
 	{
 		SceneTable.Install();
-		Engine.LoadScene(0);
+		Engine.LoadScene(args.Length > 0 ? Engine.SceneIndex(args[0]) : 0);
 		Engine.Run(1f);
 		Commands commands = new Commands(Console.Out);
 		commands.Execute("show");

@@ -14,8 +14,8 @@ using Tag = Welrinor.WelrinorShop.Tag;
 
 public static class SceneTable
 {
-	static readonly string[] names = { "Loader", "PickCelebrity", "Welcome", "Intro", "Map", "Bedroom", "BalloonPopper", "Quiz", "CardMatcher", "ThreeCardFind" };
-	static readonly Action[] scenes = { Loader, PickCelebrity, Welcome, Intro, Map, Bedroom, BalloonPopper, Quiz, CardMatcher, ThreeCardFind };
+	static readonly string[] names = { "Loader", "PickCelebrity", "Welcome", "Intro", "Map", "Bedroom", "BalloonPopper", "Quiz", "CardMatcher", "ThreeCardFind", "UpdateStats", "UpdateRanking" };
+	static readonly Action[] scenes = { Loader, PickCelebrity, Welcome, Intro, Map, Bedroom, BalloonPopper, Quiz, CardMatcher, ThreeCardFind, UpdateStats, UpdateRanking };
 	static readonly List<GameObject> prefabs = new List<GameObject>();
 
 	public static void Install()
@@ -32,7 +32,7 @@ public static class SceneTable
 		var before = new HashSet<GameObject>(Engine.SceneObjects);
 		prefabs.Clear();
 		Obj("Main Camera", null, typeof(Camera), typeof(AudioListener));
-		if (index > 0)
+		if (index > 0 && index <= Constants.Levels.THREE_CARD_FIND)
 			Obj("DummyLoader", null, typeof(DummyLoader));
 		scenes[index]();
 		List<Component> pool = Engine.SceneObjects.SelectMany(go => go.GetComponents<Component>()).ToList();
@@ -86,6 +86,12 @@ public static class SceneTable
 
 	static RectTransform Rt(GameObject go) { return (RectTransform)go.transform; }
 
+	// A private [SerializeField] the scene sets.
+	static void SetField(object target, string name, object value)
+	{
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
 	// Unity's persistent call with a string argument; kept by the copies of a prefab (the target is re-pointed).
 	public class PersistentCall : MonoBehaviour
 	{
@@ -109,6 +115,8 @@ public static class SceneTable
 	static void Loader()
 	{
 		Add<AppData>("AppData", null);
+		// Stacks the screens: only the top one is active (the exit prompt asks only on the map itself).
+		Obj("BlockableCanvasManager", null, typeof(WelrinorBlockableCanvasManager));
 		var audio = Add<AudioManager>("AudioManager", null);
 		audio.correct = new AudioClip[2];
 		audio.wrong = new AudioClip[2];
@@ -154,6 +162,15 @@ public static class SceneTable
 		var share = Add<SharePhotoUI>("SharePhoto", null, typeof(Canvas));
 		share.tweener = Add<PlaneTweener>("SharePanel", share.gameObject);
 		GameObject panel = share.tweener.gameObject;
+		// The three targets are ticked by tapping them; each shows its result beside it.
+		share.fbToggle = Btn<WelrinorToggle>("FacebookTarget", panel);
+		share.twitterToggle = Btn<WelrinorToggle>("TwitterTarget", panel);
+		share.saveButtonToggle = Btn<WelrinorToggle>("GalleryTarget", panel);
+		foreach (WelrinorToggle target in new[] { share.fbToggle, share.twitterToggle, share.saveButtonToggle })
+			On(target, target.Toggle);
+		share.fbResult = Add<YesNoImage>("FacebookResult", panel);
+		share.twitterResult = Add<YesNoImage>("TwitterResult", panel);
+		share.saveResult = Add<YesNoImage>("GalleryResult", panel);
 		Btn<Button>("Post", panel, share.PostClicked);
 		Btn<Button>("ShareMore", panel, share.ShareClicked);
 		Btn<Button>("CloseShare", panel, share.Close);
@@ -217,6 +234,12 @@ public static class SceneTable
 		gift.sizeTweener = Add<TweenSize>("GiftTimer", gift.gameObject);
 		gift.sizeTweener.final = 300;
 		gift.sizeTweener.time = 0.5f;
+		// The gift's timer: when it is due the gift is ready.
+		var due = gift.gameObject.AddComponent<PlayEventUI>();
+		due.eventType = PlayEventManager.Event.LocalGiftBonus;
+		due.timerText = Add<Text>("GiftTime", gift.sizeTweener.gameObject);
+		due.onCompletion = new UnityEvent();
+		due.onCompletion.AddListener(gift.GiftIsReady);
 	}
 
 	static CoinsUI CoinPrefab(string name)
@@ -253,6 +276,7 @@ public static class SceneTable
 	{
 		var clan = Add<CelebrityClan>(name, parent);
 		clan.selectButtons = new[] { Btn<Button>(name + "Select", clan.gameObject) };
+		clan.leaderboardButton = Btn<HeroLeaderboardButton>(name + "Leaderboard", clan.gameObject);
 		var fan = clan.topFanProfile = Btn<TopFanProfile>(name + "TopFan", clan.gameObject);
 		On(fan, fan.TopFanClicked);
 		// TopFanProfile toggles the photo's grandparent and the name's parent.
@@ -306,15 +330,17 @@ public static class SceneTable
 		curtain.toTween = TweenSize.ToTween.Height;
 		curtain.final = 720;
 		curtain.time = 1;
+		Obj("ParsePush", null, typeof(ParsePushRegistration));
 	}
 
 	// 4: Bollywood, the map.
 
 	static void Map()
 	{
-		var main = Add<MainCanvas>("MainCanvas", null, typeof(MenuController));
+		var main = Add<MainCanvas>("MainCanvas", null, typeof(MenuController), typeof(AnalyticsMono));
 		main.keepActive = true;
 		GameObject m = main.gameObject;
+		Add<QuitGame>("QuitGame", m).main = main;
 		var menu = main.GetComponent<MenuController>();
 		var trainer = Add<MenuTrainer>("MenuTrainer", m);
 		trainer.mainCanvas = main;
@@ -328,6 +354,7 @@ public static class SceneTable
 		threeCard.levelName = names[Constants.Levels.THREE_CARD_FIND];
 		trainer.threeCardFind = threeCard.GetComponent<WelrinorButtonAnimated>();
 		trainer.moreAppAdButton = Btn<MoreAppsLevelButton>("MoreApps", m);
+		Btn<MoreAppsAdButton>("MoreGames", m);
 		Btn<UnknownLevelButton>("ComingSoon", m).cardMatcher = cardMatcher;
 
 		var gifts = trainer.giftUI = Add<GiftUI>("Gifts", m);
@@ -351,6 +378,11 @@ public static class SceneTable
 		settings.panel = Obj("SettingPanel", settings.gameObject);
 		foreach (var type in new[] { SettingToggle.ToggleType.SOUND, SettingToggle.ToggleType.NOTIFICATION, SettingToggle.ToggleType.ANIMATION })
 			Add<SettingToggle>(Title(type), settings.panel).toggleType = type;
+		Btn<FbLoginButton>("FacebookConnect", settings.panel);
+		Btn<AchievementsButton>("Achievements", settings.panel);
+		var rate = Btn<RateCoinsButton>("RateUs", settings.panel);
+		rate.coins = new[] { 5 };
+		rate.coinsText = Add<Text>("RateDiamonds", rate.gameObject);
 		Btn<Button>("CloseSettings", settings.panel, settings.Hide);
 		Btn<SettingButton>("Settings", m, settings.Show);
 
@@ -387,12 +419,23 @@ public static class SceneTable
 			item.diamond = amount / 100;
 		}
 		GameObject diamond = store.diamondContent = Obj("DiamondContent", panel);
-		foreach (string id in new[] { BillingManager.Ids.GOLD_PILE, BillingManager.Ids.GOLD_BAG, BillingManager.Ids.GOLD_CHEST,
-			BillingManager.Ids.DIAMOND_PILE, BillingManager.Ids.DIAMOND_BAG, BillingManager.Ids.DIAMOND_CHEST, BillingManager.Ids.GOLD_DIAMOND_SHIP })
+		// Each offer with its base quantity (as much as it gives, so no discount shows).
+		var offers = new Dictionary<string, int> { { BillingManager.Ids.GOLD_PILE, 1050 }, { BillingManager.Ids.GOLD_BAG, 4400 }, { BillingManager.Ids.GOLD_CHEST, 13000 },
+			{ BillingManager.Ids.DIAMOND_PILE, 11 }, { BillingManager.Ids.DIAMOND_BAG, 42 }, { BillingManager.Ids.DIAMOND_CHEST, 135 }, { BillingManager.Ids.GOLD_DIAMOND_SHIP, 0 } };
+		foreach (string id in offers.Keys)
 		{
 			string[] words = id.Split('.');
-			Btn<BuyProductButton>(Title(words[1]) + Title(words[2]), id.Contains(".gold.") ? gold : diamond).productId = id;
+			var product = Btn<BuyProductButton>(Title(words[1]) + Title(words[2]), id.Contains(".gold.") ? gold : diamond, null, typeof(IAPShopItem));
+			product.productId = id;
+			var face = product.GetComponent<IAPShopItem>();
+			face.productId = id;
+			face.priceButton = product.GetComponent<Button>();
+			face.baseValue = offers[id];
+			face.dualCombo = id == BillingManager.Ids.GOLD_DIAMOND_SHIP;
 		}
+		var video = Btn<VideoAdButton>("FreeGold", gold);
+		video.coins = new[] { 50, 100 };
+		Btn<RestorePurchaseButton>("RestorePurchases", panel);
 
 		var cars = Add<VehicleStoreManager>("VehicleContent", panel);
 		store.vehicleContent = cars.gameObject;
@@ -454,6 +497,8 @@ public static class SceneTable
 		item.actionImage = Btn<Image>("Action", item.gameObject, item.ButtonClicked);
 		Btn<Button>("AcceptAll", panel, ui.AcceptAll);
 		Btn<Button>("GiveAll", panel, ui.GiveAll);
+		Btn<AskFacebookGiftButton>("AskAllGold", panel).itemToAsk = FbAppRequestManager.Item.GOLD;
+		Btn<AskFacebookGiftButton>("AskAllDiamond", panel).itemToAsk = FbAppRequestManager.Item.DIAMOND;
 		Btn<Button>("CloseFbGifts", panel, ui.Hide);
 	}
 
@@ -478,6 +523,8 @@ public static class SceneTable
 		layover.closeComplete = new UnityEvent();
 		layover.closeComplete.AddListener(() => layover.gameObject.SetActive(false));
 		ui.playNowUI = Btn<PlayNowUI>("PlayNow", layover.gameObject);
+		// The price shows with its diamond, only when no free play is left.
+		ui.playNowUI.diamondCount = Add<Text>("PlayNowCost", ui.playNowUI.diamondObj = Obj("PlayNowPrice", ui.playNowUI.gameObject));
 		ui.waitText = Add<Text>("WaitText", layover.gameObject);
 		ui.leaderBoardButton = Btn<LeaderboardButton>("Leaderboards", layover.gameObject);
 		ui.countdownUI = Add<Countdown>("Countdown", ui.gameObject);
@@ -568,6 +615,10 @@ public static class SceneTable
 		boost.skipButton = Btn<Button>("SkipQuestion", boost.gameObject);
 		boost.hintButton = Btn<Button>("Hint", boost.gameObject);
 		boost.askFriendButton = Btn<Button>("AskFriend", boost.gameObject);
+		boost.questionText = Add<Text>("questionText", quiz.questionUI.gameObject);
+		SetField(quiz.questionUI, "questionText", boost.questionText);
+		boost.hintUI = Obj("HintPanel", boost.gameObject);
+		boost.hintText = Add<Text>("hintText", boost.hintUI);
 	}
 
 	static void CardMatcher()
@@ -602,6 +653,19 @@ public static class SceneTable
 			return chip;
 		}).ToArray();
 		win.cards = Enumerable.Range(1, 3).Select(i => Btn<CardUI>("Card" + i, canvas)).ToArray();
+	}
+
+	// 10-11: the admin tools' scenes, not in the build; the start opens one when named (as the editor plays it).
+
+	static void UpdateStats()
+	{
+		// The admin signs in with Facebook.
+		Add<ParseUpdateStats>("ParseUpdateStats", null).loginWithFb = true;
+	}
+
+	static void UpdateRanking()
+	{
+		Obj("UpdateParseRanking", null, typeof(UpdateParseRanking));
 	}
 
 	// Fill: serialized fields the table left empty get blank objects of their type.

@@ -32,7 +32,8 @@ public class ContinueButton : MonoBehaviour
         // Subscribing on every Show pairs with the unsubscribes in ContinueClicked and Close;
         // showing twice without closing would add Close twice.
         timer.TimerExpired += Close;
-        timer.Initialize(MAX_LIFE);
+        // Counts in real time: the game stops time while the offer shows.
+        timer.Initialize(MAX_LIFE, true);
         gameObject.SetActive(true);
 
         // The background stays non-interactive for 1.2 seconds so a tap carried over from earlier
@@ -63,7 +64,7 @@ public class ContinueButton : MonoBehaviour
             // When the balance is short, the countdown restarts at the full 7 seconds while the
             // buy dialog is shown.
             timer.TimerExpired += Close;
-            timer.Initialize(MAX_LIFE);
+            timer.Initialize(MAX_LIFE, true);
             BuyDialog.Instance.AddDiamondDialog();
         }
     }

@@ -123,12 +123,12 @@ public class GiftStateManager : WelrinorSingleton<GiftStateManager>
     }
 
     /// <summary>
-    /// Receive reads the received list and AskFor reads the sent list; any other type, or an
-    /// unknown id, gives DateTime.MinValue.
+    /// SendTo (a gift received) reads the received list and AskFor reads the sent list; any other
+    /// type, or an unknown id, gives DateTime.MinValue.
     /// </summary>
     public DateTime GetDiamondTime(string id, FBAppRequestActionType type)
     {
-        if (type == FBAppRequestActionType.Receive)
+        if (type == FBAppRequestActionType.SendTo)
         {
             return GetItemTime(id, DiamondFbGiftReceived);
         }
@@ -145,7 +145,7 @@ public class GiftStateManager : WelrinorSingleton<GiftStateManager>
 
     public DateTime GetGoldTime(string id, FBAppRequestActionType type)
     {
-        if (type == FBAppRequestActionType.Receive)
+        if (type == FBAppRequestActionType.SendTo)
         {
             return GetItemTime(id, GoldFbGiftReceived);
         }
@@ -164,7 +164,7 @@ public class GiftStateManager : WelrinorSingleton<GiftStateManager>
     /// </summary>
     public void SetDiamondTime(string id, FBAppRequestActionType type)
     {
-        if (type == FBAppRequestActionType.Receive)
+        if (type == FBAppRequestActionType.SendTo)
         {
             SetItemTime(id, DiamondFbGiftReceived);
         }
@@ -180,7 +180,7 @@ public class GiftStateManager : WelrinorSingleton<GiftStateManager>
 
     public void SetGoldTime(string id, FBAppRequestActionType type)
     {
-        if (type == FBAppRequestActionType.Receive)
+        if (type == FBAppRequestActionType.SendTo)
         {
             SetItemTime(id, GoldFbGiftReceived);
         }

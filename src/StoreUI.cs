@@ -54,7 +54,7 @@ public class StoreUI : CanvasUISingletonSafe<StoreUI>
     public void Show(Tag toShow)
     {
         // The open sound plays only when the store was closed before.
-        if (!isActive)
+        if (!isAdded)
         {
             Show();// creation of shop.
             if (AudioManager.HasInstance)

@@ -16,7 +16,7 @@ namespace Welrinor
         Canvas myCanvas;
 
         public bool isActive;
-        private bool isAdded;
+        protected bool isAdded;
 
         public bool keepActive;
 

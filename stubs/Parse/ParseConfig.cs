@@ -1,4 +1,4 @@
-// Stand-in for the Parse SDK's ParseConfig and ParseCloud: config from ParseConfig.json (embedded), no cloud code.
+// Stand-in for the Parse SDK's ParseConfig and ParseCloud: config from ParseConfig.json (embedded) and the server file's "config", no cloud code.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -18,8 +18,13 @@ namespace Parse
 				var asm = typeof(ParseConfig).Assembly;
 				var name = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("ParseConfig.json"));
 				if (name == null) throw new ParseException("Config not found.");
+				JObject values;
 				using (var r = new StreamReader(asm.GetManifestResourceStream(name)))
-					return new ParseConfig { values = JObject.Parse(r.ReadToEnd()) };
+					values = JObject.Parse(r.ReadToEnd());
+				// What an admin set on the server (parse-server.json's "config") overrides the defaults.
+				var set = ParseLocalServer.Load()["config"] as JObject;
+				if (set != null) values.Merge(set);
+				return new ParseConfig { values = values };
 			});
 		}
 

@@ -132,6 +132,7 @@ namespace UnityEngine
 			time = unscaledTime = 0;
 			deltaTime = 0f;
 			timeScale = 1f;
+			AudioListener.volume = 1f;
 			frameCount = level = 0;
 			levelName = "";
 			pendingLoad = -1;
@@ -139,6 +140,10 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Resources.Forget();
 			Application.logCallback = null;
+			// A quit ends the process in Unity: the next run starts without the quitting flags the singletons keep in statics.
+			foreach (Type t in typeof(GameObject).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.ContainsGenericParameters))
+				for (Type b = t; b != typeof(MonoBehaviour); b = b.BaseType)
+					b.GetField("applicationIsQuitting", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)?.SetValue(null, false);
 		}
 
 		static void StepCoroutines()

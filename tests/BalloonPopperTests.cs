@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Type = Balloon.BalloonType;
+
+public class BalloonPopperTests : GameTest
+{
+	int picked;
+
+	// The player's path: guest login, Salman's team, a host, the map, the balloon popper; the first free
+	// play (credited by the bonus timer) opens the help screen.
+	void ToBalloonPopper()
+	{
+		UnityEngine.Random.InitState(10);
+		Start();
+		Do("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 25", "tap Deepika", "wait 1", "tap ConfirmHost",
+			"wait 30", "tap Home", "wait 20", "tap BalloonPopper");
+		Assert.Equal(6, Application.loadedLevel);
+		Until(() => !string.IsNullOrEmpty(TextOf("firstLine")));
+	}
+
+	// The first round (in training) ended at once, then the lobby again.
+	void ToTrainedLobby()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen", "wait 1", "tap Exit", "wait 4", "tap Replay", "wait 1");
+	}
+
+	void Until(Func<bool> done)
+	{
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(i < 200, "waited in vain");
+			Do("wait 0.25");
+		}
+	}
+
+	// A balloon of that type in play, renamed so that a contact can name it (the stand-in has no positions).
+	string Next(Type type)
+	{
+		Balloon b = null;
+		Until(() => (b = Engine.SceneObjects.Select(go => go.GetComponent<Balloon>()).FirstOrDefault(x => x != null
+			&& x.myType == type && x.gameObject.activeInHierarchy && x.GetComponent<CircleCollider2D>().enabled)) != null);
+		return b.name = type + "" + ++picked;
+	}
+
+	void Tap(Type type) { Do("call BalloonGameController.BalloonTapped " + Next(type)); }
+	void ToTop(Type type) { Do("call UpperWall.OnCollisionEnter2D " + Next(type)); }
+
+	static bool Playing { get { return Find<BalloonGameController>().isGameActive; } }
+	static int Gold { get { return GoldManager.Instance.GetCoins(); } }
+	static int Diamonds { get { return DiamondManager.Instance.GetCoins(); } }
+	static int Mana { get { return Enumerable.Range(1, ManaManager.Instance.Level - 1).Sum(l => LevelMana.GetNum(l)) + ManaManager.Instance.Mana; } }
+
+	[Fact]
+	public void LobbyNamesTheHeroAndItsTimerCreditsAFreePlay()
+	{
+		ToBalloonPopper();
+		Assert.Equal("Support Chulbul Dabbang Pandey to reach the top", TextOf("firstLine"));
+		Assert.Equal("Pop Mr. Perfectionist and  Baadshah King Khan by tapping them", TextOf("secondLine"));
+		Assert.Equal(0, BalloonPopperManager.Instance.GetCount());
+		Assert.Equal(5, Diamonds);
+		Assert.False(Playing);
+		Do("tap HelpScreen");
+		Assert.True(Playing);
+
+		Do("tap Exit", "wait 4", "tap Replay", "wait 1");
+		Assert.Equal("Chulbul Dabbang Pandey will come in ", TextOf("WaitText"));
+		Assert.Matches("04:5[0-9]", TextOf("timerText"));
+		Do("wait 10");
+		Assert.Matches("04:4[0-9]", TextOf("timerText"));
+		Assert.False(Playing);
+	}
+
+	[Fact]
+	public void PlayNowCostsTheDiamondsAskedOrOpensTheOfferWhenShort()
+	{
+		ToTrainedLobby();
+		Assert.Equal("1", TextOf("PlayNowCost"));
+		Do("tap PlayNow", "wait 0.5");
+		Assert.Equal(4, Diamonds);
+		Assert.Equal("3", Find<Countdown>().text.text);
+		Do("wait 3");
+		Assert.True(Playing);
+
+		Do("tap Exit", "wait 8", "tap Replay", "wait 1");
+		DiamondManager.Instance.Subtract(4);
+		Do("tap PlayNow", "wait 4");
+		Assert.NotNull(TextOf("titleText"));
+		Assert.False(Playing);
+	}
+
+	[Fact]
+	public void RoundPaysGoldBalloonsSellsTimeAndOffersAContinueOnABomb()
+	{
+		ToTrainedLobby();
+		Do("tap PlayNow", "wait 4");
+		int gold = Gold;
+		Tap(Type.GOLD);
+		Assert.Equal(gold + 10, Gold);
+		Do("tap addTimeButton");
+		Assert.Equal(gold - 290, Gold);
+
+		Tap(Type.BOMB);
+		Do("wait 0.5");
+		Assert.Equal("Continue", TextOf("text"));
+		Assert.Equal("2", TextOf("cost"));
+		Do("wait 1.5", "tap Continue");
+		Assert.Equal(2, Diamonds);
+		Assert.True(Playing);
+
+		// Short of diamonds: the offer opens the shop and runs out after 7 s; the round ends.
+		Tap(Type.BOMB);
+		Do("wait 1.5", "tap Continue");
+		Assert.NotNull(TextOf("titleText"));
+		Do("wait 7", "tap Close", "wait 1");
+		Assert.Null(Find<ContinueButton>());
+		Assert.NotNull(Find<GameOverUI>());
+	}
+
+	[Fact]
+	public void ContinuesCostMoreEachTimeAtMostThreeAndOnlyOnceTrained()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen");
+		Tap(Type.BOMB);
+		Do("wait 1");
+		Assert.Null(Find<ContinueButton>());
+		Assert.NotNull(Find<GameOverUI>());
+
+		Do("tap Replay", "wait 1", "tap PlayNow", "wait 4");
+		DiamondManager.Instance.Add(8);
+		Tap(Type.BOMB);
+		Do("wait 1.5", "tap Continue", "wait 45");
+		Until(() => Find<ContinueButton>() != null);
+		Do("wait 0.5");
+		Assert.Equal("Add 15 seconds", TextOf("text"));
+		Assert.Equal("4", TextOf("cost"));
+		Do("wait 1.5", "tap Continue", "wait 10");
+		Assert.True(Playing);
+		Tap(Type.BOMB);
+		Do("wait 1.5");
+		Assert.Equal("6", TextOf("cost"));
+		Do("tap Continue");
+		Assert.Equal(0, Diamonds);
+		Tap(Type.BOMB);
+		Do("wait 1");
+		Assert.Null(Find<ContinueButton>());
+		Assert.NotNull(Find<GameOverUI>());
+	}
+
+	[Fact]
+	public void ResultsScoreStarsBonusesTutorialStepAndLeaderboard()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen");
+		for (int i = 0; i < 11; i++)
+			ToTop(Type.SALMAN);
+		int gold = Gold, mana = Mana;
+		Do("tap Exit", "wait 4");
+		Assert.Equal("x11", TextOf("winScore"));
+		Assert.Equal("x0", TextOf("missScore"));
+		Assert.Equal("33", TextOf("netScore"));
+		Assert.Equal("33", TextOf("bestScore"));
+		Assert.Equal(Color.white, Find<StarManager>().left.color);
+		Assert.Equal(Color.black, Find<StarManager>().middle.color);
+		Assert.Equal(gold + 100, Gold);
+		Assert.Equal(mana + 12, Mana);
+		Assert.True(HelpScreenConfig.Instance.UserTraining.BalloonPopper);
+
+		TextWriter stdout = Console.Out, console = new StringWriter();
+		Console.SetOut(console);
+		try { Do("tap Leaderboard"); }
+		finally { Console.SetOut(stdout); }
+		Assert.Contains("show leaderboard BalloonPopper", console.ToString());
+		Do("tap Replay", "wait 1");
+		Assert.NotNull(Find<PlayNowUI>());
+	}
+
+	[Fact]
+	public void RivalsCostTwoEachAndALowRoundKeepsTheBestScore()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen");
+		ToTop(Type.SALMAN);
+		ToTop(Type.SALMAN);
+		Do("tap Exit", "wait 4", "tap Replay", "wait 1", "tap PlayNow", "wait 4");
+		ToTop(Type.AAMIR);
+		ToTop(Type.SHAHRUKH);
+		ToTop(Type.NONE);
+		ToTop(Type.SALMAN);
+		int gold = Gold, mana = Mana;
+		Do("tap Exit", "wait 4");
+		Assert.Equal("x1", TextOf("winScore"));
+		Assert.Equal("x2", TextOf("missScore"));
+		Assert.Equal("-1", TextOf("netScore"));
+		Assert.Equal("6", TextOf("bestScore"));
+		Assert.Equal(Color.black, Find<StarManager>().left.color);
+		Assert.Equal(gold, Gold);
+		Assert.Equal(mana + 6, Mana);
+	}
+}

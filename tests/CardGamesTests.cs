@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CardMatchNewGUI;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.UI;
+using Welrinor;
+using Xunit;
+
+public class CardGamesTests : GameTest
+{
+	// A player who picked Salman and skipped the tour, with the tutorial as setup leaves it, on the map.
+	void ToMap(Action setup)
+	{
+		Start();
+		setup();
+		Do("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 17");
+		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	// Past the tutorial (the Facebook prompt once refused).
+	void ToTrainedMap()
+	{
+		ToMap(() =>
+		{
+			HelpScreenConfig.Instance.SetTrainingComplete(true);
+			LoginManager.Instance.FbPromptRejected();
+		});
+	}
+
+	// What the stand-ins print (toasts) while the commands run.
+	string Printed(params string[] commands)
+	{
+		TextWriter stdout = Console.Out, console = new StringWriter();
+		Console.SetOut(console);
+		try { Do(commands); }
+		finally { Console.SetOut(stdout); }
+		return console.ToString();
+	}
+
+	static Button[] Cards()
+	{
+		return Find<CardMatcherGameManager>().cardParent.GetComponentsInChildren<Button>();
+	}
+
+	static string Face(int i) { return Cards()[i].GetComponent<Image>().sprite.name; }
+
+	// Opens two cards at a time with a perfect memory until the board is cleared; returns the misses.
+	int ClearBoard()
+	{
+		var seen = new Dictionary<int, string>();
+		int misses = 0, n = Cards().Length;
+		for (int i = 0; i < n; i++)
+		{
+			if (!Cards()[i].interactable)
+				continue;
+			Do("tap Card" + i);
+			string face = seen[i] = Face(i);
+			int j = seen.Where(s => s.Key != i && s.Value == face).Select(s => s.Key).DefaultIfEmpty(-1).First();
+			if (j < 0)
+				j = Enumerable.Range(i + 1, n - i - 1).First(k => !seen.ContainsKey(k));
+			Do("tap Card" + j);
+			if ((seen[j] = Face(j)) != face)
+			{
+				misses++;
+				Do("wait 0.7");
+			}
+		}
+		Do("wait 0.7");
+		return misses;
+	}
+
+	[Fact]
+	public void CardMatcherRoundDealsPairsGrowsLevelsAndScoresAtTimeOut()
+	{
+		ToTrainedMap();
+		Do("tap CardMatcher", "wait 21");
+		Assert.Equal(8, Application.loadedLevel);
+		Assert.Equal(10, Cards().Length);
+		Assert.All(Cards(), c => Assert.Equal("BACK", c.GetComponent<Image>().sprite.name));
+		Do("tap AddTimeBoost");
+		Assert.Equal(1200, GoldManager.Instance.GetCoins());
+		Assert.False(Find<CardMatcherBoost>().addTimeButton.interactable);
+
+		int misses = ClearBoard();
+		Assert.Equal(10, Cards().Length);
+		misses += ClearBoard();
+		Assert.Equal(14, Cards().Length);
+		misses += ClearBoard();
+		Assert.Equal(14, Cards().Length);
+		misses += ClearBoard();
+		Assert.Equal(16, Cards().Length);
+		Do("wait 90");
+		Assert.Equal("x24", TextOf("winScore"));
+		Assert.Equal("x" + misses, TextOf("missScore"));
+		int score = 5 + 5 * 2 + 7 * 3 + 7 * 4 - misses;
+		Assert.Equal(score.ToString(), TextOf("netScore"));
+		// 30 to 50 is one star, 51 to 80 two; each full 3 points above 30 pay 100 gold.
+		Assert.Equal(score > 50 ? Color.white : Color.black, Find<StarManager>().middle.color);
+		Assert.Equal(1200 + 100 * ((score - 30) / 3), GoldManager.Instance.GetCoins());
+	}
+
+	[Fact]
+	public void CardMatcherUnlocksAfterTheGiftStepAndStaysUnlocked()
+	{
+		ToMap(() =>
+		{
+			var help = HelpScreenConfig.Instance;
+			help.CompletedBalloonPopper();
+			help.CompletedQuiz();
+			help.CompletedThreeCardFind();
+			help.CompletedBedroom();
+			LoginManager.Instance.FbPromptRejected();
+		});
+		var button = Find<CardMatcherLevelButton>();
+		Image image = button.GetComponent<Image>();
+		Do("wait 6");
+		Assert.Equal(button.lockedPhoto, image.sprite);
+		Assert.Contains("Toast: Get more famous to unlock new game", Printed("tap CardMatcher"));
+		Assert.Equal(button.lockedPhoto, image.sprite);
+
+		Do("tap PinkGift", "wait 6");
+		Assert.Equal("Bangalore - Let's unlock new game", TextOf("SpeechText"));
+		Assert.Equal(button.unlockedPhoto, image.sprite);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), image.color);
+		Assert.Contains("Toast: New Game Unlocked", Printed("tap CardMatcher", "wait 1.5"));
+		Assert.Equal(1, button.unlocking.transform.childCount);
+		Do("wait 8");
+		Assert.Equal(8, Application.loadedLevel);
+		Assert.Equal((int)CardMatcherLevelButton.State.UNLCOKED, ObscuredPrefs.GetInt("CardMatcherLevelButton", 0));
+
+		Do("tap Home", "wait 8");
+		button = Find<CardMatcherLevelButton>();
+		Assert.Equal(button.unlockedPhoto, button.GetComponent<Image>().sprite);
+		Assert.Equal(Color.white, button.GetComponent<Image>().color);
+		Assert.Contains("Toast: Get more famous to unlock new game", Printed("tap ComingSoon"));
+	}
+
+	// Drops the chips on the first card of a new board and reveals it, the roll (0 to 1) set as asked.
+	void Bet(Func<double, bool> roll, params string[] chips)
+	{
+		Do("wait 4");
+		foreach (string chip in chips)
+			Do("call DropGameObj.OnDrop " + chip);
+		UnityEngine.Random.InitState(Enumerable.Range(0, 1000).First(s => roll(new System.Random(s).NextDouble())));
+		Do("tap Card1", "wait 7");
+	}
+
+	// The chance lies between 33% and 66%.
+	static bool Win(double roll) { return roll < 0.3; }
+	static bool Lose(double roll) { return roll > 0.7; }
+
+	static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
+
+	[Fact]
+	public void ThreeCardFindBetsPaysWinsDoubleAndTheHostSendsTheLearnerOn()
+	{
+		ToMap(() =>
+		{
+			HelpScreenConfig.Instance.CompletedBalloonPopper();
+			HelpScreenConfig.Instance.CompletedQuiz();
+		});
+		Assert.StartsWith("Goa - Gamble time", TextOf("SpeechText"));
+		Do("wait 4", "tap ThreeCardFind", "wait 6");
+		Assert.Equal(9, Application.loadedLevel);
+		Assert.True(Shown("Chip10") && Shown("Chip50") && Shown("Chip100"));
+		Assert.Equal("Place Bets: Drag chips on card", TextOf("Message"));
+
+		Do("call DropGameObj.OnDrop Chip100");
+		Assert.Equal(1400, GoldManager.Instance.GetCoins());
+		Assert.Equal("100", TextOf("goldValueText"));
+		Assert.Equal("Tap money card to see", TextOf("Message"));
+		Bet(Win, "Chip50");
+		Assert.Equal(1350 + 300, GoldManager.Instance.GetCoins());
+		Assert.Equal(3, ManaManager.Instance.Mana);
+		Assert.Equal("New High Score: 1", TextOf("Message"));
+
+		Bet(Lose, "Chip10");
+		Assert.Equal(1640, GoldManager.Instance.GetCoins());
+		Assert.Equal(4, ManaManager.Instance.Mana);
+		Assert.Equal("Score: 1   Best: 1", TextOf("Message"));
+		Assert.False(HelpScreenConfig.Instance.UserTraining.Bedroom);
+
+		Bet(Win, "Chip10");
+		Assert.Equal(1650, GoldManager.Instance.GetCoins());
+		Assert.Equal(2, ManaManager.Instance.Level);
+		Assert.Equal(2, ScoreManager.Instance.GetHighScore("ThreeCardFind"));
+		Do("wait 5");
+		Assert.StartsWith("You can gamble anytime later", TextOf("SpeechText"));
+		Assert.True(HelpScreenConfig.Instance.UserTraining.ThreeCardFind);
+	}
+
+	[Fact]
+	public void CardMatcherStaysLockedBelowLevelFiveAndGetsReadyAtIt()
+	{
+		ToMap(() =>
+		{
+			var help = HelpScreenConfig.Instance;
+			help.CompletedBalloonPopper();
+			help.CompletedQuiz();
+			help.CompletedThreeCardFind();
+			help.CompletedBedroom();
+		});
+		var button = Find<CardMatcherLevelButton>();
+		ManaManager.Instance.Add(5 + 6 + 8 + 9);
+		Do("wait 6");
+		Assert.Equal(4, ManaManager.Instance.Level);
+		Assert.Contains("Toast: Get more famous to unlock new game", Printed("tap CardMatcher"));
+		Assert.Equal(button.lockedPhoto, button.GetComponent<Image>().sprite);
+		Assert.False(Shown("ComingSoon"));
+
+		ManaManager.Instance.Add(1);
+		Assert.Contains("Toast: Get more famous to unlock new game", Printed("wait 1", "tap CardMatcher"));
+		Assert.Equal(button.unlockedPhoto, button.GetComponent<Image>().sprite);
+		Assert.Equal(1, button.readyToUnlock.transform.childCount);
+		Assert.Equal((int)CardMatcherLevelButton.State.READY_TO_UNLOCK, ObscuredPrefs.GetInt("CardMatcherLevelButton", 0));
+	}
+
+	[Fact]
+	public void CardMatcherAddTimeShortOfGoldOffersGoldAndAddsNoTime()
+	{
+		ToTrainedMap();
+		GoldManager.Instance.Subtract(1300);
+		Do("tap CardMatcher", "wait 21");
+		Do("tap AddTimeBoost");
+		Assert.Contains("gold", TextOf("mainText"), StringComparison.OrdinalIgnoreCase);
+		Do("tap Close", "wait 1");
+		Assert.Equal(200, GoldManager.Instance.GetCoins());
+		Assert.True(Find<CardMatcherBoost>().addTimeButton.interactable);
+		Do("wait 58");
+		Assert.Null(TextOf("netScore"));
+		Do("wait 10");
+		Assert.Equal("0", TextOf("netScore"));
+	}
+
+	[Fact]
+	public void ThreeCardFindShowsChipsByBalanceAndOffersGoldWhenShort()
+	{
+		ToTrainedMap();
+		GoldManager.Instance.Subtract(1440);
+		Do("tap ThreeCardFind", "wait 6");
+		Assert.True(Shown("Chip10") && Shown("Chip50"));
+		Assert.False(Shown("Chip100"));
+		Do("call DropGameObj.OnDrop Chip50", "call DropGameObj.OnDrop Chip50");
+		Assert.Equal("Not enough gold", TextOf("titleText"));
+		Assert.Equal(10, GoldManager.Instance.GetCoins());
+		Assert.Equal("50", TextOf("goldValueText"));
+	}
+
+	[Fact]
+	public void ThreeCardFindOddsFallWithTheStakeAndTheBestIsKept()
+	{
+		ToTrainedMap();
+		GoldManager.Instance.Subtract(1300);
+		Do("tap ThreeCardFind", "wait 2");
+		// The same roll wins a 5% stake (a chance of 60% or more) and loses all in (under 44%).
+		Func<double, bool> roll = r => r > 0.46 && r < 0.58;
+		Bet(roll, "Chip10");
+		Assert.Equal(210, GoldManager.Instance.GetCoins());
+		Bet(roll, "Chip100", "Chip100", "Chip10");
+		Assert.Equal(0, GoldManager.Instance.GetCoins());
+		Assert.Equal(3 + 1, ManaManager.Instance.Mana);
+
+		Engine.Pause(true);
+		Restart();
+		Assert.Equal(1, ScoreManager.Instance.GetHighScore("ThreeCardFind"));
+	}
+}

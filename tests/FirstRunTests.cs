@@ -1,0 +1,218 @@
+using System;
+using System.IO;
+using Parse;
+using UnityEngine;
+using Xunit;
+
+public class FirstRunTests : GameTest
+{
+	void GuestLogin()
+	{
+		Do("call Loader.GuestLoginClicked", "wait 2");
+	}
+
+	void FacebookPlayer()
+	{
+		string file = Path.Combine(DataDir, "facebook.json");
+		File.WriteAllText(file, "{\"id\":\"100\",\"name\":\"Asha\",\"friends\":[],\"invitable\":[],\"requests\":[]}");
+		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", file);
+	}
+
+	// The cloud's team ranking, as the stats job leaves it: Aamir first, then Shahrukh, then Salman.
+	static void SeedRanking()
+	{
+		int rank = 1;
+		foreach (Celebrity celeb in new[] { Celebrity.AAMIR, Celebrity.SHAHRUKH, Celebrity.SALMAN })
+			new ParseRanking { Celebrity = (int)celeb, Rank = rank, Fans = 100 * rank, Fame = 1000 * rank++ }.SaveAsync().Wait();
+	}
+
+	// A returning player with a team and a host, the tutorial done and the Facebook prompt declined, on the map.
+	void ToMap()
+	{
+		Start();
+		GuestLogin();
+		AppData.Instance.SetMyCelebrity(Celebrity.SALMAN);
+		AppData.Instance.SetMyHost(Host.KATRINA);
+		HelpScreenConfig.Instance.SetTrainingComplete(true);
+		LoginManager.Instance.FbPromptRejected();
+		Restart();
+		GuestLogin();
+		Assert.Equal(3, Application.loadedLevel);
+		Do("wait 11");
+		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void GuestGoesOnToTheSceneTheSavedChoicesCallFor()
+	{
+		Start();
+		GuestLogin();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Contains("\"gold\": 1500", File.ReadAllText(ParseLocalServer.FilePath));
+		Do("tap Salman", "wait 1");
+		Assert.Equal(2, Application.loadedLevel);
+
+		// Team chosen, no host: straight to the host pick.
+		Restart();
+		GuestLogin();
+		Assert.Equal(2, Application.loadedLevel);
+		Do("wait 4", "tap Katrina", "tap ConfirmHost");
+
+		Restart();
+		GuestLogin();
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(Host.KATRINA, AppData.Instance.MyHost);
+	}
+
+	[Fact]
+	public void FacebookLoginPutsNameAndIdOnTheParseUser()
+	{
+		FacebookPlayer();
+		Start();
+		Do("tap FacebookLogin", "wait 2");
+		Assert.Equal(1, Application.loadedLevel);
+		var user = (WelrinorUser)ParseUser.CurrentUser;
+		Assert.True(ParseFacebookUtils.IsLinked(user));
+		Assert.Equal("100", user.FacebookId);
+		Assert.Equal("Asha", user.Name);
+		Assert.Contains("\"facebookId\": \"100\"", File.ReadAllText(ParseLocalServer.FilePath));
+	}
+
+	[Fact]
+	public void GuestLinksFacebookLaterAndKeepsTheAccount()
+	{
+		ToMap();
+		string id = ParseUser.CurrentUser.ObjectId;
+		Do("tap Settings", "tap FacebookConnect", "wait 1");
+		Assert.Equal(id, ParseUser.CurrentUser.ObjectId);
+		Assert.True(ParseFacebookUtils.IsLinked(ParseUser.CurrentUser));
+		Assert.False(string.IsNullOrEmpty(((WelrinorUser)ParseUser.CurrentUser).FacebookId));
+	}
+
+	[Fact]
+	public void FacebookAlreadyOnAnotherUserReplacesTheGuest()
+	{
+		FacebookPlayer();
+		Start();
+		Do("tap FacebookLogin", "wait 2");
+		string facebookUser = ParseUser.CurrentUser.ObjectId;
+		ParseUser.LogOut();
+		Restart();
+		GuestLogin();
+		Assert.NotEqual(facebookUser, ParseUser.CurrentUser.ObjectId);
+		Do("tap Aamir", "wait 3", "call WelcomeController.SkipClicked", "wait 17", "tap Settings", "tap FacebookConnect", "wait 2");
+		Assert.Equal(facebookUser, ParseUser.CurrentUser.ObjectId);
+	}
+
+	[Fact]
+	public void TeamPickShowsTheRankingAndStoresThePick()
+	{
+		Start();
+		GuestLogin();
+		// Nothing cached and nothing on the cloud: the placeholder ranks.
+		Assert.Equal("SALLU", TextOf("clanNameText"));
+		Assert.Equal("8,943", TextOf("fanText"));
+
+		SeedRanking();
+		Restart();
+		GuestLogin();
+		Assert.Equal("ACE", TextOf("clanNameText"));
+		Assert.Equal("100", TextOf("fanText"));
+		Do("tap Clan1Select", "wait 1");
+		Assert.Equal(2, Application.loadedLevel);
+		Restart();
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+	}
+
+	[Fact]
+	public void ChangingTeamCostsDiamondsAndTooFewOpensTheOffer()
+	{
+		SeedRanking();
+		ToMap();
+		Do("tap Clan", "tap Clan1Select");
+		Assert.Contains("using 1 Diamond", TextOf("mainText"));
+		Do("tap Yes", "wait 1");
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+		Assert.Equal(4, DiamondManager.Instance.GetCoins());
+
+		DiamondManager.Instance.Subtract(4);
+		Do("tap Clan", "tap Clan3Select", "tap Yes", "wait 1");
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+		Assert.Equal(0, DiamondManager.Instance.GetCoins());
+		Assert.Contains(TextOf("titleText"), new[] { "Ship", "Diamond" });
+	}
+
+	[Fact]
+	public void WelcomeTourPicksTheHostAndDrivesOnToTheIntro()
+	{
+		Start();
+		GuestLogin();
+		Do("tap Shahrukh", "wait 1");
+		Assert.Equal(2, Application.loadedLevel);
+		Do("wait 30");
+		Assert.Equal("Meet my friends - Deepu, Beboo and BabyDoll. Whom do you like?", TextOf("SpeechText"));
+		Do("tap Deepika", "tap ConfirmHost");
+		Assert.Equal(Host.DEEPIKA, AppData.Instance.MyHost);
+		Assert.Contains((int)Host.DEEPIKA, InventoryManager.Instance.unlockedHost);
+		Do("wait 20");
+		Assert.Equal("Anytime you want to go to Bollywood, tap vehicle button on top right.", TextOf("SpeechText"));
+		Do("tap Home", "wait 5");
+		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void SkippingTheWelcomeSetsTheDefaultHost()
+	{
+		Start();
+		GuestLogin();
+		Do("tap Aamir", "wait 3", "call WelcomeController.SkipClicked", "wait 5");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+		Assert.Equal(Host.KAREENA, AppData.Instance.MyHost);
+		Assert.Equal(Vehicle.RED_SPORTS_CAR, AppData.Instance.MyVehicle);
+	}
+
+	[Fact]
+	public void IntroEndsInTheMapWhereTheTutorialWalksItsSteps()
+	{
+		Start();
+		GuestLogin();
+		Do("tap Salman", "wait 3", "call WelcomeController.SkipClicked", "wait 5");
+		Assert.Equal(3, Application.loadedLevel);
+		Do("wait 12");
+		Assert.Equal(4, Application.loadedLevel);
+		var trainer = Find<MenuTrainer>();
+		Assert.StartsWith("Delhi - Let's Race", TextOf("SpeechText"));
+		Assert.True(trainer.balloonPopper.IsInteractable);
+		Assert.False(trainer.quiz.IsInteractable);
+
+		// The three games are played elsewhere; then the trainer checks again.
+		Do("call HelpScreenConfig.CompletedBalloonPopper", "call MenuTrainer.Check", "wait 3");
+		Assert.StartsWith("Mumbai - Quiz time", TextOf("SpeechText"));
+		Do("call HelpScreenConfig.CompletedQuiz", "call HelpScreenConfig.CompletedThreeCardFind", "call MenuTrainer.Check", "wait 3");
+		Assert.StartsWith("Home - Bedroom Time", TextOf("SpeechText"));
+		Do("tap Bedroom", "wait 1");
+		Assert.Equal("Come later for more fame", TextOf("BedroomText"));
+		Do("tap Home", "wait 5");
+		Assert.Equal(4, Application.loadedLevel);
+		Do("wait 3");
+		Assert.StartsWith("Here is my gift for you", TextOf("SpeechText"));
+		Do("tap PinkGift", "wait 6");
+		Assert.True(HelpScreenConfig.Instance.UserTraining.LocalGift);
+		Assert.StartsWith("How should I call you?", TextOf("SpeechText"));
+	}
+
+	[Fact]
+	public void MapButtonsDriveTheCarAndOpenTheGames()
+	{
+		ToMap();
+		Do("tap ThreeCardFind", "wait 1");
+		Assert.Equal(4, Application.loadedLevel);
+		Do("wait 4");
+		Assert.Equal(9, Application.loadedLevel);
+		Do("tap Home", "wait 5");
+		Assert.Equal(4, Application.loadedLevel);
+		Do("call MenuController.Quiz", "wait 1");
+		Assert.Equal(7, Application.loadedLevel);
+	}
+}

@@ -1,0 +1,231 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Parse;
+using UnityEngine;
+using Welrinor;
+using Xunit;
+
+public class ServicesTests : GameTest
+{
+	// What the stand-ins print (game services, analytics, sharing, notifications) while the commands run.
+	string Printed(params string[] commands)
+	{
+		return Printed(() => Do(commands));
+	}
+
+	static string Printed(Action run)
+	{
+		TextWriter stdout = Console.Out, console = new StringWriter();
+		Console.SetOut(console);
+		try { run(); }
+		finally { Console.SetOut(stdout); }
+		return console.ToString();
+	}
+
+	// A new guest picks Salman's team, skips the welcome and drives through the intro to the map.
+	string ToMap()
+	{
+		Start();
+		return Printed("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 18");
+	}
+
+	static JObject Stored(string className)
+	{
+		return (JObject)JObject.Parse(File.ReadAllText(ParseLocalServer.FilePath))["classes"][className];
+	}
+
+	[Fact]
+	public void LeaderboardButtonConnectsFirstAndTheRankComesFromTheKeptScores()
+	{
+		Start();
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		string first = Printed("tap Clan1Leaderboard");
+		Assert.Contains("Game services: connected", first);
+		Assert.DoesNotContain("show leaderboard", first);
+		Assert.Contains("show leaderboard SalmanMana", Printed("tap Clan1Leaderboard"));
+
+		HelpScreenConfig.Instance.SetTrainingComplete(true);
+		string map = Printed("tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 18");
+		Do("wait 5", "tap No", "tap Profile", "wait 1");
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.Contains("Game services: score " + ManaManager.Instance.Level + " to SalmanMana", map);
+		Assert.Equal("1", TextOf("rankText"));
+		Assert.Contains("Game services: show achievements", Printed("tap CloseProfile", "tap Settings", "tap Achievements"));
+	}
+
+	[Fact]
+	public void SettingsSwitchSoundNotificationsAndEffectsAndAreKept()
+	{
+		ToMap();
+		AudioManager audio = AudioManager.Instance;
+		AudioSource fx = audio.fxAudio.GetComponent<AudioSource>();
+		Do("key Escape", "tap Close", "wait 1");
+		Assert.Same(audio.popupClose, fx.LastClip);
+		Do("tap Settings", "tap Sound", "tap Notification", "tap Animation", "tap CloseSettings", "wait 1", "key Escape");
+		Assert.Equal("Do you want to exit?", TextOf("mainText"));
+		Assert.Same(audio.popupClose, fx.LastClip);
+		Assert.Equal(0f, AudioListener.volume);
+
+		Assert.DoesNotContain("Notification in", Printed(Restart));
+		Assert.Null(Find<EnvironmentEffects>());
+		Assert.False(WelrinorPlayerPrefs.GetBool("Setting.soundOn", true));
+	}
+
+	[Fact]
+	public void ShareSendsTheScreenshotWithItsTextToEachChosenTarget()
+	{
+		Start();
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		HelpScreenConfig.Instance.CompletedBalloonPopper();
+		Do("tap Home", "wait 5", "tap Quiz", "wait 15");
+		string question = TextOf("questionText");
+		string asked = Printed("tap AskFriend", "wait 1", "tap FacebookTarget", "tap TwitterTarget", "tap Post", "wait 1");
+		SharePhotoUI share = SharePhotoUI.Instance;
+		Assert.Contains("FB: post image: " + question, asked);
+		Assert.Contains("Twitter: post " + question + " with image", asked);
+		Assert.Contains("Camera: image saved to gallery", asked);
+		Assert.All(new[] { share.fbResult, share.twitterResult, share.saveResult }, r => Assert.Equal(YesNoImage.YesNoValue.YES, r.value));
+		// Done targets are not posted again; the share sheet takes the text.
+		Assert.DoesNotContain("post", Printed("tap Post", "wait 1"));
+		Assert.Contains("Share: Bollywood Games: " + question, Printed("tap ShareMore"));
+
+		Do("tap CloseShare", "wait 1", "tap Exit", "wait 6");
+		string over = Printed("tap Share", "wait 1", "tap GalleryTarget", "tap Post", "wait 1");
+		Assert.Contains("Screenshot taken", over);
+		Assert.Contains("FB: post image: ", over);
+		Assert.DoesNotContain("gallery", over);
+		Assert.Equal(YesNoImage.YesNoValue.NONE, share.saveResult.value);
+	}
+
+	[Fact]
+	public void BestScoreIsSentAndKeptAcrossARestart()
+	{
+		ToMap();
+		Do("tap BalloonPopper", "wait 3", "tap HelpScreen");
+		Balloon hero = null;
+		for (int i = 0; i < 60 && hero == null; i++, Do("wait 0.5"))
+			hero = Engine.SceneObjects.Select(go => go.GetComponent<Balloon>()).FirstOrDefault(b => b != null && b.myType == Balloon.BalloonType.SALMAN && b.gameObject.activeInHierarchy);
+		hero.name = "Hero";
+		string over = Printed("call UpperWall.OnCollisionEnter2D Hero", "tap Exit", "wait 5");
+		Assert.Contains("Game services: score 3 to BalloonPopper", over);
+		Assert.Equal("3", TextOf("bestScore"));
+
+		Engine.Pause(true);
+		Restart();
+		Assert.Contains("\"BalloonPopper\":3", PlayerPrefs.GetString("leaderboard"));
+	}
+
+	[Fact]
+	public void ComeBackNotificationsNameTheHeroAndHostAndPushRegistersTheTeam()
+	{
+		ToMap();
+		string start = Printed(Restart);
+		Assert.Contains("OneSignal: init app", start);
+		foreach (int hours in new[] { 24, 48, 70, 120, 240 })
+			Assert.Contains("Notification in " + hours * 3600 + " s: ", start);
+		var pending = AndroidNotificationManager.instance.LoadPendingNotifications(true);
+		Assert.Equal(5, pending.Count);
+		// Every template names the hero (Sallu, Chulbul Dabbang Pandey) or the host (Beboo) or Kat.
+		Assert.All(pending, n => Assert.Matches("Sallu|Chulbul|Beboo|Kat", n.title + n.message));
+
+		JObject installation = (JObject)Stored("_Installation").Properties().Single().Value;
+		Assert.Equal("standin-device-id", (string)installation["deviceToken"]);
+		Assert.Equal(new[] { "SALMAN" }, installation["channels"].Select(c => (string)c));
+		Assert.NotNull(installation["ACL"][ParseUser.CurrentUser.ObjectId]);
+	}
+
+	[Fact]
+	public void BackKeyAsksToExitMoreOpensTheStoreYesQuits()
+	{
+		ToMap();
+		Do("tap Settings", "key Escape", "wait 1");
+		Assert.Null(TextOf("mainText"));
+		Do("tap CloseSettings", "wait 1", "key Escape");
+		Assert.Equal("Do you want to exit?", TextOf("mainText"));
+		Assert.Contains("OpenURL: market://search?q=pub:gamestudio.example", Printed("call WelrinorDialogUI.ButtonClicked More", "wait 1"));
+		Assert.False(Engine.HasQuit);
+		Do("key Escape", "call WelrinorDialogUI.ButtonClicked Yes");
+		Assert.True(Engine.HasQuit);
+	}
+
+	[Fact]
+	public void RatingAsksTheStoreAndPaysDiamondsOnlyAfterALongEnoughVisit()
+	{
+		ToMap();
+		Do("tap Settings");
+		Assert.Equal("5", TextOf("RateDiamonds"));
+		int diamonds = DiamondManager.Instance.GetCoins();
+		string rate = Printed("tap RateUs");
+		Assert.Contains("GA: event Button/Rate Me label= value=5", rate);
+		Assert.Contains("UniRate: open the store's rating page", rate);
+		Assert.Contains("Please give a good review", Printed("call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"));
+		Assert.Equal(diamonds, DiamondManager.Instance.GetCoins());
+
+		int delay = ConfigDownloader.Config.Setting.RATE_ME_DELAY;
+		ConfigDownloader.Config.Setting.RATE_ME_DELAY = 0;
+		try { Do("tap RateUs", "call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"); }
+		finally { ConfigDownloader.Config.Setting.RATE_ME_DELAY = delay; }
+		Assert.Equal(diamonds + 5, DiamondManager.Instance.GetCoins());
+		Assert.Null(Find<RateCoinsButton>());
+	}
+
+	[Fact]
+	public void SessionCountAndPlayTimeAreKeptAcrossRestartsAndHitsAreSent()
+	{
+		string map = ToMap();
+		Assert.Contains("GA: event Button/GuestLogin", map);
+		Assert.Contains("cd11=0", map);
+		Assert.Contains("GA: appview screen=MainCanvas", map);
+		// Back within five minutes is the same session; the time still counts.
+		Engine.Pause(true);
+		Engine.Pause(false);
+		Do("wait 30");
+		float played = Time.time;
+		Do("quit");
+		Restart();
+		Assert.Contains("cd11=1", Printed("call Loader.GuestLoginClicked", "wait 2"));
+		Assert.Equal(played / 60, PlayerPrefs.GetFloat("LocalAnalytics.TotalPlayTime"), 2);
+	}
+
+	[Fact]
+	public async System.Threading.Tasks.Task AdminToolsRankThePlayersAndTheTeams()
+	{
+		// Players: (team, level, mana); the teams' rows name their former top fans.
+		var players = new[] { (Celebrity.AAMIR, 5, 30), (Celebrity.SALMAN, 9, 10), (Celebrity.SHAHRUKH, 9, 50), (Celebrity.SALMAN, 3, 0) }
+			.Select(p => new WelrinorUser { Name = p.Item1 + "", Celebrity = (int)p.Item1, Level = p.Item2, Mana = p.Item3, UserFromCloudData = new UserFromCloudData() }).ToArray();
+		await ParseObject.SaveAllAsync(players);
+		var teams = new[] { players[0], players[3], players[2] }.Select(fan => new ParseRanking { Celebrity = fan.Celebrity, TopFan = fan, Rank = 1 }).ToArray();
+		await ParseObject.SaveAllAsync(teams);
+
+		// Each tool's scene is a run of its own: what it leaves subscribed or set must not reach the other tests.
+		try
+		{
+			Engine.LoadScene(Engine.SceneIndex("UpdateStats"));
+			Do("wait 5");
+		}
+		finally
+		{
+			WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.Dbg);
+		}
+		var ranks = Stored("UserFromCloudData");
+		Assert.Equal(new[] { 3, 2, 1, 4 }, players.Select(p => (int)ranks[p.UserFromCloudData.ObjectId]["rank"]));
+		// Score = fans + fame / 2: Aamir 1 + 2.5, Salman 2 + 6, Shahrukh 1 + 4.5; fans and fame are then doubled.
+		var rows = Stored("ParseRanking");
+		Assert.Equal(new[] { "3 2 10 " + players[0].ObjectId, "1 4 24 " + players[1].ObjectId, "2 2 18 " + players[2].ObjectId },
+			teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["topFan"]["objectId"]));
+
+		try
+		{
+			Engine.LoadScene(Engine.SceneIndex("UpdateRanking"));
+			Do("wait 3");
+		}
+		finally
+		{
+			ParseLoginManager.ParseLoginCompleted = delegate { };
+		}
+		rows = Stored("ParseRanking");
+		Assert.Equal(new[] { "2 10 100 11", "1 20 200 22", "3 300 3000 330" }, teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["days"]));
+	}
+}

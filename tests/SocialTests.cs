@@ -1,0 +1,264 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Parse;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SocialTests : GameTest
+{
+	const string Gold = "652499051549276", Diamond = "771103246291987";
+	const string Ravi = "{\"id\":\"200\",\"name\":\"Ravi\",\"friends\":[{\"id\":\"100\",\"name\":\"Asha\"}]}";
+	// Asha: two friends; Ravi sent gold twice, Zoya sent diamonds and asks for gold.
+	const string Asha = "{\"id\":\"100\",\"name\":\"Asha\",\"friends\":[{\"id\":\"200\",\"name\":\"Ravi\"},{\"id\":\"300\",\"name\":\"Zoya\"}],"
+		+ "\"invitable\":[{\"id\":\"tok1\",\"name\":\"Mira\"}],\"requests\":["
+		+ "{\"id\":\"r1\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Gold + "\"}},"
+		+ "{\"id\":\"r2\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Gold + "\"}},"
+		+ "{\"id\":\"r3\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Diamond + "\"}},"
+		+ "{\"id\":\"r4\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"AskFor\",\"object\":{\"id\":\"" + Gold + "\"}}]}";
+
+	void Facebook(string player)
+	{
+		string file = Path.Combine(DataDir, "facebook.json");
+		File.WriteAllText(file, player);
+		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", file);
+	}
+
+	// A player of team Salman with host Deepika, past the tutorial, back on the map; with a Facebook player, the map's
+	// Facebook prompt is answered yes.
+	void ToMap(string facebook = null)
+	{
+		if (facebook != null)
+			Facebook(facebook);
+		Restart();
+		Do("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 40", "tap Deepika", "tap ConfirmHost", "wait 20", "tap Home", "wait 15",
+			"call HelpScreenConfig.SetTrainingComplete true");
+		Restart();
+		Login();
+		Do(facebook != null ? "tap Yes" : "tap No", "wait 3");
+	}
+
+	void Login()
+	{
+		Do("call Loader.GuestLoginClicked", "wait 16");
+		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	static int Count(string name) { return int.Parse(TextOf(name), NumberStyles.AllowThousands, CultureInfo.InvariantCulture); }
+
+	static string[] Texts(string name, string under = null)
+	{
+		return Engine.SceneObjects.Where(go => go.name == name && go.activeInHierarchy && (under == null || go.transform.parent.name == under))
+			.Select(go => go.GetComponent<Text>().text).ToArray();
+	}
+
+	static string[] Texts(string name, GameObject under) { return under.GetComponentsInChildren<Text>().Where(t => t.name == name).Select(t => t.text).ToArray(); }
+
+	static GameObject Object(string name) { return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy); }
+
+	static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
+
+	static JObject Server() { return JObject.Parse(File.ReadAllText(ParseLocalServer.FilePath)); }
+
+	static void EditServer(Action<JObject> edit)
+	{
+		JObject server = Server();
+		edit(server);
+		File.WriteAllText(ParseLocalServer.FilePath, server.ToString());
+	}
+
+	static JObject Stored(JObject server, string className, string id) { return (JObject)server["classes"][className][id]; }
+
+	static string Printed(Action act)
+	{
+		TextWriter old = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try { act(); }
+		finally { Console.SetOut(old); }
+		return printed.ToString();
+	}
+
+	[Fact]
+	public void TimedGiftShowsWhenDuePaysAndStartsAgain()
+	{
+		ToMap();
+		Assert.False(Shown("PinkGift"));
+		Do("wait 90");
+		Assert.Equal("Ready", TextOf("GiftTime"));
+		int gold = Count("GoldCount"), diamonds = Count("DiamondCount");
+		Do("tap PinkGift", "wait 8");
+		// Gold 50, 100 or 200 at 95 %, else 2 or 3 diamonds.
+		Assert.Contains((Count("GoldCount") - gold, Count("DiamondCount") - diamonds), new[] { (50, 0), (100, 0), (200, 0), (0, 2), (0, 3) });
+		Assert.StartsWith("04:", TextOf("GiftTime"));
+	}
+
+	[Fact]
+	public void LevelUpThanksGivesDiamondsOncePerMilestone()
+	{
+		ToMap();
+		Assert.False(Shown("RedGift"));
+		Do("call ManaManager.Add 6", "wait 3");
+		Assert.Equal("3", TextOf("levelValue"));
+		Restart();
+		Login();
+		Do("wait 5");
+		Assert.True(Shown("RedGift"));
+		int diamonds = Count("DiamondCount");
+		Do("tap RedGift", "wait 8");
+		Assert.Contains(Count("DiamondCount") - diamonds, new[] { 5, 7 });
+		Restart();
+		Login();
+		Do("wait 5");
+		Assert.False(Shown("RedGift"));
+	}
+
+	[Fact]
+	public void FacebookGiftsAreListedOnceCreditedAnsweredAndKeptTenHours()
+	{
+		// From level 1 a send-all or ask-all names the friends itself.
+		File.WriteAllText(ParseLocalServer.FilePath, "{\"config\":{\"fbAutoSelect\":1}}");
+		ToMap(Asha);
+		Do("tap FbGift");
+		Assert.Equal(new[] { "Ravi", "Zoya", "Zoya" }, Texts("PlayerName"));
+		int gold = Count("GoldCount"), diamonds = Count("DiamondCount");
+		Do("tap AcceptAll", "wait 8");
+		Assert.Equal((gold + 100, diamonds + 1), (Count("GoldCount"), Count("DiamondCount")));
+		Assert.Equal(new[] { "Zoya" }, Texts("PlayerName"));
+		Do("tap Action", "tap GiveAll", "tap AskAllDiamond", "wait 1");
+		var sent = SPFacebook.instance.StandInSentRequests;
+		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.Object.Id == Gold && r.To.SequenceEqual(new[] { "300" }));
+		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.To.Length > 1 && r.To.Contains("200") && r.To.Contains("300"));
+		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.AskFor && r.Object.Id == Diamond && r.To.Contains("200"));
+
+		// The same requests come again after a restart: within 10 hours none is listed.
+		Do("quit");
+		Restart();
+		Login();
+		Do("tap Yes", "wait 3", "tap FbGift");
+		Assert.Empty(Texts("PlayerName"));
+	}
+
+	[Fact]
+	public void ProfileShowsThePlayerAndFriendsWhoPlay()
+	{
+		// Ravi plays on his phone first: his Parse user carries his Facebook id.
+		Facebook(Ravi);
+		Start();
+		Do("call Loader.FbClicked", "wait 3");
+		ParseUser.LogOut();
+		ToMap(Asha);
+		Do("tap Profile", "wait 1");
+		GameObject player = Object("PlayerProfile");
+		Assert.Equal(new[] { "Asha" }, Texts("playerNameText", player));
+		Assert.Equal(new[] { "1", "CHULBUL DABBANG PANDEY", "2", "Rookie", "1,500", "5" },
+			new[] { "rankText", "clanText", "levelText", "playerBadgeText", "goldText", "diamondText" }.Select(n => Texts(n, player).Single()));
+		Assert.Equal(new[] { "Ravi", "...", "..." }, Texts("playerNameText", "FriendIcon(Clone)"));
+
+		// Ravi's new-friend gift once; an empty slot's gift invites.
+		Do("tap FriendGift", "wait 5");
+		Assert.Equal(8, Count("DiamondCount"));
+		Do("tap CloseProfile", "tap Profile", "tap FriendGift");
+		Assert.Equal(8, Count("DiamondCount"));
+		Assert.Contains(SPFacebook.instance.StandInSentRequests, r => r.ActionType == FBAppRequestActionType.None);
+
+		// Ravi's profile: ask him for gold, poke him.
+		Do("tap FriendIcon(Clone)");
+		Assert.Equal("Ravi", Texts("playerNameText", Object("FriendProfile")).Single());
+		Assert.Contains("FB: post to 200", Printed(() => Do("tap AskGold", "tap Poke")));
+		Assert.Contains(SPFacebook.instance.StandInSentRequests, r => r.ActionType == FBAppRequestActionType.AskFor && r.To.SequenceEqual(new[] { "200" }));
+	}
+
+	[Fact]
+	public async Task TeamRankingIsDownloadedCachedAndShownInRankOrder()
+	{
+		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi" };
+		await fan.SignUpAsync();
+		ParseUser.LogOut();
+		int rank = 0;
+		foreach (Celebrity celebrity in new[] { Celebrity.SHAHRUKH, Celebrity.AAMIR, Celebrity.SALMAN })
+			await new ParseRanking { Celebrity = (int)celebrity, Rank = ++rank, Fans = 100 * (4 - rank), Fame = 1000 * (4 - rank), Days = 9, TopFan = rank == 1 ? fan : null }.SaveAsync();
+		Start();
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		Action shown = () =>
+		{
+			Assert.Equal(new[] { "KING", "ACE", "SALLU" }, new[] { "Clan1", "Clan2", "Clan3" }.Select(c => Texts("clanNameText", Object(c)).Single()));
+			Assert.Equal(new[] { "1", "300", "3,000", "Ravi" }, new[] { "rankText", "fanText", "fameText", "TopFanName" }.Select(n => Texts(n, Object("Clan1")).Single()));
+		};
+		shown();
+
+		// The server has no ranking now: the cached one shows.
+		EditServer(s => ((JObject)s["classes"]).Remove("ParseRanking"));
+		Restart();
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		shown();
+	}
+
+	[Fact]
+	public void CloudSaveKeepsTheUserAndAnAdminOverrideComesBack()
+	{
+		ToMap();
+		Do("tap Gold", "tap Gold100", "wait 90");
+		string id = ParseUser.CurrentUser.ObjectId;
+		JObject user = Stored(Server(), "_User", id);
+		Assert.Equal((1600, 4, (int)Celebrity.SALMAN, (int)Host.DEEPIKA, 2),
+			((int)user["gold"], (int)user["diamond"], (int)user["celebrity"], (int)user["host"], (int)user["level"]));
+
+		EditServer(s =>
+		{
+			Stored(s, "_User", id)["gold"] = 5000;
+			Stored(s, "UserFromCloudData", (string)Stored(s, "_User", id)["userFromCloudData"]["objectId"])["overrideClientData"] = true;
+		});
+		Restart();
+		Login();
+		Assert.Equal(5000, Count("GoldCount"));
+		Assert.False((bool)Stored(Server(), "UserFromCloudData", (string)user["userFromCloudData"]["objectId"])["overrideClientData"]);
+	}
+
+	[Fact]
+	public void NewerCloudCopyComesBackAndALocalLevelFarAboveIsReverted()
+	{
+		ToMap();
+		string id = ParseUser.CurrentUser.ObjectId;
+		// Another device saved later.
+		EditServer(s => { Stored(s, "_User", id)["diamond"] = 40; Stored(s, "_User", id)["updatedAt"] = DateTime.UtcNow.AddMinutes(1).ToString("o"); });
+		Restart();
+		Login();
+		Assert.Equal(40, Count("DiamondCount"));
+
+		// 21 levels above the cloud's 2: reverted.
+		Do("call ManaManager.Add 100000", "wait 3");
+		Assert.True(Count("levelValue") > 23);
+		Restart();
+		Assert.Contains("Reverting to last saved state.", Printed(Login));
+		Assert.Equal("2", TextOf("levelValue"));
+	}
+
+	[Fact]
+	public void AdminMessageAnnouncementAndMessageShowOnceEach()
+	{
+		ToMap();
+		string id = ParseUser.CurrentUser.ObjectId;
+		EditServer(s =>
+		{
+			s["config"] = JObject.Parse("{\"announcement\":\"Diwali week!\",\"message\":\"Double gold today\"}");
+			Stored(s, "UserFromCloudData", (string)Stored(s, "_User", id)["userFromCloudData"]["objectId"])["adminMessage"] = "Sorry for the outage";
+		});
+		Restart();
+		string printed = Printed(Login);
+		Assert.Contains("Admin Message: Sorry for the outage", printed);
+		Assert.Contains("Double gold today", printed);
+		Assert.Equal("Diwali week!", TextOf("mainText"));
+		Do("tap Close");
+
+		Restart();
+		printed = Printed(Login);
+		Assert.DoesNotContain("Sorry for the outage", printed);
+		Assert.DoesNotContain("Double gold today", printed);
+		Assert.Null(TextOf("mainText"));
+	}
+}
