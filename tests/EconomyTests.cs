@@ -192,8 +192,8 @@ public class EconomyTests : GameTest
 			Assert.Contains("purchase meltalia.gold.chest paid", Printed("tap goldchest", "wait 3"));
 		}
 		finally { UM_InAppPurchaseManager.StandInAnswerPaid = false; }
-		Assert.All(Purchases(), p => Assert.Equal(BillingManager.Ids.GOLD_CHEST + " " + ParsePurchase.VERIFY.INVALID, p.ProductId + " " + p.Verify));
-		Assert.NotEmpty(Purchases());
+		ParsePurchase purchase = Assert.Single(Purchases());
+		Assert.Equal(BillingManager.Ids.GOLD_CHEST + " " + ParsePurchase.VERIFY.INVALID, purchase.ProductId + " " + purchase.Verify);
 		Assert.Equal(1500, Gold);
 	}
 
@@ -230,8 +230,7 @@ public class EconomyTests : GameTest
 			Do("call BillingManager.Purchase " + BillingManager.Ids.REMOVE_ADS);
 		}
 		finally { UM_InAppPurchaseManager.StandInAnswerPaid = false; }
-		Assert.NotEmpty(Purchases());
-		Assert.All(Purchases(), p => Assert.Equal(ParsePurchase.VERIFY.INVALID, p.Verify));
+		Assert.Equal(ParsePurchase.VERIFY.INVALID, Assert.Single(Purchases()).Verify);
 		Assert.False(AdvManager.Instance.IsPremiumUser());
 		// Over 10 s into the session when the map decides; the draws make the ad the popup.
 		Do("call Loader.GuestLoginClicked", "wait 4", "tap Home");

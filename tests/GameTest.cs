@@ -19,8 +19,7 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", null);
-		Engine.Reset();
-		Parse.ParseLocalServer.Reset();
+		NewProcess();
 		SceneTable.Install();
 		Commands = new Commands(Output);
 	}
@@ -35,9 +34,17 @@ public abstract class GameTest : IDisposable
 	/// <summary>Ends the run and starts again on the same saved data.</summary>
 	protected void Restart()
 	{
+		NewProcess();
+		Start();
+	}
+
+	static void NewProcess()
+	{
 		Engine.Reset();
 		Parse.ParseLocalServer.Reset();
-		Start();
+		// Static events outlive Engine.Reset; a new process would start without the last run's handlers.
+		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction = delegate {};
+		UM_InAppPurchaseManager.OnBillingConnectFinishedAction = delegate {};
 	}
 
 	protected void Do(params string[] lines)
