@@ -392,7 +392,8 @@ public static class SceneTable
 		FriendProfile();
 		SelectClan(false);
 		var mana = Add<ManaCanvasUI>("ManaCanvas", null);
-		mana.panel = Obj("ManaPanel", mana.gameObject);
+		// The screen is its own panel: it fills its objectives each time it is switched on.
+		mana.panel = mana.gameObject;
 		mana.gridParent = Obj("Objectives", mana.panel).transform;
 		Btn<Button>("CloseMana", mana.panel, mana.Hide);
 	}

@@ -30,16 +30,6 @@ public class CardGamesTests : GameTest
 		});
 	}
 
-	// What the stand-ins print (toasts) while the commands run.
-	string Printed(params string[] commands)
-	{
-		TextWriter stdout = Console.Out, console = new StringWriter();
-		Console.SetOut(console);
-		try { Do(commands); }
-		finally { Console.SetOut(stdout); }
-		return console.ToString();
-	}
-
 	static Button[] Cards()
 	{
 		return Find<CardMatcherGameManager>().cardParent.GetComponentsInChildren<Button>();

@@ -30,16 +30,6 @@ public class EconomyTests : GameTest
 	static float Scale(string name) { return Engine.SceneObjects.First(go => go.name == name).transform.localScale.x; }
 	static ParsePurchase[] Purchases() { return new ParseQuery<ParsePurchase>().FindAsync().Result.ToArray(); }
 
-	// What the stand-ins print (ads, toasts, billing) while the commands run.
-	string Printed(params string[] commands)
-	{
-		TextWriter stdout = Console.Out, console = new StringWriter();
-		Console.SetOut(console);
-		try { Do(commands); }
-		finally { Console.SetOut(stdout); }
-		return console.ToString();
-	}
-
 	// Steps through the store's items until the one described shows.
 	void Pick(string next, string description)
 	{

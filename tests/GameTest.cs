@@ -54,6 +54,21 @@ public abstract class GameTest : IDisposable
 		Assert.DoesNotContain("error:", Output.ToString());
 	}
 
+	/// <summary>What the game and the stand-ins print (toasts, ads, billing, services) while the commands run.</summary>
+	protected string Printed(params string[] commands)
+	{
+		return Printed(() => Do(commands));
+	}
+
+	protected static string Printed(Action run)
+	{
+		TextWriter stdout = Console.Out, console = new StringWriter();
+		Console.SetOut(console);
+		try { run(); }
+		finally { Console.SetOut(stdout); }
+		return console.ToString();
+	}
+
 	protected static T Find<T>() where T : Component
 	{
 		return Engine.SceneObjects.SelectMany(go => go.GetComponents<T>()).FirstOrDefault(c => c.gameObject.activeInHierarchy);

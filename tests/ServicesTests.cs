@@ -9,21 +9,6 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-	// What the stand-ins print (game services, analytics, sharing, notifications) while the commands run.
-	string Printed(params string[] commands)
-	{
-		return Printed(() => Do(commands));
-	}
-
-	static string Printed(Action run)
-	{
-		TextWriter stdout = Console.Out, console = new StringWriter();
-		Console.SetOut(console);
-		try { run(); }
-		finally { Console.SetOut(stdout); }
-		return console.ToString();
-	}
-
 	// A new guest picks Salman's team, skips the welcome and drives through the intro to the map.
 	string ToMap()
 	{

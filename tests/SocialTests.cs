@@ -73,16 +73,6 @@ public class SocialTests : GameTest
 
 	static JObject Stored(JObject server, string className, string id) { return (JObject)server["classes"][className][id]; }
 
-	static string Printed(Action act)
-	{
-		TextWriter old = Console.Out;
-		var printed = new StringWriter();
-		Console.SetOut(printed);
-		try { act(); }
-		finally { Console.SetOut(old); }
-		return printed.ToString();
-	}
-
 	[Fact]
 	public void TimedGiftShowsWhenDuePaysAndStartsAgain()
 	{
