@@ -114,6 +114,8 @@ public static class SceneTable
 
 	static void Loader()
 	{
+		// First, so the Parse subclasses are registered before anything reads a user.
+		Obj("ParseDataInitializer", null, typeof(ParseDataInitializer));
 		Add<AppData>("AppData", null);
 		// Stacks the screens: only the top one is active (the exit prompt asks only on the map itself).
 		Obj("BlockableCanvasManager", null, typeof(WelrinorBlockableCanvasManager));

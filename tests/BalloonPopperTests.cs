@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,15 +27,6 @@ public class BalloonPopperTests : GameTest
 		Do("tap HelpScreen", "wait 1", "tap Exit", "wait 4", "tap Replay", "wait 1");
 	}
 
-	void Until(Func<bool> done)
-	{
-		for (int i = 0; !done(); i++)
-		{
-			Assert.True(i < 200, "waited in vain");
-			Do("wait 0.25");
-		}
-	}
-
 	// A balloon of that type in play, renamed so that a contact can name it (the stand-in has no positions).
 	string Next(Type type)
 	{
@@ -50,8 +40,6 @@ public class BalloonPopperTests : GameTest
 	void ToTop(Type type) { Do("call UpperWall.OnCollisionEnter2D " + Next(type)); }
 
 	static bool Playing { get { return Find<BalloonGameController>().isGameActive; } }
-	static int Gold { get { return GoldManager.Instance.GetCoins(); } }
-	static int Diamonds { get { return DiamondManager.Instance.GetCoins(); } }
 	static int Mana { get { return Enumerable.Range(1, ManaManager.Instance.Level - 1).Sum(l => LevelMana.GetNum(l)) + ManaManager.Instance.Mana; } }
 
 	[Fact]
@@ -170,11 +158,7 @@ public class BalloonPopperTests : GameTest
 		Assert.Equal(mana + 12, Mana);
 		Assert.True(HelpScreenConfig.Instance.UserTraining.BalloonPopper);
 
-		TextWriter stdout = Console.Out, console = new StringWriter();
-		Console.SetOut(console);
-		try { Do("tap Leaderboard"); }
-		finally { Console.SetOut(stdout); }
-		Assert.Contains("show leaderboard BalloonPopper", console.ToString());
+		Assert.Contains("show leaderboard BalloonPopper", Printed("tap Leaderboard"));
 		Do("tap Replay", "wait 1");
 		Assert.NotNull(Find<PlayNowUI>());
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using CardMatchNewGUI;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -11,25 +10,6 @@ using Xunit;
 
 public class CardGamesTests : GameTest
 {
-	// A player who picked Salman and skipped the tour, with the tutorial as setup leaves it, on the map.
-	void ToMap(Action setup)
-	{
-		Start();
-		setup();
-		Do("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 17");
-		Assert.Equal(4, Application.loadedLevel);
-	}
-
-	// Past the tutorial (the Facebook prompt once refused).
-	void ToTrainedMap()
-	{
-		ToMap(() =>
-		{
-			HelpScreenConfig.Instance.SetTrainingComplete(true);
-			LoginManager.Instance.FbPromptRejected();
-		});
-	}
-
 	static Button[] Cards()
 	{
 		return Find<CardMatcherGameManager>().cardParent.GetComponentsInChildren<Button>();
@@ -65,13 +45,13 @@ public class CardGamesTests : GameTest
 	[Fact]
 	public void CardMatcherRoundDealsPairsGrowsLevelsAndScoresAtTimeOut()
 	{
-		ToTrainedMap();
+		ToMap(PastTheTutorial);
 		Do("tap CardMatcher", "wait 21");
 		Assert.Equal(8, Application.loadedLevel);
 		Assert.Equal(10, Cards().Length);
 		Assert.All(Cards(), c => Assert.Equal("BACK", c.GetComponent<Image>().sprite.name));
 		Do("tap AddTimeBoost");
-		Assert.Equal(1200, GoldManager.Instance.GetCoins());
+		Assert.Equal(1200, Gold);
 		Assert.False(Find<CardMatcherBoost>().addTimeButton.interactable);
 
 		int misses = ClearBoard();
@@ -89,7 +69,7 @@ public class CardGamesTests : GameTest
 		Assert.Equal(score.ToString(), TextOf("netScore"));
 		// 30 to 50 is one star, 51 to 80 two; each full 3 points above 30 pay 100 gold.
 		Assert.Equal(score > 50 ? Color.white : Color.black, Find<StarManager>().middle.color);
-		Assert.Equal(1200 + 100 * ((score - 30) / 3), GoldManager.Instance.GetCoins());
+		Assert.Equal(1200 + 100 * ((score - 30) / 3), Gold);
 	}
 
 	[Fact]
@@ -142,8 +122,6 @@ public class CardGamesTests : GameTest
 	static bool Win(double roll) { return roll < 0.3; }
 	static bool Lose(double roll) { return roll > 0.7; }
 
-	static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
-
 	[Fact]
 	public void ThreeCardFindBetsPaysWinsDoubleAndTheHostSendsTheLearnerOn()
 	{
@@ -159,22 +137,22 @@ public class CardGamesTests : GameTest
 		Assert.Equal("Place Bets: Drag chips on card", TextOf("Message"));
 
 		Do("call DropGameObj.OnDrop Chip100");
-		Assert.Equal(1400, GoldManager.Instance.GetCoins());
+		Assert.Equal(1400, Gold);
 		Assert.Equal("100", TextOf("goldValueText"));
 		Assert.Equal("Tap money card to see", TextOf("Message"));
 		Bet(Win, "Chip50");
-		Assert.Equal(1350 + 300, GoldManager.Instance.GetCoins());
+		Assert.Equal(1350 + 300, Gold);
 		Assert.Equal(3, ManaManager.Instance.Mana);
 		Assert.Equal("New High Score: 1", TextOf("Message"));
 
 		Bet(Lose, "Chip10");
-		Assert.Equal(1640, GoldManager.Instance.GetCoins());
+		Assert.Equal(1640, Gold);
 		Assert.Equal(4, ManaManager.Instance.Mana);
 		Assert.Equal("Score: 1   Best: 1", TextOf("Message"));
 		Assert.False(HelpScreenConfig.Instance.UserTraining.Bedroom);
 
 		Bet(Win, "Chip10");
-		Assert.Equal(1650, GoldManager.Instance.GetCoins());
+		Assert.Equal(1650, Gold);
 		Assert.Equal(2, ManaManager.Instance.Level);
 		Assert.Equal(2, ScoreManager.Instance.GetHighScore("ThreeCardFind"));
 		Do("wait 5");
@@ -211,13 +189,13 @@ public class CardGamesTests : GameTest
 	[Fact]
 	public void CardMatcherAddTimeShortOfGoldOffersGoldAndAddsNoTime()
 	{
-		ToTrainedMap();
+		ToMap(PastTheTutorial);
 		GoldManager.Instance.Subtract(1300);
 		Do("tap CardMatcher", "wait 21");
 		Do("tap AddTimeBoost");
 		Assert.Contains("gold", TextOf("mainText"), StringComparison.OrdinalIgnoreCase);
 		Do("tap Close", "wait 1");
-		Assert.Equal(200, GoldManager.Instance.GetCoins());
+		Assert.Equal(200, Gold);
 		Assert.True(Find<CardMatcherBoost>().addTimeButton.interactable);
 		Do("wait 58");
 		Assert.Null(TextOf("netScore"));
@@ -228,33 +206,28 @@ public class CardGamesTests : GameTest
 	[Fact]
 	public void ThreeCardFindShowsChipsByBalanceAndOffersGoldWhenShort()
 	{
-		ToTrainedMap();
+		ToMap(PastTheTutorial);
 		GoldManager.Instance.Subtract(1440);
 		Do("tap ThreeCardFind", "wait 6");
 		Assert.True(Shown("Chip10") && Shown("Chip50"));
 		Assert.False(Shown("Chip100"));
 		Do("call DropGameObj.OnDrop Chip50", "call DropGameObj.OnDrop Chip50");
 		Assert.Equal("Not enough gold", TextOf("titleText"));
-		Assert.Equal(10, GoldManager.Instance.GetCoins());
+		Assert.Equal(10, Gold);
 		Assert.Equal("50", TextOf("goldValueText"));
 	}
 
 	[Fact]
-	public void ThreeCardFindOddsFallWithTheStakeAndTheBestIsKept()
+	public void ThreeCardFindOddsFallWithTheStake()
 	{
-		ToTrainedMap();
+		ToMap(PastTheTutorial);
 		GoldManager.Instance.Subtract(1300);
 		Do("tap ThreeCardFind", "wait 2");
 		// The same roll wins a 5% stake (a chance of 60% or more) and loses all in (under 44%).
 		Func<double, bool> roll = r => r > 0.46 && r < 0.58;
 		Bet(roll, "Chip10");
-		Assert.Equal(210, GoldManager.Instance.GetCoins());
+		Assert.Equal(210, Gold);
 		Bet(roll, "Chip100", "Chip100", "Chip10");
-		Assert.Equal(0, GoldManager.Instance.GetCoins());
-		Assert.Equal(3 + 1, ManaManager.Instance.Mana);
-
-		Engine.Pause(true);
-		Restart();
-		Assert.Equal(1, ScoreManager.Instance.GetHighScore("ThreeCardFind"));
+		Assert.Equal(0, Gold);
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Parse;
 using UnityEngine;
@@ -8,12 +6,11 @@ using Xunit;
 
 public class EconomyTests : GameTest
 {
-	// A guest past the tutorial who declined Facebook, driven from the team pick to the map by the home button.
-	void ToMap()
+	// A guest past the tutorial who declined Facebook, driven from the team pick to the map by the home button, with no team.
+	void ToMapWithoutATeam()
 	{
 		Start();
-		HelpScreenConfig.Instance.SetTrainingComplete(true);
-		LoginManager.Instance.FbPromptRejected();
+		PastTheTutorial();
 		Drive();
 	}
 
@@ -23,9 +20,6 @@ public class EconomyTests : GameTest
 		Assert.Equal(4, Application.loadedLevel);
 	}
 
-	static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
-	static int Gold { get { return GoldManager.Instance.GetCoins(); } }
-	static int Diamonds { get { return DiamondManager.Instance.GetCoins(); } }
 	static IAPShopItem Offer(string id) { return Engine.SceneObjects.Select(go => go.GetComponent<IAPShopItem>()).First(i => i != null && i.productId == id); }
 	static float Scale(string name) { return Engine.SceneObjects.First(go => go.name == name).transform.localScale.x; }
 	static ParsePurchase[] Purchases() { return new ParseQuery<ParsePurchase>().FindAsync().Result.ToArray(); }
@@ -41,7 +35,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void BalancesStartAtDefaultsChangeShowInTheBarAndAreKept()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Assert.Equal("1500", TextOf("GoldCount"));
 		Assert.Equal("5", TextOf("DiamondCount"));
 		Do("tap Gold", "tap Gold100", "wait 1.5");
@@ -59,7 +53,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void FameFillsCarriesIntoLevelUpsMovesTheBadgeAndIsKept()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Do("tap Mana");
 		Assert.Equal("Rookie", TextOf("badge"));
 		Assert.Equal("Follower", TextOf("objective"));
@@ -87,9 +81,8 @@ public class EconomyTests : GameTest
 	public void HeadingButtonsOpenTheirScreensOrSendBackToTheMap()
 	{
 		Start();
-		HelpScreenConfig.Instance.SetTrainingComplete(true);
-		LoginManager.Instance.FbPromptRejected();
-		Do("call Loader.GuestLoginClicked", "wait 2");
+		PastTheTutorial();
+		GuestLogin();
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains("Toast: Go back to Bollywood", Printed("tap Mana"));
 		Assert.Contains("Toast: Go back to Bollywood", Printed("tap Profile"));
@@ -121,7 +114,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void StoreSellsVehiclesAndHostsForDiamondsSelectsOwnedOnesAndThemes()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Do("tap Home");
 		Pick("NextVehicle", "Kat's favourite <b>Sports Car</b>");
 		Do("tap BuyVehicle");
@@ -152,7 +145,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void TooFewDiamondsRefuseTheTradeAndOpenTheDiamondOffer()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Do("tap Gold", "tap Gold1000");
 		Assert.Equal(1500, Gold);
 		Assert.Equal(5, Diamonds);
@@ -169,7 +162,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void OffersShowPricesAndAPaidPurchaseStillNeedsAValidReceipt()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Do("tap Gold");
 		Assert.Equal("$0.99", Offer(BillingManager.Ids.GOLD_CHEST).price.text);
 		Assert.Equal("13,000", Offer(BillingManager.Ids.GOLD_CHEST).newQuantity.text);
@@ -190,7 +183,7 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void RewardedVideoPaysItsGoldAndTheMoreAppsButtonsShowAds()
 	{
-		ToMap();
+		ToMapWithoutATeam();
 		Do("tap Gold");
 		int offered = int.Parse(TextOf("coinsText"));
 		Assert.Contains("rewarded video shown", Printed("tap FreeGold", "wait 3"));
@@ -207,8 +200,7 @@ public class EconomyTests : GameTest
 	public void SessionStartInterstitialComesFromTheThirdStartAndRemoveAdsNeedsAValidReceipt()
 	{
 		Start();
-		HelpScreenConfig.Instance.SetTrainingComplete(true);
-		LoginManager.Instance.FbPromptRejected();
+		PastTheTutorial();
 		// Two sessions end (the player leaves the app).
 		Engine.Pause(true);
 		Restart();

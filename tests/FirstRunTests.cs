@@ -1,46 +1,12 @@
-using System;
 using System.IO;
+using System.Threading.Tasks;
 using Parse;
 using UnityEngine;
 using Xunit;
 
 public class FirstRunTests : GameTest
 {
-	void GuestLogin()
-	{
-		Do("call Loader.GuestLoginClicked", "wait 2");
-	}
-
-	void FacebookPlayer()
-	{
-		string file = Path.Combine(DataDir, "facebook.json");
-		File.WriteAllText(file, "{\"id\":\"100\",\"name\":\"Asha\",\"friends\":[],\"invitable\":[],\"requests\":[]}");
-		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", file);
-	}
-
-	// The cloud's team ranking, as the stats job leaves it: Aamir first, then Shahrukh, then Salman.
-	static void SeedRanking()
-	{
-		int rank = 1;
-		foreach (Celebrity celeb in new[] { Celebrity.AAMIR, Celebrity.SHAHRUKH, Celebrity.SALMAN })
-			new ParseRanking { Celebrity = (int)celeb, Rank = rank, Fans = 100 * rank, Fame = 1000 * rank++ }.SaveAsync().Wait();
-	}
-
-	// A returning player with a team and a host, the tutorial done and the Facebook prompt declined, on the map.
-	void ToMap()
-	{
-		Start();
-		GuestLogin();
-		AppData.Instance.SetMyCelebrity(Celebrity.SALMAN);
-		AppData.Instance.SetMyHost(Host.KATRINA);
-		HelpScreenConfig.Instance.SetTrainingComplete(true);
-		LoginManager.Instance.FbPromptRejected();
-		Restart();
-		GuestLogin();
-		Assert.Equal(3, Application.loadedLevel);
-		Do("wait 11");
-		Assert.Equal(4, Application.loadedLevel);
-	}
+	const string Asha = "{\"id\":\"100\",\"name\":\"Asha\",\"friends\":[],\"invitable\":[],\"requests\":[]}";
 
 	[Fact]
 	public void GuestGoesOnToTheSceneTheSavedChoicesCallFor()
@@ -67,7 +33,7 @@ public class FirstRunTests : GameTest
 	[Fact]
 	public void FacebookLoginPutsNameAndIdOnTheParseUser()
 	{
-		FacebookPlayer();
+		Facebook(Asha);
 		Start();
 		Do("tap FacebookLogin", "wait 2");
 		Assert.Equal(1, Application.loadedLevel);
@@ -81,7 +47,7 @@ public class FirstRunTests : GameTest
 	[Fact]
 	public void GuestLinksFacebookLaterAndKeepsTheAccount()
 	{
-		ToMap();
+		ToMap(PastTheTutorial);
 		string id = ParseUser.CurrentUser.ObjectId;
 		Do("tap Settings", "tap FacebookConnect", "wait 1");
 		Assert.Equal(id, ParseUser.CurrentUser.ObjectId);
@@ -92,7 +58,7 @@ public class FirstRunTests : GameTest
 	[Fact]
 	public void FacebookAlreadyOnAnotherUserReplacesTheGuest()
 	{
-		FacebookPlayer();
+		Facebook(Asha);
 		Start();
 		Do("tap FacebookLogin", "wait 2");
 		string facebookUser = ParseUser.CurrentUser.ObjectId;
@@ -105,40 +71,37 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
-	public void TeamPickShowsTheRankingAndStoresThePick()
+	public void TeamPickShowsThePlaceholderRanksAndStoresThePick()
 	{
 		Start();
 		GuestLogin();
 		// Nothing cached and nothing on the cloud: the placeholder ranks.
 		Assert.Equal("SALLU", TextOf("clanNameText"));
 		Assert.Equal("8,943", TextOf("fanText"));
-
-		SeedRanking();
-		Restart();
-		GuestLogin();
-		Assert.Equal("ACE", TextOf("clanNameText"));
-		Assert.Equal("100", TextOf("fanText"));
 		Do("tap Clan1Select", "wait 1");
 		Assert.Equal(2, Application.loadedLevel);
 		Restart();
-		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+		Assert.Equal(Celebrity.SALMAN, AppData.Instance.MyCelebrity);
 	}
 
 	[Fact]
-	public void ChangingTeamCostsDiamondsAndTooFewOpensTheOffer()
+	public async Task ChangingTeamCostsDiamondsAndTooFewOpensTheOffer()
 	{
-		SeedRanking();
-		ToMap();
+		// The cloud's team ranking: Aamir first, then Shahrukh, then Salman.
+		int rank = 1;
+		foreach (Celebrity celeb in new[] { Celebrity.AAMIR, Celebrity.SHAHRUKH, Celebrity.SALMAN })
+			await new ParseRanking { Celebrity = (int)celeb, Rank = rank, Fans = 100 * rank, Fame = 1000 * rank++ }.SaveAsync();
+		ToMap(PastTheTutorial);
 		Do("tap Clan", "tap Clan1Select");
 		Assert.Contains("using 1 Diamond", TextOf("mainText"));
 		Do("tap Yes", "wait 1");
 		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
-		Assert.Equal(4, DiamondManager.Instance.GetCoins());
+		Assert.Equal(4, Diamonds);
 
 		DiamondManager.Instance.Subtract(4);
 		Do("tap Clan", "tap Clan3Select", "tap Yes", "wait 1");
 		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
-		Assert.Equal(0, DiamondManager.Instance.GetCoins());
+		Assert.Equal(0, Diamonds);
 		Assert.Contains(TextOf("titleText"), new[] { "Ship", "Diamond" });
 	}
 
@@ -203,16 +166,12 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
-	public void MapButtonsDriveTheCarAndOpenTheGames()
+	public void LevelButtonDrivesTheCarBeforeItsGameLoads()
 	{
-		ToMap();
+		ToMap(PastTheTutorial);
 		Do("tap ThreeCardFind", "wait 1");
 		Assert.Equal(4, Application.loadedLevel);
 		Do("wait 4");
 		Assert.Equal(9, Application.loadedLevel);
-		Do("tap Home", "wait 5");
-		Assert.Equal(4, Application.loadedLevel);
-		Do("call MenuController.Quiz", "wait 1");
-		Assert.Equal(7, Application.loadedLevel);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,9 +43,51 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Parse.ParseLocalServer.Reset();
-		// Static events outlive Engine.Reset; a new process would start without the last run's handlers.
+		// Statics outlive Engine.Reset; a new process would start without the last run's handlers and at the first log level.
 		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction = delegate {};
 		UM_InAppPurchaseManager.OnBillingConnectFinishedAction = delegate {};
+		ParseLoginManager.ParseLoginCompleted = delegate {};
+		WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.Dbg);
+	}
+
+	protected void GuestLogin()
+	{
+		Do("call Loader.GuestLoginClicked", "wait 2");
+	}
+
+	/// <summary>A new guest picks Salman's team, skips the welcome and drives through the intro to the map; before runs ahead of the login.</summary>
+	protected void ToMap(Action before = null)
+	{
+		Start();
+		if (before != null)
+			before();
+		Do("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 17");
+		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	/// <summary>The tutorial done and the Facebook prompt once declined.</summary>
+	protected static void PastTheTutorial()
+	{
+		HelpScreenConfig.Instance.SetTrainingComplete(true);
+		LoginManager.Instance.FbPromptRejected();
+	}
+
+	/// <summary>A player past the balloon popper's training opens the quiz from the map; its free play starts the round.</summary>
+	protected void OpenQuiz()
+	{
+		Start();
+		GuestLogin();
+		HelpScreenConfig.Instance.CompletedBalloonPopper();
+		Do("tap Home", "wait 5", "tap Quiz", "wait 15");
+		Assert.Equal(7, Application.loadedLevel);
+	}
+
+	/// <summary>The Facebook stand-in's player (JSON: id, name, friends, invitable, requests) for the next start.</summary>
+	protected void Facebook(string player)
+	{
+		string file = Path.Combine(DataDir, "facebook.json");
+		File.WriteAllText(file, player);
+		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", file);
 	}
 
 	protected void Do(params string[] lines)
@@ -52,6 +95,16 @@ public abstract class GameTest : IDisposable
 		foreach (string line in lines)
 			Commands.Execute(line);
 		Assert.DoesNotContain("error:", Output.ToString());
+	}
+
+	/// <summary>Runs frames until done, for at most 50 seconds.</summary>
+	protected void Until(Func<bool> done)
+	{
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(i < 200, "waited in vain");
+			Do("wait 0.25");
+		}
 	}
 
 	/// <summary>What the game and the stand-ins print (toasts, ads, billing, services) while the commands run.</summary>
@@ -68,6 +121,14 @@ public abstract class GameTest : IDisposable
 		finally { Console.SetOut(stdout); }
 		return console.ToString();
 	}
+
+	protected static int Gold { get { return GoldManager.Instance.GetCoins(); } }
+	protected static int Diamonds { get { return DiamondManager.Instance.GetCoins(); } }
+
+	/// <summary>What the Parse stand-in has saved.</summary>
+	protected static JObject Server() { return JObject.Parse(File.ReadAllText(Parse.ParseLocalServer.FilePath)); }
+
+	protected static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
 
 	protected static T Find<T>() where T : Component
 	{

@@ -10,7 +10,7 @@ public class LoginTests : GameTest
 	{
 		Start();
 		Assert.Equal(0, Application.loadedLevel);
-		Do("call Loader.GuestLoginClicked", "wait 2");
+		GuestLogin();
 		Assert.Equal(1, Application.loadedLevel);
 		string id = ParseUser.CurrentUser.ObjectId;
 		Assert.Contains(id, File.ReadAllText(ParseLocalServer.FilePath));
@@ -18,7 +18,7 @@ public class LoginTests : GameTest
 		ParseUser.LogOut();
 		Restart();
 		Assert.Null(ParseUser.CurrentUser);
-		Do("call Loader.GuestLoginClicked", "wait 2");
+		GuestLogin();
 		Assert.Equal(id, ParseUser.CurrentUser.ObjectId);
 		Assert.Equal(1, Application.loadedLevel);
 	}

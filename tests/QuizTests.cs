@@ -2,21 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using Welrinor;
 using Xunit;
 
 public class QuizTests : GameTest
 {
-	// A player past the balloon popper's training opens the quiz from the map; its free play starts the round.
-	void OpenQuiz()
-	{
-		Start();
-		Do("call Loader.GuestLoginClicked", "wait 2");
-		WelrinorSingleton<HelpScreenConfig>.Instance.CompletedBalloonPopper();
-		Do("tap Home", "wait 5", "tap Quiz", "wait 15");
-		Assert.Equal(7, Application.loadedLevel);
-	}
-
 	static QuizUI Quiz { get { return Find<QuizUI>(); } }
 
 	static string[] Answers()
@@ -34,12 +23,8 @@ public class QuizTests : GameTest
 	void AnswerRight()
 	{
 		Do("tap " + Answer(true), "wait 1.5");
-		while (!Quiz.answerCanvasGroup.interactable)
-			Do("wait 0.5");
+		Until(() => Quiz.answerCanvasGroup.interactable);
 	}
-
-	static int Gold { get { return GoldManager.Instance.GetCoins(); } }
-	static int Diamonds { get { return DiamondManager.Instance.GetCoins(); } }
 
 	[Fact]
 	public void RoundServesQuestionsByLevelAndEndsOnAWrongAnswer()
@@ -63,8 +48,8 @@ public class QuizTests : GameTest
 		Assert.Null(TextOf("cost"));
 		Assert.Equal("6", TextOf("netScore"));
 		// 6 mana: 5 fill level 1.
-		Assert.Equal(2, WelrinorSingleton<ManaManager>.Instance.Level);
-		Assert.Equal(1, WelrinorSingleton<ManaManager>.Instance.Mana);
+		Assert.Equal(2, ManaManager.Instance.Level);
+		Assert.Equal(1, ManaManager.Instance.Mana);
 	}
 
 	[Fact]
@@ -82,15 +67,15 @@ public class QuizTests : GameTest
 		Assert.NotEqual(Color.black, stars.middle.color);
 		Assert.Equal(Color.black, stars.right.color);
 		Assert.Equal(gold + 100, Gold);
-		Assert.Equal(3, WelrinorSingleton<ManaManager>.Instance.Level);
-		Assert.Equal(6, WelrinorSingleton<ManaManager>.Instance.Mana);
+		Assert.Equal(3, ManaManager.Instance.Level);
+		Assert.Equal(6, ManaManager.Instance.Mana);
 	}
 
 	[Fact]
 	public void OnceTrainedAWrongAnswerOffersPaidContinues()
 	{
 		OpenQuiz();
-		WelrinorSingleton<HelpScreenConfig>.Instance.CompletedQuiz();
+		HelpScreenConfig.Instance.CompletedQuiz();
 		Do("tap " + Answer(false), "wait 1");
 		Assert.Equal("2", TextOf("cost"));
 		Do("wait 1", "tap Continue", "wait 6");

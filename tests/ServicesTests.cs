@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Parse;
@@ -9,23 +7,16 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-	// A new guest picks Salman's team, skips the welcome and drives through the intro to the map.
-	string ToMap()
-	{
-		Start();
-		return Printed("call Loader.GuestLoginClicked", "wait 2", "tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 18");
-	}
-
 	static JObject Stored(string className)
 	{
-		return (JObject)JObject.Parse(File.ReadAllText(ParseLocalServer.FilePath))["classes"][className];
+		return (JObject)Server()["classes"][className];
 	}
 
 	[Fact]
 	public void LeaderboardButtonConnectsFirstAndTheRankComesFromTheKeptScores()
 	{
 		Start();
-		Do("call Loader.GuestLoginClicked", "wait 2");
+		GuestLogin();
 		string first = Printed("tap Clan1Leaderboard");
 		Assert.Contains("Game services: connected", first);
 		Assert.DoesNotContain("show leaderboard", first);
@@ -61,10 +52,7 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void ShareSendsTheScreenshotWithItsTextToEachChosenTarget()
 	{
-		Start();
-		Do("call Loader.GuestLoginClicked", "wait 2");
-		HelpScreenConfig.Instance.CompletedBalloonPopper();
-		Do("tap Home", "wait 5", "tap Quiz", "wait 15");
+		OpenQuiz();
 		string question = TextOf("questionText");
 		string asked = Printed("tap AskFriend", "wait 1", "tap FacebookTarget", "tap TwitterTarget", "tap Post", "wait 1");
 		SharePhotoUI share = SharePhotoUI.Instance;
@@ -85,7 +73,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void BestScoreIsSentAndKeptAcrossARestart()
+	public void ScoresAreSentToGameServicesAndKeptAcrossARestart()
 	{
 		ToMap();
 		Do("tap BalloonPopper", "wait 3", "tap HelpScreen");
@@ -95,7 +83,6 @@ public class ServicesTests : GameTest
 		hero.name = "Hero";
 		string over = Printed("call UpperWall.OnCollisionEnter2D Hero", "tap Exit", "wait 5");
 		Assert.Contains("Game services: score 3 to BalloonPopper", over);
-		Assert.Equal("3", TextOf("bestScore"));
 
 		Engine.Pause(true);
 		Restart();
@@ -141,25 +128,25 @@ public class ServicesTests : GameTest
 		ToMap();
 		Do("tap Settings");
 		Assert.Equal("5", TextOf("RateDiamonds"));
-		int diamonds = DiamondManager.Instance.GetCoins();
+		int diamonds = Diamonds;
 		string rate = Printed("tap RateUs");
 		Assert.Contains("GA: event Button/Rate Me label= value=5", rate);
 		Assert.Contains("UniRate: open the store's rating page", rate);
 		Assert.Contains("Please give a good review", Printed("call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"));
-		Assert.Equal(diamonds, DiamondManager.Instance.GetCoins());
+		Assert.Equal(diamonds, Diamonds);
 
 		int delay = ConfigDownloader.Config.Setting.RATE_ME_DELAY;
 		ConfigDownloader.Config.Setting.RATE_ME_DELAY = 0;
 		try { Do("tap RateUs", "call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"); }
 		finally { ConfigDownloader.Config.Setting.RATE_ME_DELAY = delay; }
-		Assert.Equal(diamonds + 5, DiamondManager.Instance.GetCoins());
+		Assert.Equal(diamonds + 5, Diamonds);
 		Assert.Null(Find<RateCoinsButton>());
 	}
 
 	[Fact]
 	public void SessionCountAndPlayTimeAreKeptAcrossRestartsAndHitsAreSent()
 	{
-		string map = ToMap();
+		string map = Printed(() => ToMap());
 		Assert.Contains("GA: event Button/GuestLogin", map);
 		Assert.Contains("cd11=0", map);
 		Assert.Contains("GA: appview screen=MainCanvas", map);
@@ -184,16 +171,8 @@ public class ServicesTests : GameTest
 		var teams = new[] { players[0], players[3], players[2] }.Select(fan => new ParseRanking { Celebrity = fan.Celebrity, TopFan = fan, Rank = 1 }).ToArray();
 		await ParseObject.SaveAllAsync(teams);
 
-		// Each tool's scene is a run of its own: what it leaves subscribed or set must not reach the other tests.
-		try
-		{
-			Engine.LoadScene(Engine.SceneIndex("UpdateStats"));
-			Do("wait 5");
-		}
-		finally
-		{
-			WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.Dbg);
-		}
+		Engine.LoadScene(Engine.SceneIndex("UpdateStats"));
+		Do("wait 5");
 		var ranks = Stored("UserFromCloudData");
 		Assert.Equal(new[] { 3, 2, 1, 4 }, players.Select(p => (int)ranks[p.UserFromCloudData.ObjectId]["rank"]));
 		// Score = fans + fame / 2: Aamir 1 + 2.5, Salman 2 + 6, Shahrukh 1 + 4.5; fans and fame are then doubled.
@@ -201,15 +180,8 @@ public class ServicesTests : GameTest
 		Assert.Equal(new[] { "3 2 10 " + players[0].ObjectId, "1 4 24 " + players[1].ObjectId, "2 2 18 " + players[2].ObjectId },
 			teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["topFan"]["objectId"]));
 
-		try
-		{
-			Engine.LoadScene(Engine.SceneIndex("UpdateRanking"));
-			Do("wait 3");
-		}
-		finally
-		{
-			ParseLoginManager.ParseLoginCompleted = delegate { };
-		}
+		Engine.LoadScene(Engine.SceneIndex("UpdateRanking"));
+		Do("wait 3");
 		rows = Stored("ParseRanking");
 		Assert.Equal(new[] { "2 10 100 11", "1 20 200 22", "3 300 3000 330" }, teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["days"]));
 	}

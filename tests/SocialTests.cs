@@ -11,26 +11,19 @@ using Xunit;
 
 public class SocialTests : GameTest
 {
-	const string Gold = "652499051549276", Diamond = "771103246291987";
+	const string GoldItem = "652499051549276", DiamondItem = "771103246291987";
 	const string Ravi = "{\"id\":\"200\",\"name\":\"Ravi\",\"friends\":[{\"id\":\"100\",\"name\":\"Asha\"}]}";
 	// Asha: two friends; Ravi sent gold twice, Zoya sent diamonds and asks for gold.
 	const string Asha = "{\"id\":\"100\",\"name\":\"Asha\",\"friends\":[{\"id\":\"200\",\"name\":\"Ravi\"},{\"id\":\"300\",\"name\":\"Zoya\"}],"
 		+ "\"invitable\":[{\"id\":\"tok1\",\"name\":\"Mira\"}],\"requests\":["
-		+ "{\"id\":\"r1\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Gold + "\"}},"
-		+ "{\"id\":\"r2\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Gold + "\"}},"
-		+ "{\"id\":\"r3\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + Diamond + "\"}},"
-		+ "{\"id\":\"r4\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"AskFor\",\"object\":{\"id\":\"" + Gold + "\"}}]}";
-
-	void Facebook(string player)
-	{
-		string file = Path.Combine(DataDir, "facebook.json");
-		File.WriteAllText(file, player);
-		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", file);
-	}
+		+ "{\"id\":\"r1\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + GoldItem + "\"}},"
+		+ "{\"id\":\"r2\",\"fromId\":\"200\",\"fromName\":\"Ravi\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + GoldItem + "\"}},"
+		+ "{\"id\":\"r3\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"SendTo\",\"object\":{\"id\":\"" + DiamondItem + "\"}},"
+		+ "{\"id\":\"r4\",\"fromId\":\"300\",\"fromName\":\"Zoya\",\"actionType\":\"AskFor\",\"object\":{\"id\":\"" + GoldItem + "\"}}]}";
 
 	// A player of team Salman with host Deepika, past the tutorial, back on the map; with a Facebook player, the map's
 	// Facebook prompt is answered yes.
-	void ToMap(string facebook = null)
+	void BackOnTheMap(string facebook = null)
 	{
 		if (facebook != null)
 			Facebook(facebook);
@@ -60,10 +53,6 @@ public class SocialTests : GameTest
 
 	static GameObject Object(string name) { return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy); }
 
-	static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
-
-	static JObject Server() { return JObject.Parse(File.ReadAllText(ParseLocalServer.FilePath)); }
-
 	static void EditServer(Action<JObject> edit)
 	{
 		JObject server = Server();
@@ -76,7 +65,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void TimedGiftShowsWhenDuePaysAndStartsAgain()
 	{
-		ToMap();
+		BackOnTheMap();
 		Assert.False(Shown("PinkGift"));
 		Do("wait 90");
 		Assert.Equal("Ready", TextOf("GiftTime"));
@@ -90,7 +79,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void LevelUpThanksGivesDiamondsOncePerMilestone()
 	{
-		ToMap();
+		BackOnTheMap();
 		Assert.False(Shown("RedGift"));
 		Do("call ManaManager.Add 6", "wait 3");
 		Assert.Equal("3", TextOf("levelValue"));
@@ -112,7 +101,7 @@ public class SocialTests : GameTest
 	{
 		// From level 1 a send-all or ask-all names the friends itself.
 		File.WriteAllText(ParseLocalServer.FilePath, "{\"config\":{\"fbAutoSelect\":1}}");
-		ToMap(Asha);
+		BackOnTheMap(Asha);
 		Do("tap FbGift");
 		Assert.Equal(new[] { "Ravi", "Zoya", "Zoya" }, Texts("PlayerName"));
 		int gold = Count("GoldCount"), diamonds = Count("DiamondCount");
@@ -121,9 +110,9 @@ public class SocialTests : GameTest
 		Assert.Equal(new[] { "Zoya" }, Texts("PlayerName"));
 		Do("tap Action", "tap GiveAll", "tap AskAllDiamond", "wait 1");
 		var sent = SPFacebook.instance.StandInSentRequests;
-		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.Object.Id == Gold && r.To.SequenceEqual(new[] { "300" }));
+		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.Object.Id == GoldItem && r.To.SequenceEqual(new[] { "300" }));
 		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.To.Length > 1 && r.To.Contains("200") && r.To.Contains("300"));
-		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.AskFor && r.Object.Id == Diamond && r.To.Contains("200"));
+		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.AskFor && r.Object.Id == DiamondItem && r.To.Contains("200"));
 
 		// The same requests come again after a restart: within 10 hours none is listed.
 		Do("quit");
@@ -141,7 +130,7 @@ public class SocialTests : GameTest
 		Start();
 		Do("call Loader.FbClicked", "wait 3");
 		ParseUser.LogOut();
-		ToMap(Asha);
+		BackOnTheMap(Asha);
 		Do("tap Profile", "wait 1");
 		GameObject player = Object("PlayerProfile");
 		Assert.Equal(new[] { "Asha" }, Texts("playerNameText", player));
@@ -191,7 +180,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void CloudSaveKeepsTheUserAndAnAdminOverrideComesBack()
 	{
-		ToMap();
+		BackOnTheMap();
 		Do("tap Gold", "tap Gold100", "wait 90");
 		string id = ParseUser.CurrentUser.ObjectId;
 		JObject user = Stored(Server(), "_User", id);
@@ -212,7 +201,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void NewerCloudCopyComesBackAndALocalLevelFarAboveIsReverted()
 	{
-		ToMap();
+		BackOnTheMap();
 		string id = ParseUser.CurrentUser.ObjectId;
 		// Another device saved later.
 		EditServer(s => { Stored(s, "_User", id)["diamond"] = 40; Stored(s, "_User", id)["updatedAt"] = DateTime.UtcNow.AddMinutes(1).ToString("o"); });
@@ -231,7 +220,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void AdminMessageAnnouncementAndMessageShowOnceEach()
 	{
-		ToMap();
+		BackOnTheMap();
 		string id = ParseUser.CurrentUser.ObjectId;
 		EditServer(s =>
 		{

@@ -16,7 +16,7 @@ public class StartTests : GameTest
 			Do("show");
 			Assert.Contains("button GuestLogin", Output.ToString());
 			Assert.Contains("button FacebookLogin", Output.ToString());
-			Do("call Loader.GuestLoginClicked", "wait 2");
+			GuestLogin();
 			Assert.Equal(1, Application.loadedLevel);
 			Do("tap Salman", "wait 1");
 			Assert.Equal(2, Application.loadedLevel);

@@ -20,7 +20,7 @@ public static class WelrinorLog
 		level = value;
 	}
 
-	public static void Dbg(object message, Object context = null)
+	public static void Dbg(object message)
 	{
 		if (level <= LoggingLevel.Dbg)
 			Debug.Log(message);

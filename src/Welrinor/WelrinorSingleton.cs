@@ -33,8 +33,6 @@ namespace Welrinor
 
 		protected virtual void Awake()
 		{
-			// A new instance means a new run, so an earlier quit no longer holds.
-			applicationIsQuitting = false;
 			if (instance != null && instance != this)
 			{
 				Destroy(gameObject);
@@ -47,11 +45,7 @@ namespace Welrinor
 		protected virtual void OnDestroy()
 		{
 			if (instance == this)
-			{
 				instance = null;
-				// So that a new run (after the engine is reset) can create it again.
-				applicationIsQuitting = false;
-			}
 		}
 
 		protected virtual void OnApplicationPause(bool paused)

@@ -21,11 +21,6 @@ namespace ANMiniJSON
 			}
 		}
 
-		public static string Serialize(object obj)
-		{
-			return JsonConvert.SerializeObject(obj);
-		}
-
 		static object Plain(JToken t)
 		{
 			if (t is JObject)

@@ -2,7 +2,7 @@
 using System;
 using System.Collections;
 
-public enum FBAppRequestActionType { None, AskFor, SendTo, Receive }
+public enum FBAppRequestActionType { None, AskFor, SendTo }
 public enum FBAppRequestState { Pending, Deleted }
 public enum FacebookProfileImageSize { normal, LARGE, VERY_SMALL }
 

@@ -50,6 +50,7 @@ public class SPFacebook : WelrinorSPFacebook {
 			player = string.IsNullOrEmpty(file) ? new Player() : JsonConvert.DeserializeObject<Player>(File.ReadAllText(file));
 		}
 		IsLoggedIn = true;
+		Console.WriteLine("FB: logged in as " + player.name);
 		OnAuthCompleteAction(Result());
 	}
 

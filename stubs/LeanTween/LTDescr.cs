@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutExpo, easeSpring, easeShake, punch }
+public enum LeanTweenType { linear, easeOutExpo, easeSpring, easeShake, punch }
 
 public class LTDescr
 {

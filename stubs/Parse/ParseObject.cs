@@ -45,7 +45,6 @@ namespace Parse
 		public DateTime? CreatedAt { get; internal set; }
 		public DateTime? UpdatedAt { get; internal set; }
 		public bool IsDataAvailable { get; internal set; } = true;
-		public ICollection<string> Keys { get { return data.Keys; } }
 		public ParseACL ACL { get { return acl; } set { acl = value; changed.Add("ACL"); } }
 
 		public object this[string key]
@@ -83,7 +82,6 @@ namespace Parse
 			return t;
 		}
 
-		public void AddToList(string key, object value) { EditList(key, l => l.Add(value)); }
 		public void AddUniqueToList(string key, object value) { EditList(key, l => { if (!l.Any(x => Same(x, value))) l.Add(value); }); }
 		public void RemoveAllFromList<T>(string key, IEnumerable<T> values) { EditList(key, l => l.RemoveAll(x => values.Any(v => Same(x, v)))); }
 

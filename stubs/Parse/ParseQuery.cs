@@ -52,24 +52,12 @@ namespace Parse
 		}
 
 		public ParseQuery<T> Include(string path) { return With(q => q.includes.Add(path)); }
-		public ParseQuery<T> OrderBy(string key) { return With(q => { q.order.Clear(); q.order.Add(new KeyValuePair<string, bool>(key, false)); }); }
 		public ParseQuery<T> OrderByDescending(string key) { return With(q => { q.order.Clear(); q.order.Add(new KeyValuePair<string, bool>(key, true)); }); }
-		public ParseQuery<T> ThenBy(string key) { return With(q => q.order.Add(new KeyValuePair<string, bool>(key, false))); }
 		public ParseQuery<T> ThenByDescending(string key) { return With(q => q.order.Add(new KeyValuePair<string, bool>(key, true))); }
 		public ParseQuery<T> Skip(int count) { return With(q => q.skip = count); }
 		public ParseQuery<T> Limit(int count) { return With(q => q.limit = count); }
 
 		public Task<IEnumerable<T>> FindAsync() { return ParseObject.Run(() => (IEnumerable<T>)Find(ParseLocalServer.Load())); }
-
-		public Task<T> FirstAsync()
-		{
-			return ParseObject.Run(() =>
-			{
-				var r = Limit(1).Find(ParseLocalServer.Load()).FirstOrDefault();
-				if (r == null) throw new ParseException("No results matched the query.");
-				return r;
-			});
-		}
 
 		public Task<T> GetAsync(string objectId)
 		{

@@ -11,6 +11,7 @@ public class SPTwitter : SA_Singleton<SPTwitter> {
 
 	public void AuthenticateUser() {
 		IsAuthed = true;
+		Console.WriteLine("Twitter: signed in");
 		OnAuthCompleteAction(new TWResult { IsSucceeded = true });
 	}
 

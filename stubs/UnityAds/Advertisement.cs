@@ -13,7 +13,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public enum DebugLevel { NONE, ERROR, DEBUG }
+		public enum DebugLevel { ERROR, DEBUG }
 
 		public static bool isSupported { get { return true; } }
 		public static DebugLevel debugLevel { get; set; }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays = false, Action<Transform> place = null)
+		internal static Object Instantiate(Object original, Action<Transform> place = null)
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -31,8 +31,6 @@ namespace UnityEngine
 						if (c is Behaviour b)
 							((Behaviour)pair.Value).enabled = b.enabled;
 					}
-				if (parent != null)
-					copy.transform.SetParent(parent, worldPositionStays);
 				place?.Invoke(copy.transform);
 			}
 			finally

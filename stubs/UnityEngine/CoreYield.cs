@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types (engine stand-in): YieldInstruction, WaitForSeconds, WaitForEndOfFrame,
-// CustomYieldInstruction, AsyncOperation and Coroutine, which the frame loop in Engine steps.
+// AsyncOperation and Coroutine, which the frame loop in Engine steps.
 using System;
 using System.Collections;
 
@@ -18,23 +18,12 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
-	}
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
-		internal readonly string methodName;
 		internal bool done;
 		object wait;
 		double until;
@@ -42,11 +31,10 @@ namespace UnityEngine
 		bool endOfFrame;
 		Coroutine waiter;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
 			this.routine = routine;
-			this.methodName = methodName;
 		}
 
 		internal bool Ready(bool endOfFramePass)
@@ -63,7 +51,6 @@ namespace UnityEngine
 			case Coroutine c: return c.done;
 			case WWW w: return w.WaitDone();
 			case AsyncOperation a: return a.isDone;
-			case CustomYieldInstruction y: return !y.keepWaiting;
 			default: return true;
 			}
 		}
@@ -90,7 +77,7 @@ namespace UnityEngine
 			frame = Engine.frameCount + (endOfFrame && !Engine.inEndOfFrame ? 0 : 1);
 			if (wait is WaitForSeconds s)
 				until = Engine.time + s.seconds;
-			if (wait is IEnumerator e && !(wait is CustomYieldInstruction))
+			if (wait is IEnumerator e)
 				wait = owner.StartCoroutine(e);
 			if (wait is Coroutine c)
 				c.waiter = this;

@@ -28,7 +28,7 @@ namespace UnityEngine
 		internal static float deltaTime, timeScale = 1f;
 		internal static int frameCount;
 		internal static bool inEndOfFrame, quit;
-		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
 		internal static int level;
 		internal static string levelName = "";
@@ -64,7 +64,6 @@ namespace UnityEngine
 				unscaledTime += FrameTime;
 				deltaTime = FrameTime * timeScale;
 				time += deltaTime;
-				keysUp = keysDown;
 				keysDown = keysPressed;
 				keysPressed = new HashSet<KeyCode>();
 				for (bool more = true; more;)
@@ -127,7 +126,6 @@ namespace UnityEngine
 			destroys.Clear();
 			pendingOps.Clear();
 			keysDown.Clear();
-			keysUp.Clear();
 			keysPressed.Clear();
 			time = unscaledTime = 0;
 			deltaTime = 0f;

@@ -3,14 +3,13 @@ using System;
 
 namespace UnityEngine
 {
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld }
 
 	public static class SystemInfo
 	{
 		public static string deviceModel => "StandIn Phone";
 		public static string deviceName => "standin";
 		public static DeviceType deviceType => DeviceType.Handheld;
-		public static string deviceUniqueIdentifier => "standin-device-id";
 		public static string operatingSystem => "Android OS 6.0.1 / API-23 (stand-in)";
 		public static int processorCount => Environment.ProcessorCount;
 		public static int graphicsMemorySize => 512;
@@ -44,7 +43,7 @@ namespace UnityEngine
 		public static string ExtractStackTrace() => Environment.StackTrace;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleCenter }
 
 	public class TextGenerator
 	{

@@ -8,31 +8,26 @@ namespace UnityEngine
 	{
 		internal bool awakeSent, enableSent, startSent;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			IEnumerator routine = Engine.Call(this, methodName, value) as IEnumerator;
-			return routine == null ? null : StartCoroutine(routine, methodName);
+			return routine == null ? null : StartCoroutine(routine);
 		}
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!gameObject.activeInHierarchy || gameObject.IsPrefab || wasDestroyed)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine(this, routine, methodName);
+			var c = new Coroutine(this, routine);
 			Engine.coroutines.Add(c);
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-		public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
-		public void StopAllCoroutines() { Stop(c => true); }
-		void Stop(System.Func<Coroutine, bool> which)
+		public void StopAllCoroutines()
 		{
-			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this && which(c)))
+			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this))
 				c.done = true;
 		}
 
@@ -41,11 +36,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return Engine.invokes.Any(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

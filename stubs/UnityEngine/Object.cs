@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool wasDestroyed;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		internal Object Copy()
 		{
 			Object o = (Object)MemberwiseClone();
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -41,17 +39,15 @@ namespace UnityEngine
 				go.transform.root.gameObject.kept = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
+		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Engine.Instantiate(original, null, false, t =>
+			return Engine.Instantiate(original, t =>
 			{
 				t.position = position;
 				t.rotation = rotation;
 			});
 		}
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays = false) { return Engine.Instantiate(original, parent, worldPositionStays); }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{

@@ -42,11 +42,6 @@ namespace UnityEngine
 			if (Data.Remove(key))
 				Save();
 		}
-		public static void DeleteAll()
-		{
-			Data.Clear();
-			Save();
-		}
 		public static void Save()
 		{
 			if (data != null)

@@ -5,10 +5,8 @@ namespace UnityEngine
 	{
 		public static float time { get { return (float)Engine.time; } }
 		public static float deltaTime { get { return Engine.deltaTime; } }
-		public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
 	}
 }

@@ -1,11 +1,10 @@
 // Stand-in for Unity's UnityEngine.Transform and RectTransform (engine stand-in): hierarchy and plain values;
 // world position is the sum of local positions up the parents, rotation and scale are not inherited.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentT;
@@ -20,14 +19,12 @@ namespace UnityEngine
 			set { localPosition = parentT == null ? value : value - parentT.position; }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
-		public Transform parent { get { return parentT; } set { SetParent(value); } }
+		public Transform parent { get { return parentT; } }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -40,35 +37,13 @@ namespace UnityEngine
 				position = world;
 			Engine.SyncTree(gameObject);
 		}
-		public void DetachChildren()
+		public void SetAsLastSibling()
 		{
-			foreach (Transform c in children.ToArray())
-				c.SetParent(null);
-		}
-		public bool IsChildOf(Transform p) { return this == p || (parentT != null && parentT.IsChildOf(p)); }
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null)
-					return null;
-			}
-			return t;
-		}
-
-		List<Transform> Siblings { get { return parentT?.children; } }
-		public int GetSiblingIndex() { return Siblings?.IndexOf(this) ?? 0; }
-		public void SetSiblingIndex(int index)
-		{
-			if (Siblings == null)
+			if (parentT == null)
 				return;
-			Siblings.Remove(this);
-			Siblings.Insert(System.Math.Max(0, System.Math.Min(index, Siblings.Count)), this);
+			parentT.children.Remove(this);
+			parentT.children.Add(this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		internal virtual void CopyTo(Transform t)
 		{

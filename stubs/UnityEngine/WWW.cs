@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			task = Task.Run(async () =>
 			{
 				try
@@ -39,16 +38,13 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; }
 		public bool isDone { get { return done; } }
 		internal bool WaitDone()
 		{
 			task.Wait();
 			return true;
 		}
-		public float progress { get { return done ? 1f : 0f; } }
 		public string error { get; private set; }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public Texture2D texture { get { return new Texture2D(2, 2); } }
 		public void LoadImageIntoTexture(Texture2D tex) { }

@@ -1,40 +1,24 @@
-// Stand-in for Unity's UnityEngine.EventSystems: event data, handler interfaces and the selection holder; no raycasting.
+// Stand-in for Unity's UnityEngine.EventSystems: pointer event data and the handler interfaces the scripts implement; no raycasting.
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour { }
 
-	public class EventSystem : UIBehaviour
-	{
-		public static EventSystem current { get; set; }
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-		void OnEnable() { current = this; }
-		void OnDisable() { if (current == this) current = null; }
-	}
+	public class EventSystem : UIBehaviour { }
 
 	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 position, delta, pressPosition;
-		public GameObject pointerEnter, pointerPress, pointerDrag;
-		public Camera pressEventCamera, enterEventCamera;
-		public InputButton button;
-		public int clickCount;
-		public bool dragging;
+		public Vector2 position;
+		public GameObject pointerEnter, pointerDrag;
+		public Camera pressEventCamera;
 	}
 
 	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }

@@ -5,15 +5,12 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public class UnityEvent
 	{
 		List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
 		public void RemoveListener(UnityAction call) { calls.RemoveAll(c => c == call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public int GetPersistentEventCount() => 0;
 		// A listener added or removed while invoking takes effect from the next call.
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
@@ -23,8 +20,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { calls.RemoveAll(c => c == call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public int GetPersistentEventCount() => 0;
 		public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
 	}
 }

@@ -1,6 +1,2 @@
-// Stand-in for Unity's UnityEngine.SocialPlatforms: src only names the namespace; these are its leaderboard scopes.
-namespace UnityEngine.SocialPlatforms
-{
-	public enum UserScope { Global, FriendsOnly }
-	public enum TimeScope { Today, Week, AllTime }
-}
+// Stand-in for Unity's UnityEngine.SocialPlatforms: src only names the namespace.
+namespace UnityEngine.SocialPlatforms { }

@@ -7,14 +7,11 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { ColorTint, Animation }
 		public bool interactable = true;
 		public Transition transition = Transition.ColorTint;
-		Graphic target;
-		public Graphic targetGraphic { get => target != null ? target : GetComponent<Graphic>(); set => target = value; }
-		public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
-		// Also false when an enabled CanvasGroup above says so, up to one that ignores its parents.
+		// Also false when an enabled CanvasGroup above says so.
 		public bool IsInteractable()
 		{
 			if (!interactable)
@@ -22,25 +19,17 @@ namespace UnityEngine.UI
 			for (Transform t = transform; t != null; t = t.parent)
 			{
 				var group = t.GetComponent<CanvasGroup>();
-				if (group != null && group.enabled)
-				{
-					if (!group.interactable)
-						return false;
-					if (group.ignoreParentGroups)
-						break;
-				}
+				if (group != null && group.enabled && !group.interactable)
+					return false;
 			}
 			return true;
 		}
 
-		public void Select()
-		{
-			if (EventSystem.current != null)
-				EventSystem.current.SetSelectedGameObject(gameObject);
-		}
+		// Nothing holds a selection here: no focus is drawn.
+		public void Select() { }
 	}
 
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
@@ -53,10 +42,9 @@ namespace UnityEngine.UI
 			onClick.Invoke();
 			return true;
 		}
-		public void OnPointerClick(PointerEventData eventData) { Press(); }
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
 		public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
@@ -87,8 +75,7 @@ namespace UnityEngine.UI
 				toggleGroup.RegisterToggle(this);
 		}
 
-		// Setting raises onValueChanged only on a change; in a group the last one on cannot go off
-		// unless the group allows it.
+		// Setting raises onValueChanged only on a change; in a group the last one on cannot go off.
 		public bool isOn
 		{
 			get => on;
@@ -97,7 +84,7 @@ namespace UnityEngine.UI
 				if (on == value)
 					return;
 				on = value;
-				if (toggleGroup != null && isActiveAndEnabled && (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+				if (toggleGroup != null && isActiveAndEnabled && (on || !toggleGroup.AnyTogglesOn()))
 				{
 					on = true;
 					toggleGroup.NotifyToggleOn(this);
@@ -114,12 +101,10 @@ namespace UnityEngine.UI
 			isOn = !isOn;
 			return true;
 		}
-		public void OnPointerClick(PointerEventData eventData) { Press(); }
 	}
 
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff;
 		List<Toggle> toggles = new List<Toggle>();
 		public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
 		public void UnregisterToggle(Toggle toggle) { toggles.Remove(toggle); }
