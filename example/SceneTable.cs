@@ -662,12 +662,14 @@ public static class SceneTable
 
 	static void UpdateStats()
 	{
+		Obj("ParseDataInitializer", null, typeof(ParseDataInitializer));
 		// The admin signs in with Facebook.
 		Add<ParseUpdateStats>("ParseUpdateStats", null).loginWithFb = true;
 	}
 
 	static void UpdateRanking()
 	{
+		Obj("ParseDataInitializer", null, typeof(ParseDataInitializer));
 		Obj("UpdateParseRanking", null, typeof(UpdateParseRanking));
 	}
 

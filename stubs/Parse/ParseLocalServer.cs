@@ -10,8 +10,12 @@ namespace Parse
 	{
 		public static string FilePath { get { return Path.Combine(Application.persistentDataPath, "parse-server.json"); } }
 
-		// Forgets the in-memory current user, as a restart would; the next CurrentUser reads the file.
-		public static void Reset() { ParseUser.SetCurrent(null, null); }
+		// Forgets the in-memory current user and the registered subclasses, as a restart would; the next CurrentUser reads the file.
+		public static void Reset()
+		{
+			ParseUser.SetCurrent(null, null);
+			ParseObject.types = null;
+		}
 
 		internal static JObject Load()
 		{

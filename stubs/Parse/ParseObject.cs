@@ -32,7 +32,7 @@ namespace Parse
 
 	public class ParseObject
 	{
-		static Dictionary<string, Type> types;
+		internal static Dictionary<string, Type> types;
 		internal Dictionary<string, object> data = new Dictionary<string, object>();
 		internal HashSet<string> changed = new HashSet<string>();
 		ParseACL acl;
@@ -108,21 +108,11 @@ namespace Parse
 
 		internal static string ClassNameOf(Type t) { return t.GetCustomAttribute<ParseClassNameAttribute>()?.ClassName; }
 
-		// Besides RegisterSubclass, every [ParseClassName] subclass in this assembly is known, most derived first,
-		// so users come back as the game's subclass whichever script runs first.
+		// The SDK's own classes are known; the game's subclasses once registered with RegisterSubclass.
 		static Type TypeOf(string className)
 		{
 			if (types == null)
-			{
-				types = new Dictionary<string, Type>();
-				foreach (var t in typeof(ParseObject).Assembly.GetTypes())
-				{
-					Type old;
-					var name = ClassNameOf(t);
-					if (name != null && t.IsSubclassOf(typeof(ParseObject)) && (!types.TryGetValue(name, out old) || old.IsAssignableFrom(t)))
-						types[name] = t;
-				}
-			}
+				types = typeof(ParseObject).Assembly.GetTypes().Where(t => t.Namespace == "Parse" && ClassNameOf(t) != null).ToDictionary(ClassNameOf);
 			Type r;
 			return className != null && types.TryGetValue(className, out r) ? r : null;
 		}
