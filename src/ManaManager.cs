@@ -25,8 +25,10 @@ public class ManaManager : WelrinorSingleton<ManaManager> {
 
   public void Set(int mana, int level) {
     Mana = mana;
-    // Level is clamped to at least 1; this path neither recomputes MaxManaLevel nor saves.
+    // Level is clamped to at least 1.
     Level = Math.Max(1, level);
+    MaxManaLevel = LevelMana.GetNum (Level);
+    SaveLocal ();
     ManaChanged ();
   }
 

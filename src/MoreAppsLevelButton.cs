@@ -54,6 +54,7 @@ public class MoreAppsLevelButton : WelrinorButtonInteractable
 	protected override void OnClick()
 	{
 		base.OnClick();
+		Welrinor.WelrinorPlayerPrefs.SetDate(PP, DateTime.UtcNow);
 		
 		if(spawnerClick != null)
 		{

@@ -291,6 +291,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 		//InventoryManager
 		WelrinorSingleton<InventoryManager>.Instance.unlockedHost = new List<int>(User.UnlockedHost);
 		WelrinorSingleton<InventoryManager>.Instance.unlockedVehicles = new List<int>(User.UnlockedVehicle);
+		WelrinorSingleton<InventoryManager>.Instance.SaveNow();
 	}
 	
 	private void SaveUser(string logInfo = ""){

@@ -292,6 +292,7 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
 	}
 
 	public void GameOver () {
+		timer.Stop();
         HeadingCanvas.Instance.Show(false);
         gameOver.Show(win, 1);
 		exitButton.gameObject.SetActive(false);

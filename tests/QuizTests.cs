@@ -50,6 +50,9 @@ public class QuizTests : GameTest
 		// 6 mana: 5 fill level 1.
 		Assert.Equal(2, ManaManager.Instance.Level);
 		Assert.Equal(1, ManaManager.Instance.Mana);
+		// The round's clock stops with it: running out later scores nothing twice.
+		Do("wait " + AppConfig.Quiz.PLAY_TIME);
+		Assert.Equal(2, ManaManager.Instance.Level);
 	}
 
 	[Fact]

@@ -204,10 +204,15 @@ public class SocialTests : GameTest
 		BackOnTheMap();
 		string id = ParseUser.CurrentUser.ObjectId;
 		// Another device saved later.
-		EditServer(s => { Stored(s, "_User", id)["diamond"] = 40; Stored(s, "_User", id)["updatedAt"] = DateTime.UtcNow.AddMinutes(1).ToString("o"); });
+		EditServer(s => { Stored(s, "_User", id)["diamond"] = 40; Stored(s, "_User", id)["unlockedHost"] = new JArray(1, 3); Stored(s, "_User", id)["updatedAt"] = DateTime.UtcNow.AddMinutes(1).ToString("o"); });
 		Restart();
 		Login();
 		Assert.Equal(40, Count("DiamondCount"));
+		// Its unlocks stay after a later start that saves the local copy.
+		Do("call ManaManager.Add 1", "wait 1");
+		Restart();
+		Login();
+		Assert.Contains((int)Host.KATRINA, InventoryManager.Instance.unlockedHost);
 
 		// 21 levels above the cloud's 2: reverted.
 		Do("call ManaManager.Add 100000", "wait 3");
@@ -215,6 +220,10 @@ public class SocialTests : GameTest
 		Restart();
 		Assert.Contains("Reverting to last saved state.", Printed(Login));
 		Assert.Equal("2", TextOf("levelValue"));
+		// Kept as reverted, and rising at that level's own threshold.
+		Assert.Equal(2, PlayerPrefs.GetInt("levelK"));
+		Do("call ManaManager.Add " + LevelMana.GetNum(2), "wait 3");
+		Assert.Equal("3", TextOf("levelValue"));
 	}
 
 	[Fact]
