@@ -62,7 +62,7 @@ public class FirstRunTests : GameTest
 		Start();
 		Do("tap FacebookLogin", "wait 2");
 		string facebookUser = ParseUser.CurrentUser.ObjectId;
-		ParseUser.LogOut();
+		AnotherPhone();
 		Restart();
 		GuestLogin();
 		Assert.NotEqual(facebookUser, ParseUser.CurrentUser.ObjectId);

@@ -83,6 +83,14 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The Facebook stand-in's player (JSON: id, name, friends, invitable, requests) for the next start.</summary>
+	/// <summary>The player goes on with another phone: the same Parse server, none of this phone's prefs or sign-ins.</summary>
+	protected void AnotherPhone()
+	{
+		Parse.ParseUser.LogOut();
+		Engine.Reset();
+		File.Delete(Path.Combine(DataDir, "PlayerPrefs.json"));
+	}
+
 	protected void Facebook(string player)
 	{
 		string file = Path.Combine(DataDir, "facebook.json");

@@ -114,11 +114,12 @@ public class SocialTests : GameTest
 		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.To.Length > 1 && r.To.Contains("200") && r.To.Contains("300"));
 		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.AskFor && r.Object.Id == DiamondItem && r.To.Contains("200"));
 
-		// The same requests come again after a restart: within 10 hours none is listed.
+		// The same requests come again after a restart, signed in with Facebook at once: within 10 hours none is listed.
 		Do("quit");
 		Restart();
-		Login();
-		Do("tap Yes", "wait 3", "tap FbGift");
+		Do("wait 16");
+		Assert.Equal(4, Application.loadedLevel);
+		Do("tap FbGift");
 		Assert.Empty(Texts("PlayerName"));
 	}
 
@@ -129,7 +130,7 @@ public class SocialTests : GameTest
 		Facebook(Ravi);
 		Start();
 		Do("call Loader.FbClicked", "wait 3");
-		ParseUser.LogOut();
+		AnotherPhone();
 		BackOnTheMap(Asha);
 		Do("tap Profile", "wait 1");
 		GameObject player = Object("PlayerProfile");

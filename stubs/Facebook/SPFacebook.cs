@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets' SPFacebook (Mobile Social Plugin): signs in the stand-in player of the FACEBOOK_STANDIN JSON file (else one with no friends) and keeps the requests sent.
+// Stand-in for Stan's Assets' SPFacebook (Mobile Social Plugin): signs in the stand-in player of the FACEBOOK_STANDIN JSON file (else one with no friends), keeps the sign-in across runs like the SDK's token, and keeps the requests sent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,8 +35,13 @@ public class SPFacebook : WelrinorSPFacebook {
 	// Stand-in only, for tests: the requests the game sent.
 	public List<FBAppRequest> StandInSentRequests = new List<FBAppRequest>();
 
+	// Like the SDK's kept token, a sign-in of an earlier run is restored at init.
+	const string SESSION_KEY = "StandIn.FacebookSession";
+
 	public void Init() {
 		IsInited = true;
+		if (PlayerPrefs.HasKey(SESSION_KEY))
+			SignIn();
 		OnInitCompleteAction();
 	}
 
@@ -45,13 +50,18 @@ public class SPFacebook : WelrinorSPFacebook {
 
 	IEnumerator LoginNextFrame() {
 		yield return null;
+		SignIn();
+		PlayerPrefs.SetInt(SESSION_KEY, 1);
+		Console.WriteLine("FB: logged in as " + player.name);
+		OnAuthCompleteAction(Result());
+	}
+
+	void SignIn() {
 		if (player == null) {
 			string file = Environment.GetEnvironmentVariable("FACEBOOK_STANDIN");
 			player = string.IsNullOrEmpty(file) ? new Player() : JsonConvert.DeserializeObject<Player>(File.ReadAllText(file));
 		}
 		IsLoggedIn = true;
-		Console.WriteLine("FB: logged in as " + player.name);
-		OnAuthCompleteAction(Result());
 	}
 
 	FBResult Result() { return IsLoggedIn ? new FBResult(string.Empty, null) : new FBResult(string.Empty, "User isn't authed"); }
