@@ -240,7 +240,7 @@ public class ParseUpdateStats : MonoBehaviour
                      cRanking.Fame += user.Level;
                      cRanking.Fans++;
 
-                     if (IsTopFan(user, cRanking.TopFan))
+                     if (cRanking.TopFan == null || IsTopFan(user, cRanking.TopFan))
                      {
                         cRanking.TopFan = user;
                      }

@@ -1,7 +1,8 @@
 using System.IO;
-using System.Threading.Tasks;
+using System.Linq;
 using Parse;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class FirstRunTests : GameTest
@@ -42,6 +43,14 @@ public class FirstRunTests : GameTest
 		Assert.Equal("100", user.FacebookId);
 		Assert.Equal("Asha", user.Name);
 		Assert.Contains("\"facebookId\": \"100\"", File.ReadAllText(ParseLocalServer.FilePath));
+
+		// Signed in again at the next start, after the balances are read: the cloud keeps them.
+		Do("quit");
+		Restart();
+		Assert.Equal(user.ObjectId, ParseUser.CurrentUser.ObjectId);
+		System.IO.File.WriteAllText("/tmp/server-dump.json", Server().ToString());
+		var saved = Server()["classes"]["_User"][user.ObjectId];
+		Assert.Equal((1500, 5), ((int)saved["gold"], (int)saved["diamond"]));
 	}
 
 	[Fact]
@@ -62,8 +71,8 @@ public class FirstRunTests : GameTest
 		Start();
 		Do("tap FacebookLogin", "wait 2");
 		string facebookUser = ParseUser.CurrentUser.ObjectId;
-		AnotherPhone();
-		Restart();
+		OnPhone("second");
+		Start();
 		GuestLogin();
 		Assert.NotEqual(facebookUser, ParseUser.CurrentUser.ObjectId);
 		Do("tap Aamir", "wait 3", "call WelcomeController.SkipClicked", "wait 17", "tap Settings", "tap FacebookConnect", "wait 2");
@@ -71,26 +80,23 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
-	public void TeamPickShowsThePlaceholderRanksAndStoresThePick()
+	public void TeamPickShowsTheNewServersTeamsAndStoresThePick()
 	{
 		Start();
 		GuestLogin();
-		// Nothing cached and nothing on the cloud: the placeholder ranks.
-		Assert.Equal("SALLU", TextOf("clanNameText"));
-		Assert.Equal("8,943", TextOf("fanText"));
+		// A new server's three teams, downloaded: no fans yet.
+		Assert.Equal(new[] { "ACE", "SALLU", "KING" }, Engine.SceneObjects.Where(go => go.name == "clanNameText").Select(go => go.GetComponent<Text>().text));
+		Assert.Equal("0", TextOf("fanText"));
 		Do("tap Clan1Select", "wait 1");
 		Assert.Equal(2, Application.loadedLevel);
 		Restart();
-		Assert.Equal(Celebrity.SALMAN, AppData.Instance.MyCelebrity);
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
 	}
 
 	[Fact]
-	public async Task ChangingTeamCostsDiamondsAndTooFewOpensTheOffer()
+	public void ChangingTeamCostsDiamondsAndTooFewOpensTheOffer()
 	{
-		// The cloud's team ranking: Aamir first, then Shahrukh, then Salman.
-		int rank = 1;
-		foreach (Celebrity celeb in new[] { Celebrity.AAMIR, Celebrity.SHAHRUKH, Celebrity.SALMAN })
-			await new ParseRanking { Celebrity = (int)celeb, Rank = rank, Fans = 100 * rank, Fame = 1000 * rank++ }.SaveAsync();
+		// The server's team ranking: Aamir first, then Salman, then Shahrukh.
 		ToMap(PastTheTutorial);
 		Do("tap Clan", "tap Clan1Select");
 		Assert.Contains("using 1 Diamond", TextOf("mainText"));

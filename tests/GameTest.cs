@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", null);
+		Environment.SetEnvironmentVariable("PARSE_STANDIN", null);
 		NewProcess();
 		SceneTable.Install();
 		Commands = new Commands(Output);
@@ -82,15 +83,15 @@ public abstract class GameTest : IDisposable
 		Assert.Equal(7, Application.loadedLevel);
 	}
 
-	/// <summary>The Facebook stand-in's player (JSON: id, name, friends, invitable, requests) for the next start.</summary>
-	/// <summary>The player goes on with another phone: the same Parse server, none of this phone's prefs or sign-ins.</summary>
-	protected void AnotherPhone()
+	/// <summary>Goes on with the phone named (a data folder of its own under this test's; null is the first phone), all on one Parse server.</summary>
+	protected void OnPhone(string phone)
 	{
-		Parse.ParseUser.LogOut();
-		Engine.Reset();
-		File.Delete(Path.Combine(DataDir, "PlayerPrefs.json"));
+		Environment.SetEnvironmentVariable("PARSE_STANDIN", Parse.ParseLocalServer.FilePath);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", phone == null ? DataDir : Path.Combine(DataDir, phone));
+		NewProcess();
 	}
 
+	/// <summary>The Facebook stand-in's player (JSON: id, name, friends, invitable, requests) for the next start.</summary>
 	protected void Facebook(string player)
 	{
 		string file = Path.Combine(DataDir, "facebook.json");
@@ -135,6 +136,15 @@ public abstract class GameTest : IDisposable
 
 	/// <summary>What the Parse stand-in has saved.</summary>
 	protected static JObject Server() { return JObject.Parse(File.ReadAllText(Parse.ParseLocalServer.FilePath)); }
+
+	protected static void EditServer(Action<JObject> edit)
+	{
+		JObject server = Server();
+		edit(server);
+		File.WriteAllText(Parse.ParseLocalServer.FilePath, server.ToString());
+	}
+
+	protected static JObject Pointer(Parse.ParseUser user) { return new JObject { ["__type"] = "Pointer", ["className"] = "_User", ["objectId"] = user.ObjectId }; }
 
 	protected static bool Shown(string name) { return Engine.SceneObjects.Any(go => go.name == name && go.activeInHierarchy); }
 

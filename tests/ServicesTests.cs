@@ -20,7 +20,7 @@ public class ServicesTests : GameTest
 		string first = Printed("tap Clan1Leaderboard");
 		Assert.Contains("Game services: connected", first);
 		Assert.DoesNotContain("show leaderboard", first);
-		Assert.Contains("show leaderboard SalmanMana", Printed("tap Clan1Leaderboard"));
+		Assert.Contains("show leaderboard AamirMana", Printed("tap Clan1Leaderboard"));
 
 		HelpScreenConfig.Instance.SetTrainingComplete(true);
 		string map = Printed("tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 18");
@@ -164,12 +164,12 @@ public class ServicesTests : GameTest
 	[Fact]
 	public async System.Threading.Tasks.Task AdminToolsRankThePlayersAndTheTeams()
 	{
-		// Players: (team, level, mana); the teams' rows name their former top fans.
+		// Players: (team, level, mana) on a new server, whose team rows have no top fan but Salman's, a former one.
 		var players = new[] { (Celebrity.AAMIR, 5, 30), (Celebrity.SALMAN, 9, 10), (Celebrity.SHAHRUKH, 9, 50), (Celebrity.SALMAN, 3, 0) }
 			.Select(p => new WelrinorUser { Name = p.Item1 + "", Celebrity = (int)p.Item1, Level = p.Item2, Mana = p.Item3, UserFromCloudData = new UserFromCloudData() }).ToArray();
 		await ParseObject.SaveAllAsync(players);
-		var teams = new[] { players[0], players[3], players[2] }.Select(fan => new ParseRanking { Celebrity = fan.Celebrity, TopFan = fan, Rank = 1 }).ToArray();
-		await ParseObject.SaveAllAsync(teams);
+		var teams = new[] { "rank000001", "rank000002", "rank000003" };
+		EditServer(s => s["classes"]["ParseRanking"][teams[1]]["topFan"] = Pointer(players[3]));
 
 		Engine.LoadScene(Engine.SceneIndex("UpdateStats"));
 		Do("wait 5");
@@ -178,11 +178,11 @@ public class ServicesTests : GameTest
 		// Score = fans + fame / 2: Aamir 1 + 2.5, Salman 2 + 6, Shahrukh 1 + 4.5; fans and fame are then doubled.
 		var rows = Stored("ParseRanking");
 		Assert.Equal(new[] { "3 2 10 " + players[0].ObjectId, "1 4 24 " + players[1].ObjectId, "2 2 18 " + players[2].ObjectId },
-			teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["topFan"]["objectId"]));
+			teams.Select(t => rows[t]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["topFan"]["objectId"]));
 
 		Engine.LoadScene(Engine.SceneIndex("UpdateRanking"));
 		Do("wait 3");
 		rows = Stored("ParseRanking");
-		Assert.Equal(new[] { "2 10 100 11", "1 20 200 22", "3 300 3000 330" }, teams.Select(t => rows[t.ObjectId]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["days"]));
+		Assert.Equal(new[] { "2 10 100 11", "1 20 200 22", "3 300 3000 330" }, teams.Select(t => rows[t]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["days"]));
 	}
 }

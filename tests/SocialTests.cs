@@ -53,13 +53,6 @@ public class SocialTests : GameTest
 
 	static GameObject Object(string name) { return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy); }
 
-	static void EditServer(Action<JObject> edit)
-	{
-		JObject server = Server();
-		edit(server);
-		File.WriteAllText(ParseLocalServer.FilePath, server.ToString());
-	}
-
 	static JObject Stored(JObject server, string className, string id) { return (JObject)server["classes"][className][id]; }
 
 	[Fact]
@@ -114,8 +107,9 @@ public class SocialTests : GameTest
 		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.SendTo && r.To.Length > 1 && r.To.Contains("200") && r.To.Contains("300"));
 		Assert.Contains(sent, r => r.ActionType == FBAppRequestActionType.AskFor && r.Object.Id == DiamondItem && r.To.Contains("200"));
 
-		// The same requests come again after a restart, signed in with Facebook at once: within 10 hours none is listed.
+		// After a restart, signed in with Facebook at once, Ravi's gold comes in a new request: within 10 hours it is not listed.
 		Do("quit");
+		Facebook(Asha.Replace("\"r1\"", "\"r5\""));
 		Restart();
 		Do("wait 16");
 		Assert.Equal(4, Application.loadedLevel);
@@ -126,11 +120,12 @@ public class SocialTests : GameTest
 	[Fact]
 	public void ProfileShowsThePlayerAndFriendsWhoPlay()
 	{
-		// Ravi plays on his phone first: his Parse user carries his Facebook id.
+		// Ravi plays on his phone first: his Parse user carries his Facebook id. Asha plays on hers, on the same server.
 		Facebook(Ravi);
 		Start();
 		Do("call Loader.FbClicked", "wait 3");
-		AnotherPhone();
+		string ravi = ParseUser.CurrentUser.ObjectId;
+		OnPhone("asha");
 		BackOnTheMap(Asha);
 		Do("tap Profile", "wait 1");
 		GameObject player = Object("PlayerProfile");
@@ -151,6 +146,12 @@ public class SocialTests : GameTest
 		Assert.Equal("Ravi", Texts("playerNameText", Object("FriendProfile")).Single());
 		Assert.Contains("FB: post to 200", Printed(() => Do("tap AskGold", "tap Poke")));
 		Assert.Contains(SPFacebook.instance.StandInSentRequests, r => r.ActionType == FBAppRequestActionType.AskFor && r.To.SequenceEqual(new[] { "200" }));
+
+		// Each phone keeps its own player.
+		Facebook(Ravi);
+		OnPhone(null);
+		Start();
+		Assert.Equal(ravi, ParseUser.CurrentUser.ObjectId);
 	}
 
 	[Fact]
@@ -159,9 +160,14 @@ public class SocialTests : GameTest
 		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi" };
 		await fan.SignUpAsync();
 		ParseUser.LogOut();
-		int rank = 0;
-		foreach (Celebrity celebrity in new[] { Celebrity.SHAHRUKH, Celebrity.AAMIR, Celebrity.SALMAN })
-			await new ParseRanking { Celebrity = (int)celebrity, Rank = ++rank, Fans = 100 * (4 - rank), Fame = 1000 * (4 - rank), Days = 9, TopFan = rank == 1 ? fan : null }.SaveAsync();
+		// The server's rows of Shahrukh, Aamir and Salman get ranks 1 to 3; Ravi is Shahrukh's top fan.
+		EditServer(s =>
+		{
+			int rank = 0;
+			foreach (string row in new[] { "rank000003", "rank000001", "rank000002" })
+				((JObject)s["classes"]["ParseRanking"][row]).Merge(JObject.FromObject(new { rank = ++rank, fans = 100 * (4 - rank), fame = 1000 * (4 - rank), days = 9 }));
+			s["classes"]["ParseRanking"]["rank000003"]["topFan"] = Pointer(fan);
+		});
 		Start();
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		Action shown = () =>

@@ -17,11 +17,11 @@ public class FBAppRequest {
 	public FBObject Object;
 	public string[] To;
 
-	// Removes it from the stand-in player's pending requests.
+	// Removes it from the stand-in player's pending requests, for later runs too.
 	public void Delete() {
 		State = FBAppRequestState.Deleted;
 		Console.WriteLine("FB: delete request " + Id);
-		if (SPFacebook.HasInstance) SPFacebook.instance.AppRequests.Remove(this);
+		if (SPFacebook.HasInstance) SPFacebook.instance.Delete(this);
 	}
 
 	public override string ToString() { return "[FBAppRequest " + Id + " " + ActionType + " " + (Object != null ? Object.Id : "-") + " from " + FromId + "]"; }

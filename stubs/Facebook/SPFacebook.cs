@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets' SPFacebook (Mobile Social Plugin): signs in the stand-in player of the FACEBOOK_STANDIN JSON file (else one with no friends), keeps the sign-in across runs like the SDK's token, and keeps the requests sent.
+// Stand-in for Stan's Assets' SPFacebook (Mobile Social Plugin): signs in the stand-in player of the FACEBOOK_STANDIN JSON file (else one with no friends), keeps the sign-in across runs like the SDK's token, and keeps the requests sent and those deleted.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,10 +35,14 @@ public class SPFacebook : WelrinorSPFacebook {
 	// Stand-in only, for tests: the requests the game sent.
 	public List<FBAppRequest> StandInSentRequests = new List<FBAppRequest>();
 
-	// Like the SDK's kept token, a sign-in of an earlier run is restored at init.
-	const string SESSION_KEY = "StandIn.FacebookSession";
+	// Like the SDK's kept token, a sign-in of an earlier run is restored at init; requests deleted are kept with it.
+	const string SESSION_KEY = "StandIn.FacebookSession", DELETED_KEY = "StandIn.FacebookDeletedRequests";
 
-	public void Init() {
+	// Answers on the next frame, as the SDK does.
+	public void Init() { StartCoroutine(InitNextFrame()); }
+
+	IEnumerator InitNextFrame() {
+		yield return null;
 		IsInited = true;
 		if (PlayerPrefs.HasKey(SESSION_KEY))
 			SignIn();
@@ -82,8 +86,15 @@ public class SPFacebook : WelrinorSPFacebook {
 	}
 
 	public void LoadPendingRequests() {
-		if (IsLoggedIn) AppRequests = player.requests;
+		if (IsLoggedIn) AppRequests = player.requests.Where(r => !DeletedIds().Contains(r.Id)).ToList();
 		OnAppRequestsLoaded(Result());
+	}
+
+	string[] DeletedIds() { return PlayerPrefs.GetString(DELETED_KEY, string.Empty).Split('\n'); }
+
+	internal void Delete(FBAppRequest request) {
+		AppRequests.Remove(request);
+		PlayerPrefs.SetString(DELETED_KEY, string.Join("\n", DeletedIds().Append(request.Id)));
 	}
 
 	public void AskGift(string title, string message, string objectId, string data, string[] to) { Send(FBAppRequestActionType.AskFor, message, objectId, data, to); }

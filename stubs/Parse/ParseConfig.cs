@@ -1,7 +1,5 @@
 // Stand-in for the Parse SDK's ParseConfig and ParseCloud: config from ParseConfig.json (embedded) and the server file's "config", no cloud code.
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 
@@ -15,13 +13,8 @@ namespace Parse
 		{
 			return ParseObject.Run(() =>
 			{
-				var asm = typeof(ParseConfig).Assembly;
-				var name = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("ParseConfig.json"));
-				if (name == null) throw new ParseException("Config not found.");
-				JObject values;
-				using (var r = new StreamReader(asm.GetManifestResourceStream(name)))
-					values = JObject.Parse(r.ReadToEnd());
-				// What an admin set on the server (parse-server.json's "config") overrides the defaults.
+				var values = JObject.Parse(ParseLocalServer.Resource("ParseConfig.json"));
+				// What an admin set on the server (the store's "config") overrides the defaults.
 				var set = ParseLocalServer.Load()["config"] as JObject;
 				if (set != null) values.Merge(set);
 				return new ParseConfig { values = values };

@@ -11,7 +11,7 @@ namespace Parse
 	public class ParseUser : ParseObject
 	{
 		static ParseUser current;
-		static string currentPath;
+		static string currentDevice;
 		string password;
 
 		[ParseFieldName("username")]
@@ -23,27 +23,30 @@ namespace Parse
 
 		public string Password { set { password = value; } }
 
-		// The session is read from the file once per server file (a new GAME_DATA_DIR or ParseLocalServer.Reset reads it again).
+		// The device's session is read once per device (a new GAME_DATA_DIR or ParseLocalServer.Reset reads it again).
 		public static ParseUser CurrentUser
 		{
 			get
 			{
-				if (currentPath != ParseLocalServer.FilePath)
+				if (currentDevice != UnityEngine.Application.persistentDataPath)
 				{
-					var s = ParseLocalServer.Load();
-					var id = (string)s["session"];
-					var rec = id == null ? null : ParseLocalServer.Class(s, "_User")[id] as JObject;
-					SetCurrent(rec == null ? null : (ParseUser)Load("_User", id, rec), ParseLocalServer.FilePath);
+					var id = ParseLocalServer.Session;
+					var rec = id == null ? null : ParseLocalServer.Class(ParseLocalServer.Load(), "_User")[id] as JObject;
+					SetCurrent(rec == null ? null : (ParseUser)Load("_User", id, rec));
 				}
 				return current;
 			}
 		}
 
-		internal static ParseUser SetCurrent(ParseUser user, string path)
+		// Signs the user in (or out, with null) on this device.
+		internal static ParseUser SetCurrent(ParseUser user)
 		{
-			currentPath = path;
+			currentDevice = UnityEngine.Application.persistentDataPath;
+			ParseLocalServer.Session = user == null ? null : user.ObjectId;
 			return current = user;
 		}
+
+		internal static void Forget() { currentDevice = null; }
 
 		public Task SignUpAsync()
 		{
@@ -51,12 +54,8 @@ namespace Parse
 			{
 				if (string.IsNullOrEmpty(Username) || string.IsNullOrEmpty(password)) throw new ParseException("Username and password are required.");
 				if (Find(ParseLocalServer.Load(), "username", Username) != null) throw new ParseException("Account already exists for this username.");
-				Save(new[] { this }, s =>
-				{
-					s["passwords"][ObjectId] = password;
-					s["session"] = ObjectId;
-				});
-				SetCurrent(this, ParseLocalServer.FilePath);
+				Save(new[] { this }, s => s["passwords"][ObjectId] = password);
+				SetCurrent(this);
 			});
 		}
 
@@ -67,28 +66,15 @@ namespace Parse
 				var s = ParseLocalServer.Load();
 				var p = Find(s, "username", username);
 				if (p == null || (string)s["passwords"][p.Name] != password) throw new ParseException("Invalid username/password.");
-				return StartSession(s, p);
+				return SetCurrent((ParseUser)Load("_User", p.Name, (JObject)p.Value));
 			});
 		}
 
-		public static void LogOut()
-		{
-			var s = ParseLocalServer.Load();
-			s["session"] = null;
-			ParseLocalServer.Write(s);
-			SetCurrent(null, ParseLocalServer.FilePath);
-		}
+		public static void LogOut() { SetCurrent(null); }
 
 		internal static JProperty Find(JObject s, string path, string value)
 		{
 			return ParseLocalServer.Class(s, "_User").Properties().FirstOrDefault(p => (string)p.Value.SelectToken(path) == value);
-		}
-
-		internal static ParseUser StartSession(JObject s, JProperty p)
-		{
-			s["session"] = p.Name;
-			ParseLocalServer.Write(s);
-			return SetCurrent((ParseUser)Load("_User", p.Name, (JObject)p.Value), ParseLocalServer.FilePath);
 		}
 	}
 
@@ -99,14 +85,13 @@ namespace Parse
 		{
 			return ParseObject.Run(() =>
 			{
-				var s = ParseLocalServer.Load();
-				var p = ParseUser.Find(s, "authData.facebook.id", userId);
-				if (p != null) return ParseUser.StartSession(s, p);
+				var p = ParseUser.Find(ParseLocalServer.Load(), "authData.facebook.id", userId);
+				if (p != null) return ParseUser.SetCurrent((ParseUser)ParseObject.Load("_User", p.Name, (JObject)p.Value));
 				var user = (ParseUser)ParseObject.Create("_User");
 				user.Username = "fb:" + Guid.NewGuid().ToString("N");
 				user["authData"] = AuthData(userId, accessToken, expiration);
-				ParseObject.Save(new[] { user }, st => st["session"] = user.ObjectId);
-				return ParseUser.SetCurrent(user, ParseLocalServer.FilePath);
+				ParseObject.Save(new[] { user });
+				return ParseUser.SetCurrent(user);
 			});
 		}
 

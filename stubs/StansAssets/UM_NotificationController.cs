@@ -1,7 +1,10 @@
-// Stand-in for Stan's Assets' notifications and pop-ups (UM_NotificationController, AndroidNotificationManager, LocalNotificationTemplate, AndroidNativeSettings, MobileNativeMessage): prints what they would show.
+// Stand-in for Stan's Assets' notifications and pop-ups (UM_NotificationController, AndroidNotificationManager, LocalNotificationTemplate, AndroidNativeSettings, MobileNativeMessage): prints what they would show; scheduled notifications are kept in PlayerPrefs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using UnityEngine;
 
 public class UM_NotificationController : SA_Singleton<UM_NotificationController> {
 	public Action<UM_PushRegistrationResult> OnPushIdLoaded = delegate {};
@@ -25,23 +28,32 @@ public class UM_PushRegistrationResult {
 	public string deviceId;
 }
 
+// The scheduled notifications are kept across starts, as the device keeps them.
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
+	const string PENDING_KEY = "StandIn.Notifications";
 	public Action<int> OnNotificationIdLoaded = delegate {};
-	readonly List<LocalNotificationTemplate> pending = new List<LocalNotificationTemplate>();
-	int lastId;
 
 	public int ScheduleLocalNotification(string title, string message, int seconds) {
 		Console.WriteLine("Notification in " + seconds + " s: " + title + ": " + message);
-		pending.Add(new LocalNotificationTemplate { id = ++lastId, title = title, message = message });
-		return lastId;
+		var pending = LoadPendingNotifications(true);
+		int id = pending.Count == 0 ? 1 : pending.Max(n => n.id) + 1;
+		pending.Add(new LocalNotificationTemplate { id = id, title = title, message = message });
+		PlayerPrefs.SetString(PENDING_KEY, JsonConvert.SerializeObject(pending));
+		return id;
 	}
 
-	public void CancelAllLocalNotifications() { pending.Clear(); }
+	public void CancelAllLocalNotifications() { PlayerPrefs.DeleteKey(PENDING_KEY); }
 
-	public List<LocalNotificationTemplate> LoadPendingNotifications(bool includeAll) { return new List<LocalNotificationTemplate>(pending); }
+	public List<LocalNotificationTemplate> LoadPendingNotifications(bool includeAll) {
+		return JsonConvert.DeserializeObject<List<LocalNotificationTemplate>>(PlayerPrefs.GetString(PENDING_KEY, "[]"));
+	}
 
-	// The app was not opened from a notification.
-	public void LocadAppLaunchNotificationId() { OnNotificationIdLoaded(-1); }
+	// The app was opened from the scheduled notification that NOTIFICATION_OPENED names, else from none (-1).
+	public void LocadAppLaunchNotificationId() {
+		int id;
+		bool opened = int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_OPENED"), out id) && LoadPendingNotifications(true).Any(n => n.id == id);
+		OnNotificationIdLoaded(opened ? id : -1);
+	}
 
 	public void ShowToastNotification(string text) { Console.WriteLine("Toast: " + text); }
 }
