@@ -1,4 +1,4 @@
-// The typed commands of the start (tap, call, key, wait, show, quit); tests drive the game through them too.
+// The typed commands of the start (tap, call, key, wait, type, pause, resume, show, quit); tests drive the game through them too.
 using System;
 using System.IO;
 using System.Linq;
@@ -31,6 +31,9 @@ public class Commands
 			case "call": Engine.Call(() => Call(words.Skip(1).ToArray())); Engine.Frame(); break;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); Engine.Frame(); break;
 			case "wait": Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "type": Engine.Call(() => Type(words[1], rest.Substring(words[1].Length).Trim())); Engine.Frame(); break;
+			case "pause": Engine.Pause(true); break;
+			case "resume": Engine.Pause(false); Engine.Frame(); break;
 			case "show": Show(); break;
 			case "quit": Engine.Call(Application.Quit); return false;
 			default: output.WriteLine("unknown command: " + words[0]); break;
@@ -64,11 +67,21 @@ public class Commands
 			throw new InvalidOperationException(name + " is not interactable");
 	}
 
+	void Type(string name, string text)
+	{
+		InputField field = ActiveOf<InputField>().FirstOrDefault(f => f.name == name);
+		if (field == null)
+			throw new ArgumentException("no active input field named " + name);
+		field.text = text;
+	}
+
+	// TYPE.METHOD on the first active component of that type, or OBJECT:TYPE.METHOD on the named object's.
 	void Call(string[] words)
 	{
-		int dot = words[0].LastIndexOf('.');
-		string typeName = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1);
-		Component target = ActiveOf<Component>().FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName);
+		int colon = words[0].IndexOf(':'), dot = words[0].LastIndexOf('.');
+		string typeName = words[0].Substring(colon + 1, dot - colon - 1), methodName = words[0].Substring(dot + 1);
+		Component[] candidates = colon < 0 ? ActiveOf<Component>() : Find(words[0].Substring(0, colon)).GetComponents<Component>().Where(Active).ToArray();
+		Component target = candidates.FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName);
 		if (target == null)
 			throw new ArgumentException("no active " + typeName);
 		string[] args = words.Skip(1).ToArray();
@@ -96,12 +109,21 @@ public class Commands
 			return new Collision2D(Find(text));
 		if (type == typeof(PointerEventData))
 			return new PointerEventData(null) { pointerDrag = Find(text) };
+		// A tap at the screen position X,Y.
+		if (type == typeof(BaseEventData))
+		{
+			float[] xy = text.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			return new PointerEventData(null) { position = new Vector2(xy[0], xy[1]) };
+		}
 		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
+	// Tells apart objects of one name (clones), as show lists them.
+	static string Label(GameObject go) { return go.name + "#" + go.GetInstanceID(); }
+
 	static GameObject Find(string name)
 	{
-		GameObject found = Engine.SceneObjects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
+		GameObject found = Engine.SceneObjects.FirstOrDefault(go => go.activeInHierarchy && (go.name == name || Label(go) == name));
 		if (found == null)
 			throw new ArgumentException("no active object named " + name);
 		return found;
@@ -116,5 +138,13 @@ public class Commands
 			output.WriteLine("  button " + button.name + (button.IsInteractable() ? "" : " (off)"));
 		foreach (Toggle toggle in ActiveOf<Toggle>())
 			output.WriteLine("  toggle " + toggle.name + (toggle.isOn ? " on" : " off"));
+		foreach (InputField field in ActiveOf<InputField>())
+			output.WriteLine("  input " + field.name + ": " + field.text);
+		// What a contact can reach, with the sprite that shows its kind.
+		foreach (Collider2D collider in ActiveOf<Collider2D>())
+		{
+			Image image = collider.GetComponent<Image>();
+			output.WriteLine("  contact " + Label(collider.gameObject) + (image != null && image.overrideSprite != null ? " " + image.overrideSprite.name : ""));
+		}
 	}
 }

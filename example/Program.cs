@@ -18,5 +18,8 @@ public static class Program
 			if (!commands.Execute(line))
 				break;
 		}
+		// The end of input quits as quit does.
+		if (!Engine.HasQuit)
+			commands.Execute("quit");
 	}
 }

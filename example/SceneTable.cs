@@ -583,9 +583,13 @@ public static class SceneTable
 		GameObject balloon = spawner.balloonPrefab = Prefab("Balloon", typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Balloon));
 		balloon.tag = "Balloon";
 		balloon.GetComponent<Balloon>().balloonImage = balloon.GetComponent<Image>();
+		balloon.GetComponent<Image>().sprite = new Sprite("balloon");
 
 		var screen = Add<BalloonPopperGameScreen>("PlayArea", game);
 		screen.bombParent = screen.transform;
+		// It covers the screen: a tap's X,Y are pixels from the lower left corner.
+		Rt(screen.gameObject).sizeDelta = new Vector2(Screen.width, Screen.height);
+		screen.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f);
 		GameObject bomb = screen.bombPrefab = Prefab("Bomb", typeof(CircleCollider2D), typeof(Bomb), typeof(SelfDestroy));
 		bomb.GetComponent<CircleCollider2D>().isTrigger = true;
 		bomb.GetComponent<SelfDestroy>().life = 0.5f;
@@ -655,7 +659,13 @@ public static class SceneTable
 			chip.dragGameObj = chip.GetComponent<DragGameObj>();
 			return chip;
 		}).ToArray();
-		win.cards = Enumerable.Range(1, 3).Select(i => Btn<CardUI>("Card" + i, canvas)).ToArray();
+		// Each card is its own drop target.
+		win.cards = Enumerable.Range(1, 3).Select(i =>
+		{
+			var card = Btn<CardUI>("Card" + i, canvas, null, typeof(DropGameObj));
+			card.dropGameObj = card.GetComponent<DropGameObj>();
+			return card;
+		}).ToArray();
 	}
 
 	// 10-11: the admin tools' scenes, not in the build; the start opens one when named (as the editor plays it).

@@ -6,8 +6,6 @@ using Type = Balloon.BalloonType;
 
 public class BalloonPopperTests : GameTest
 {
-	int picked;
-
 	// The player's path: guest login, Salman's team, a host, the map, the balloon popper; the first free
 	// play (credited by the bonus timer) opens the help screen.
 	void ToBalloonPopper()
@@ -27,16 +25,24 @@ public class BalloonPopperTests : GameTest
 		Do("tap HelpScreen", "wait 1", "tap Exit", "wait 4", "tap Replay", "wait 1");
 	}
 
-	// A balloon of that type in play, renamed so that a contact can name it (the stand-in has no positions).
+	// A balloon of that kind as show lists it among the contacts, its sprite telling the kind.
 	string Next(Type type)
 	{
-		Balloon b = null;
-		Until(() => (b = Engine.SceneObjects.Select(go => go.GetComponent<Balloon>()).FirstOrDefault(x => x != null
-			&& x.myType == type && x.gameObject.activeInHierarchy && x.GetComponent<CircleCollider2D>().enabled)) != null);
-		return b.name = type + "" + ++picked;
+		string name = type.ToString(), sprite = type == Type.GOLD || type == Type.BOMB ? name.ToLower() : type == Type.NONE ? "balloon" : "balloon" + name[0] + name.Substring(1).ToLower();
+		string line = null;
+		Until(() => (line = Contacts().FirstOrDefault(l => l.StartsWith("  contact Balloon") && l.EndsWith(" " + sprite))) != null);
+		return line.Split(' ')[3];
 	}
 
-	void Tap(Type type) { Do("call BalloonGameController.BalloonTapped " + Next(type)); }
+	string[] Contacts()
+	{
+		int from = Output.GetStringBuilder().Length;
+		Do("show");
+		return Output.ToString().Substring(from).Split('\n').Where(l => l.StartsWith("  contact ")).ToArray();
+	}
+
+	// The player taps the play area; the bomb that spawns meets the balloon.
+	void Tap(Type type) { Do("call BalloonPopperGameScreen.Tapped 640,360", "call Bomb.OnTriggerEnter2D " + Next(type)); }
 	void ToTop(Type type) { Do("call UpperWall.OnCollisionEnter2D " + Next(type)); }
 
 	static bool Playing { get { return Find<BalloonGameController>().isGameActive; } }

@@ -108,14 +108,14 @@ public class CardGamesTests : GameTest
 		Assert.Contains("Toast: Get more famous to unlock new game", Printed("tap ComingSoon"));
 	}
 
-	// Drops the chips on the first card of a new board and reveals it, the roll (0 to 1) set as asked.
+	// Drops the chips on the third card of a new board and reveals it, the roll (0 to 1) set as asked.
 	void Bet(Func<double, bool> roll, params string[] chips)
 	{
 		Do("wait 4");
 		foreach (string chip in chips)
-			Do("call DropGameObj.OnDrop " + chip);
+			Do("call Card3:DropGameObj.OnDrop " + chip);
 		UnityEngine.Random.InitState(Enumerable.Range(0, 1000).First(s => roll(new System.Random(s).NextDouble())));
-		Do("tap Card1", "wait 7");
+		Do("tap Card3", "wait 7");
 	}
 
 	// The chance lies between 33% and 66%.
@@ -136,9 +136,9 @@ public class CardGamesTests : GameTest
 		Assert.True(Shown("Chip10") && Shown("Chip50") && Shown("Chip100"));
 		Assert.Equal("Place Bets: Drag chips on card", TextOf("Message"));
 
-		Do("call DropGameObj.OnDrop Chip100");
+		Do("call Card3:DropGameObj.OnDrop Chip100");
 		Assert.Equal(1400, Gold);
-		Assert.Equal("100", TextOf("goldValueText"));
+		Assert.Equal("100", Engine.SceneObjects.Single(go => go.name == "Card3").GetComponent<CardUI>().goldValueText.text);
 		Assert.Equal("Tap money card to see", TextOf("Message"));
 		Bet(Win, "Chip50");
 		Assert.Equal(1350 + 300, Gold);

@@ -202,9 +202,9 @@ public class EconomyTests : GameTest
 		Start();
 		PastTheTutorial();
 		// Two sessions end (the player leaves the app).
-		Engine.Pause(true);
+		Do("pause");
 		Restart();
-		Engine.Pause(true);
+		Do("pause");
 		Restart();
 		try
 		{

@@ -53,16 +53,17 @@ public class ServicesTests : GameTest
 	public void ShareSendsTheScreenshotWithItsTextToEachChosenTarget()
 	{
 		OpenQuiz();
-		string question = TextOf("questionText");
-		string asked = Printed("tap AskFriend", "wait 1", "tap FacebookTarget", "tap TwitterTarget", "tap Post", "wait 1");
+		// The player types the message over the question that the panel offers.
+		const string typed = "Who knows this one?";
+		string asked = Printed("tap AskFriend", "wait 1", "type input " + typed, "tap FacebookTarget", "tap TwitterTarget", "tap Post", "wait 1");
 		SharePhotoUI share = SharePhotoUI.Instance;
-		Assert.Contains("FB: post image: " + question, asked);
-		Assert.Contains("Twitter: post " + question + " with image", asked);
+		Assert.Contains("FB: post image: " + typed, asked);
+		Assert.Contains("Twitter: post " + typed + " with image", asked);
 		Assert.Contains("Camera: image saved to gallery", asked);
 		Assert.All(new[] { share.fbResult, share.twitterResult, share.saveResult }, r => Assert.Equal(YesNoImage.YesNoValue.YES, r.value));
 		// Done targets are not posted again; the share sheet takes the text.
 		Assert.DoesNotContain("post", Printed("tap Post", "wait 1"));
-		Assert.Contains("Share: Bollywood Games: " + question, Printed("tap ShareMore"));
+		Assert.Contains("Share: Bollywood Games: " + typed, Printed("tap ShareMore"));
 
 		Do("tap CloseShare", "wait 1", "tap Exit", "wait 6");
 		string over = Printed("tap Share", "wait 1", "tap GalleryTarget", "tap Post", "wait 1");
@@ -84,7 +85,7 @@ public class ServicesTests : GameTest
 		string over = Printed("call UpperWall.OnCollisionEnter2D Hero", "tap Exit", "wait 5");
 		Assert.Contains("Game services: score 3 to BalloonPopper", over);
 
-		Engine.Pause(true);
+		Do("pause");
 		Restart();
 		Assert.Contains("\"BalloonPopper\":3", PlayerPrefs.GetString("leaderboard"));
 	}
@@ -132,12 +133,12 @@ public class ServicesTests : GameTest
 		string rate = Printed("tap RateUs");
 		Assert.Contains("GA: event Button/Rate Me label= value=5", rate);
 		Assert.Contains("UniRate: open the store's rating page", rate);
-		Assert.Contains("Please give a good review", Printed("call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"));
+		Assert.Contains("Please give a good review", Printed("pause", "resume", "wait 5"));
 		Assert.Equal(diamonds, Diamonds);
 
 		int delay = ConfigDownloader.Config.Setting.RATE_ME_DELAY;
 		ConfigDownloader.Config.Setting.RATE_ME_DELAY = 0;
-		try { Do("tap RateUs", "call RateCoinsButton.OnApplicationPause true", "call RateCoinsButton.OnApplicationPause false", "wait 5"); }
+		try { Do("tap RateUs", "pause", "resume", "wait 5"); }
 		finally { ConfigDownloader.Config.Setting.RATE_ME_DELAY = delay; }
 		Assert.Equal(diamonds + 5, Diamonds);
 		Assert.Null(Find<RateCoinsButton>());
@@ -151,9 +152,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("cd11=0", map);
 		Assert.Contains("GA: appview screen=MainCanvas", map);
 		// Back within five minutes is the same session; the time still counts.
-		Engine.Pause(true);
-		Engine.Pause(false);
-		Do("wait 30");
+		Do("pause", "resume", "wait 30");
 		float played = Time.time;
 		Do("quit");
 		Restart();
