@@ -67,8 +67,7 @@ public class ManaCanvasUI : CanvasUISingletonSafe<ManaCanvasUI> {
 
   void Clean () {
     if (gridParent != null) {
-      // Only active children are found here; inactive items would survive the cleanup.
-      ObjectiveItem[] objectiveItems = gridParent.GetComponentsInChildren<ObjectiveItem> ();
+      ObjectiveItem[] objectiveItems = gridParent.GetComponentsInChildren<ObjectiveItem> (true);
       if (objectiveItems != null) {
         foreach (var item in objectiveItems) {
           Destroy (item.gameObject);

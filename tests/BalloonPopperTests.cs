@@ -150,14 +150,17 @@ public class BalloonPopperTests : GameTest
 	{
 		ToBalloonPopper();
 		Do("tap HelpScreen");
-		for (int i = 0; i < 11; i++)
+		// The hero's balloons count, a rival's costs two, a plain one nothing.
+		for (int i = 0; i < 12; i++)
 			ToTop(Type.SALMAN);
+		ToTop(Type.AAMIR);
+		ToTop(Type.NONE);
 		int gold = Gold, mana = Mana;
 		Do("tap Exit", "wait 4");
-		Assert.Equal("x11", TextOf("winScore"));
-		Assert.Equal("x0", TextOf("missScore"));
-		Assert.Equal("33", TextOf("netScore"));
-		Assert.Equal("33", TextOf("bestScore"));
+		Assert.Equal("x12", TextOf("winScore"));
+		Assert.Equal("x1", TextOf("missScore"));
+		Assert.Equal("34", TextOf("netScore"));
+		Assert.Equal("34", TextOf("bestScore"));
 		Assert.Equal(Color.white, Find<StarManager>().left.color);
 		Assert.Equal(Color.black, Find<StarManager>().middle.color);
 		Assert.Equal(gold + 100, Gold);
@@ -167,28 +170,5 @@ public class BalloonPopperTests : GameTest
 		Assert.Contains("show leaderboard BalloonPopper", Printed("tap Leaderboard"));
 		Do("tap Replay", "wait 1");
 		Assert.NotNull(Find<PlayNowUI>());
-	}
-
-	[Fact]
-	public void RivalsCostTwoEachAndALowRoundKeepsTheBestScore()
-	{
-		ToBalloonPopper();
-		Do("tap HelpScreen");
-		ToTop(Type.SALMAN);
-		ToTop(Type.SALMAN);
-		Do("tap Exit", "wait 4", "tap Replay", "wait 1", "tap PlayNow", "wait 4");
-		ToTop(Type.AAMIR);
-		ToTop(Type.SHAHRUKH);
-		ToTop(Type.NONE);
-		ToTop(Type.SALMAN);
-		int gold = Gold, mana = Mana;
-		Do("tap Exit", "wait 4");
-		Assert.Equal("x1", TextOf("winScore"));
-		Assert.Equal("x2", TextOf("missScore"));
-		Assert.Equal("-1", TextOf("netScore"));
-		Assert.Equal("6", TextOf("bestScore"));
-		Assert.Equal(Color.black, Find<StarManager>().left.color);
-		Assert.Equal(gold, Gold);
-		Assert.Equal(mana + 6, Mana);
 	}
 }

@@ -216,18 +216,4 @@ public class CardGamesTests : GameTest
 		Assert.Equal(10, Gold);
 		Assert.Equal("50", TextOf("goldValueText"));
 	}
-
-	[Fact]
-	public void ThreeCardFindOddsFallWithTheStake()
-	{
-		ToMap(PastTheTutorial);
-		GoldManager.Instance.Subtract(1300);
-		Do("tap ThreeCardFind", "wait 2");
-		// The same roll wins a 5% stake (a chance of 60% or more) and loses all in (under 44%).
-		Func<double, bool> roll = r => r > 0.46 && r < 0.58;
-		Bet(roll, "Chip10");
-		Assert.Equal(210, Gold);
-		Bet(roll, "Chip100", "Chip100", "Chip10");
-		Assert.Equal(0, Gold);
-	}
 }

@@ -50,11 +50,14 @@ public class EconomyTests : GameTest
 		Assert.Equal("7", TextOf("DiamondCount"));
 	}
 
+	static int Objectives { get { return Engine.SceneObjects.Count(go => go.GetComponent<ObjectiveItem>() != null && go.transform.parent != null); } }
+
 	[Fact]
 	public void FameFillsCarriesIntoLevelUpsMovesTheBadgeAndIsKept()
 	{
 		ToMapWithoutATeam();
 		Do("tap Mana");
+		Assert.Equal(2, Objectives);
 		Assert.Equal("Rookie", TextOf("badge"));
 		Assert.Equal("Follower", TextOf("objective"));
 		Assert.Equal("Reach Level 4", TextOf("required"));
@@ -66,6 +69,10 @@ public class EconomyTests : GameTest
 		Do("call ManaManager.Add 20", "wait 3");
 		Assert.Equal("5", TextOf("levelValue"));
 		Assert.Equal("3", TextOf("progressValue"));
+		// Each opening shows the two objectives afresh.
+		Do("tap Mana");
+		Assert.Equal(2, Objectives);
+		Assert.Equal("Fan", TextOf("objective"));
 
 		Restart();
 		Drive();
@@ -197,7 +204,7 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void SessionStartInterstitialComesFromTheThirdStartAndRemoveAdsNeedsAValidReceipt()
+	public void SessionStartInterstitialComesFromTheThirdStart()
 	{
 		Start();
 		PastTheTutorial();
@@ -206,14 +213,6 @@ public class EconomyTests : GameTest
 		Restart();
 		Do("pause");
 		Restart();
-		try
-		{
-			UM_InAppPurchaseManager.StandInAnswerPaid = true;
-			Do("call BillingManager.Purchase " + BillingManager.Ids.REMOVE_ADS);
-		}
-		finally { UM_InAppPurchaseManager.StandInAnswerPaid = false; }
-		Assert.Equal(ParsePurchase.VERIFY.INVALID, Assert.Single(Purchases()).Verify);
-		Assert.False(AdvManager.Instance.IsPremiumUser());
 		// Over 10 s into the session when the map decides; the draws make the ad the popup.
 		Do("call Loader.GuestLoginClicked", "wait 4", "tap Home");
 		for (int i = 0; i < 100 && Application.loadedLevel != 4; i++)

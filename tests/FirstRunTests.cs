@@ -19,9 +19,13 @@ public class FirstRunTests : GameTest
 		Do("tap Salman", "wait 1");
 		Assert.Equal(2, Application.loadedLevel);
 
-		// Team chosen, no host: straight to the host pick.
+		// Logged out, the guest logs in again with the saved credentials; team chosen, no host: straight to the host pick.
+		string id = ParseUser.CurrentUser.ObjectId;
+		ParseUser.LogOut();
 		Restart();
+		Assert.Null(ParseUser.CurrentUser);
 		GuestLogin();
+		Assert.Equal(id, ParseUser.CurrentUser.ObjectId);
 		Assert.Equal(2, Application.loadedLevel);
 		Do("wait 4", "tap Katrina", "tap ConfirmHost");
 

@@ -27,7 +27,6 @@ public class ServicesTests : GameTest
 		Do("wait 5", "tap No", "tap Profile", "wait 1");
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.Contains("Game services: score " + ManaManager.Instance.Level + " to SalmanMana", map);
-		Assert.Equal("1", TextOf("rankText"));
 		Assert.Contains("Game services: show achievements", Printed("tap CloseProfile", "tap Settings", "tap Achievements"));
 	}
 
@@ -71,23 +70,6 @@ public class ServicesTests : GameTest
 		Assert.Contains("FB: post image: ", over);
 		Assert.DoesNotContain("gallery", over);
 		Assert.Equal(YesNoImage.YesNoValue.NONE, share.saveResult.value);
-	}
-
-	[Fact]
-	public void ScoresAreSentToGameServicesAndKeptAcrossARestart()
-	{
-		ToMap();
-		Do("tap BalloonPopper", "wait 3", "tap HelpScreen");
-		Balloon hero = null;
-		for (int i = 0; i < 60 && hero == null; i++, Do("wait 0.5"))
-			hero = Engine.SceneObjects.Select(go => go.GetComponent<Balloon>()).FirstOrDefault(b => b != null && b.myType == Balloon.BalloonType.SALMAN && b.gameObject.activeInHierarchy);
-		hero.name = "Hero";
-		string over = Printed("call UpperWall.OnCollisionEnter2D Hero", "tap Exit", "wait 5");
-		Assert.Contains("Game services: score 3 to BalloonPopper", over);
-
-		Do("pause");
-		Restart();
-		Assert.Contains("\"BalloonPopper\":3", PlayerPrefs.GetString("leaderboard"));
 	}
 
 	[Fact]

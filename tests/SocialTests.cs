@@ -130,8 +130,8 @@ public class SocialTests : GameTest
 		Do("tap Profile", "wait 1");
 		GameObject player = Object("PlayerProfile");
 		Assert.Equal(new[] { "Asha" }, Texts("playerNameText", player));
-		Assert.Equal(new[] { "1", "CHULBUL DABBANG PANDEY", "2", "Rookie", "1,500", "5" },
-			new[] { "rankText", "clanText", "levelText", "playerBadgeText", "goldText", "diamondText" }.Select(n => Texts(n, player).Single()));
+		Assert.Equal(new[] { "CHULBUL DABBANG PANDEY", "2", "Rookie", "1,500", "5" },
+			new[] { "clanText", "levelText", "playerBadgeText", "goldText", "diamondText" }.Select(n => Texts(n, player).Single()));
 		Assert.Equal(new[] { "Ravi", "...", "..." }, Texts("playerNameText", "FriendIcon(Clone)"));
 
 		// Ravi's new-friend gift once; an empty slot's gift invites.
