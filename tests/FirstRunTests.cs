@@ -52,7 +52,6 @@ public class FirstRunTests : GameTest
 		Do("quit");
 		Restart();
 		Assert.Equal(user.ObjectId, ParseUser.CurrentUser.ObjectId);
-		System.IO.File.WriteAllText("/tmp/server-dump.json", Server().ToString());
 		var saved = Server()["classes"]["_User"][user.ObjectId];
 		Assert.Equal((1500, 5), ((int)saved["gold"], (int)saved["diamond"]));
 	}
