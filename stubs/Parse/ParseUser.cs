@@ -32,7 +32,8 @@ namespace Parse
 				{
 					var id = ParseLocalServer.Session;
 					var rec = id == null ? null : ParseLocalServer.Class(ParseLocalServer.Load(), "_User")[id] as JObject;
-					SetCurrent(rec == null ? null : (ParseUser)Load("_User", id, rec));
+					currentDevice = UnityEngine.Application.persistentDataPath;
+					current = rec == null ? null : (ParseUser)Load("_User", id, rec);
 				}
 				return current;
 			}
@@ -66,7 +67,7 @@ namespace Parse
 				var s = ParseLocalServer.Load();
 				var p = Find(s, "username", username);
 				if (p == null || (string)s["passwords"][p.Name] != password) throw new ParseException("Invalid username/password.");
-				return SetCurrent((ParseUser)Load("_User", p.Name, (JObject)p.Value));
+				return StartSession(p);
 			});
 		}
 
@@ -76,6 +77,8 @@ namespace Parse
 		{
 			return ParseLocalServer.Class(s, "_User").Properties().FirstOrDefault(p => (string)p.Value.SelectToken(path) == value);
 		}
+
+		internal static ParseUser StartSession(JProperty p) { return SetCurrent((ParseUser)Load("_User", p.Name, (JObject)p.Value)); }
 	}
 
 	public static class ParseFacebookUtils
@@ -86,7 +89,7 @@ namespace Parse
 			return ParseObject.Run(() =>
 			{
 				var p = ParseUser.Find(ParseLocalServer.Load(), "authData.facebook.id", userId);
-				if (p != null) return ParseUser.SetCurrent((ParseUser)ParseObject.Load("_User", p.Name, (JObject)p.Value));
+				if (p != null) return ParseUser.StartSession(p);
 				var user = (ParseUser)ParseObject.Create("_User");
 				user.Username = "fb:" + Guid.NewGuid().ToString("N");
 				user["authData"] = AuthData(userId, accessToken, expiration);
