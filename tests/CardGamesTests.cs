@@ -72,16 +72,21 @@ public class CardGamesTests : GameTest
 		Assert.Equal(1200 + 100 * ((score - 30) / 3), Gold);
 	}
 
+	static void StepsBeforeTheCardMatcher()
+	{
+		var help = HelpScreenConfig.Instance;
+		help.CompletedBalloonPopper();
+		help.CompletedQuiz();
+		help.CompletedThreeCardFind();
+		help.CompletedBedroom();
+	}
+
 	[Fact]
 	public void CardMatcherUnlocksAfterTheGiftStepAndStaysUnlocked()
 	{
 		ToMap(() =>
 		{
-			var help = HelpScreenConfig.Instance;
-			help.CompletedBalloonPopper();
-			help.CompletedQuiz();
-			help.CompletedThreeCardFind();
-			help.CompletedBedroom();
+			StepsBeforeTheCardMatcher();
 			LoginManager.Instance.FbPromptRejected();
 		});
 		var button = Find<CardMatcherLevelButton>();
@@ -163,14 +168,7 @@ public class CardGamesTests : GameTest
 	[Fact]
 	public void CardMatcherStaysLockedBelowLevelFiveAndGetsReadyAtIt()
 	{
-		ToMap(() =>
-		{
-			var help = HelpScreenConfig.Instance;
-			help.CompletedBalloonPopper();
-			help.CompletedQuiz();
-			help.CompletedThreeCardFind();
-			help.CompletedBedroom();
-		});
+		ToMap(StepsBeforeTheCardMatcher);
 		var button = Find<CardMatcherLevelButton>();
 		ManaManager.Instance.Add(5 + 6 + 8 + 9);
 		Do("wait 6");
