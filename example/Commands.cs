@@ -103,8 +103,14 @@ public class Commands
 			return Enum.Parse(type, text, true);
 		if (type == typeof(GameObject))
 			return Find(text);
+		// The engine delivers nothing to a switched-off collider or behaviour.
 		if (typeof(Component).IsAssignableFrom(type))
-			return Find(text).GetComponent(type);
+		{
+			Component component = Find(text).GetComponent(type);
+			if (!Active(component))
+				throw new ArgumentException("no active " + type.Name + " on " + text);
+			return component;
+		}
 		if (type == typeof(Collision2D))
 			return new Collision2D(Find(text));
 		if (type == typeof(PointerEventData))
@@ -135,16 +141,22 @@ public class Commands
 		foreach (Text text in ActiveOf<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
 			output.WriteLine("  text " + text.name + ": " + text.text.Replace("\n", " / "));
 		foreach (Button button in ActiveOf<Button>())
-			output.WriteLine("  button " + button.name + (button.IsInteractable() ? "" : " (off)"));
+			output.WriteLine("  button " + button.name + (button.IsInteractable() ? "" : " (off)") + SpriteOf(button));
 		foreach (Toggle toggle in ActiveOf<Toggle>())
 			output.WriteLine("  toggle " + toggle.name + (toggle.isOn ? " on" : " off"));
 		foreach (InputField field in ActiveOf<InputField>())
 			output.WriteLine("  input " + field.name + ": " + field.text);
+		foreach (DragGameObj drag in ActiveOf<DragGameObj>())
+			output.WriteLine("  drag " + drag.name);
 		// What a contact can reach, with the sprite that shows its kind.
 		foreach (Collider2D collider in ActiveOf<Collider2D>())
-		{
-			Image image = collider.GetComponent<Image>();
-			output.WriteLine("  contact " + Label(collider.gameObject) + (image != null && image.overrideSprite != null ? " " + image.overrideSprite.name : ""));
-		}
+			output.WriteLine("  contact " + Label(collider.gameObject) + SpriteOf(collider));
+	}
+
+	// The sprite the object's image shows, as a player sees it.
+	static string SpriteOf(Component c)
+	{
+		Image image = c.GetComponent<Image>();
+		return image != null && image.overrideSprite != null ? " " + image.overrideSprite.name : "";
 	}
 }

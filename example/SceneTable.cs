@@ -173,6 +173,7 @@ public static class SceneTable
 		share.fbResult = Add<YesNoImage>("FacebookResult", panel);
 		share.twitterResult = Add<YesNoImage>("TwitterResult", panel);
 		share.saveResult = Add<YesNoImage>("GalleryResult", panel);
+		share.input = Add<InputField>("input", panel);
 		Btn<Button>("Post", panel, share.PostClicked);
 		Btn<Button>("ShareMore", panel, share.ShareClicked);
 		Btn<Button>("CloseShare", panel, share.Close);

@@ -30,19 +30,17 @@ public class BalloonPopperTests : GameTest
 	{
 		string name = type.ToString(), sprite = type == Type.GOLD || type == Type.BOMB ? name.ToLower() : type == Type.NONE ? "balloon" : "balloon" + name[0] + name.Substring(1).ToLower();
 		string line = null;
-		Until(() => (line = Contacts().FirstOrDefault(l => l.StartsWith("  contact Balloon") && l.EndsWith(" " + sprite))) != null);
-		return line.Split(' ')[3];
-	}
-
-	string[] Contacts()
-	{
-		int from = Output.GetStringBuilder().Length;
-		Do("show");
-		return Output.ToString().Substring(from).Split('\n').Where(l => l.StartsWith("  contact ")).ToArray();
+		Until(() => (line = Show("contact").FirstOrDefault(l => l.StartsWith("Balloon") && l.EndsWith(" " + sprite))) != null);
+		return line.Split(' ')[0];
 	}
 
 	// The player taps the play area; the bomb that spawns meets the balloon.
-	void Tap(Type type) { Do("call BalloonPopperGameScreen.Tapped 640,360", "call Bomb.OnTriggerEnter2D " + Next(type)); }
+	string Tap(Type type)
+	{
+		string balloon = Next(type);
+		Do("call BalloonPopperGameScreen.Tapped 640,360", "call Bomb.OnTriggerEnter2D " + balloon);
+		return balloon;
+	}
 	void ToTop(Type type) { Do("call UpperWall.OnCollisionEnter2D " + Next(type)); }
 
 	static bool Playing { get { return Find<BalloonGameController>().isGameActive; } }
@@ -92,7 +90,12 @@ public class BalloonPopperTests : GameTest
 		ToTrainedLobby();
 		Do("tap PlayNow", "wait 4");
 		int gold = Gold;
-		Tap(Type.GOLD);
+		string balloon = Tap(Type.GOLD);
+		Assert.Equal(gold + 10, Gold);
+		// The bursting balloon's collider is off: a second contact is refused and pays nothing.
+		Do("call BalloonPopperGameScreen.Tapped 640,360");
+		Commands.Execute("call Bomb.OnTriggerEnter2D " + balloon);
+		Assert.Contains("error: no active Collider2D on " + balloon, Output.ToString());
 		Assert.Equal(gold + 10, Gold);
 		Do("tap addTimeButton");
 		Assert.Equal(gold - 290, Gold);

@@ -10,29 +10,26 @@ using Xunit;
 
 public class CardGamesTests : GameTest
 {
-	static Button[] Cards()
+	// The dealt cards as show prints them, each with the face or the back its image shows.
+	Dictionary<string, string> Board()
 	{
-		return Find<CardMatcherGameManager>().cardParent.GetComponentsInChildren<Button>();
+		return Show("button").Where(l => l.StartsWith("Card") && char.IsDigit(l[4])).ToDictionary(l => l.Split(' ')[0], l => l.Split(' ').Last());
 	}
 
-	static string Face(int i) { return Cards()[i].GetComponent<Image>().sprite.name; }
-
-	// Opens two cards at a time with a perfect memory until the board is cleared; returns the misses.
+	// Opens two cards at a time with a perfect memory of the faces shown until the board is cleared; returns the misses.
 	int ClearBoard()
 	{
-		var seen = new Dictionary<int, string>();
-		int misses = 0, n = Cards().Length;
-		for (int i = 0; i < n; i++)
+		var seen = new Dictionary<string, string>();
+		int misses = 0;
+		foreach (string card in Board().Keys)
 		{
-			if (!Cards()[i].interactable)
+			if (Board()[card] != "BACK")
 				continue;
-			Do("tap Card" + i);
-			string face = seen[i] = Face(i);
-			int j = seen.Where(s => s.Key != i && s.Value == face).Select(s => s.Key).DefaultIfEmpty(-1).First();
-			if (j < 0)
-				j = Enumerable.Range(i + 1, n - i - 1).First(k => !seen.ContainsKey(k));
-			Do("tap Card" + j);
-			if ((seen[j] = Face(j)) != face)
+			Do("tap " + card);
+			string face = seen[card] = Board()[card];
+			string other = seen.Keys.FirstOrDefault(k => k != card && seen[k] == face) ?? Board().Keys.First(k => !seen.ContainsKey(k));
+			Do("tap " + other);
+			if ((seen[other] = Board()[other]) != face)
 			{
 				misses++;
 				Do("wait 0.7");
@@ -48,20 +45,19 @@ public class CardGamesTests : GameTest
 		ToMap(PastTheTutorial);
 		Do("tap CardMatcher", "wait 21");
 		Assert.Equal(8, Application.loadedLevel);
-		Assert.Equal(10, Cards().Length);
-		Assert.All(Cards(), c => Assert.Equal("BACK", c.GetComponent<Image>().sprite.name));
+		Assert.Equal(Enumerable.Repeat("BACK", 10), Board().Values);
 		Do("tap AddTimeBoost");
 		Assert.Equal(1200, Gold);
 		Assert.False(Find<CardMatcherBoost>().addTimeButton.interactable);
 
 		int misses = ClearBoard();
-		Assert.Equal(10, Cards().Length);
+		Assert.Equal(10, Board().Count);
 		misses += ClearBoard();
-		Assert.Equal(14, Cards().Length);
+		Assert.Equal(14, Board().Count);
 		misses += ClearBoard();
-		Assert.Equal(14, Cards().Length);
+		Assert.Equal(14, Board().Count);
 		misses += ClearBoard();
-		Assert.Equal(16, Cards().Length);
+		Assert.Equal(16, Board().Count);
 		Do("wait 90");
 		Assert.Equal("x24", TextOf("winScore"));
 		Assert.Equal("x" + misses, TextOf("missScore"));
@@ -138,7 +134,7 @@ public class CardGamesTests : GameTest
 		Assert.StartsWith("Goa - Gamble time", TextOf("SpeechText"));
 		Do("wait 4", "tap ThreeCardFind", "wait 6");
 		Assert.Equal(9, Application.loadedLevel);
-		Assert.True(Shown("Chip10") && Shown("Chip50") && Shown("Chip100"));
+		Assert.Equal(new[] { "Chip10", "Chip50", "Chip100" }, Show("drag"));
 		Assert.Equal("Place Bets: Drag chips on card", TextOf("Message"));
 
 		Do("call Card3:DropGameObj.OnDrop Chip100");
@@ -207,8 +203,7 @@ public class CardGamesTests : GameTest
 		ToMap(PastTheTutorial);
 		GoldManager.Instance.Subtract(1440);
 		Do("tap ThreeCardFind", "wait 6");
-		Assert.True(Shown("Chip10") && Shown("Chip50"));
-		Assert.False(Shown("Chip100"));
+		Assert.Equal(new[] { "Chip10", "Chip50" }, Show("drag"));
 		Do("call DropGameObj.OnDrop Chip50", "call DropGameObj.OnDrop Chip50");
 		Assert.Equal("Not enough gold", TextOf("titleText"));
 		Assert.Equal(10, Gold);

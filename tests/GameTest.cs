@@ -101,9 +101,18 @@ public abstract class GameTest : IDisposable
 
 	protected void Do(params string[] lines)
 	{
+		int from = Output.GetStringBuilder().Length;
 		foreach (string line in lines)
 			Commands.Execute(line);
-		Assert.DoesNotContain("error:", Output.ToString());
+		Assert.DoesNotContain("error:", Output.ToString().Substring(from));
+	}
+
+	/// <summary>The lines of that kind (button, drag, contact...) that show prints now, without the kind.</summary>
+	protected string[] Show(string kind)
+	{
+		int from = Output.GetStringBuilder().Length;
+		Do("show");
+		return Output.ToString().Substring(from).Split('\n').Where(l => l.StartsWith("  " + kind + " ")).Select(l => l.Substring(kind.Length + 3).TrimEnd('\r')).ToArray();
 	}
 
 	/// <summary>Runs frames until done, for at most 50 seconds.</summary>

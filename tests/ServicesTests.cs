@@ -52,6 +52,7 @@ public class ServicesTests : GameTest
 	public void ShareSendsTheScreenshotWithItsTextToEachChosenTarget()
 	{
 		OpenQuiz();
+		Assert.Empty(Show("input"));
 		// The player types the message over the question that the panel offers.
 		const string typed = "Who knows this one?";
 		string asked = Printed("tap AskFriend", "wait 1", "type input " + typed, "tap FacebookTarget", "tap TwitterTarget", "tap Post", "wait 1");
