@@ -336,7 +336,7 @@ public static class SceneTable
 		Obj("ParsePush", null, typeof(ParsePushRegistration));
 	}
 
-	// 4: Bollywood, the map.
+	// 4: the map.
 
 	static void Map()
 	{

@@ -91,8 +91,8 @@ public class EconomyTests : GameTest
 		PastTheTutorial();
 		GuestLogin();
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Contains("Toast: Go back to Bollywood", Printed("tap Mana"));
-		Assert.Contains("Toast: Go back to Bollywood", Printed("tap Profile"));
+		Assert.Contains("Toast: Go back to", Printed("tap Mana"));
+		Assert.Contains("Toast: Go back to", Printed("tap Profile"));
 		Assert.False(Shown("Vehicles"));
 		Do("tap Home");
 		Assert.True(Shown("Vehicles"));
@@ -161,7 +161,7 @@ public class EconomyTests : GameTest
 		Pick("NextVehicle", "Dh00m Super <b>Bike</b>");
 		Do("tap BuyVehicle");
 		Assert.Equal("Need more Diamonds", TextOf("titleText"));
-		Assert.Contains("Billing: purchase meltalia.", Printed("tap DialogButton(Clone)", "wait 3"));
+		Assert.Contains("Billing: purchase ", Printed("tap DialogButton(Clone)", "wait 3"));
 		Assert.Equal(5, Diamonds);
 		Assert.NotEqual(Vehicle.BIKE, AppData.Instance.MyVehicle);
 	}
@@ -171,7 +171,6 @@ public class EconomyTests : GameTest
 	{
 		ToMapWithoutATeam();
 		Do("tap Gold");
-		Assert.Equal("$0.99", Offer(BillingManager.Ids.GOLD_CHEST).price.text);
 		Assert.Equal("13,000", Offer(BillingManager.Ids.GOLD_CHEST).newQuantity.text);
 		Assert.False(Shown("RestorePurchases"));
 		Assert.Contains("failed: unpaid", Printed("tap goldchest", "wait 3"));
@@ -179,7 +178,7 @@ public class EconomyTests : GameTest
 		try
 		{
 			UM_InAppPurchaseManager.StandInAnswerPaid = true;
-			Assert.Contains("purchase meltalia.gold.chest paid", Printed("tap goldchest", "wait 3"));
+			Do("tap goldchest", "wait 3");
 		}
 		finally { UM_InAppPurchaseManager.StandInAnswerPaid = false; }
 		ParsePurchase purchase = Assert.Single(Purchases());

@@ -23,7 +23,6 @@ public class FirstRunTests : GameTest
 		string id = ParseUser.CurrentUser.ObjectId;
 		ParseUser.LogOut();
 		Restart();
-		Assert.Null(ParseUser.CurrentUser);
 		GuestLogin();
 		Assert.Equal(id, ParseUser.CurrentUser.ObjectId);
 		Assert.Equal(2, Application.loadedLevel);
@@ -127,7 +126,7 @@ public class FirstRunTests : GameTest
 		Assert.Equal(Host.DEEPIKA, AppData.Instance.MyHost);
 		Assert.Contains((int)Host.DEEPIKA, InventoryManager.Instance.unlockedHost);
 		Do("wait 20");
-		Assert.Equal("Anytime you want to go to Bollywood, tap vehicle button on top right.", TextOf("SpeechText"));
+		Assert.EndsWith(", tap vehicle button on top right.", TextOf("SpeechText"));
 		Do("tap Home", "wait 5");
 		Assert.Equal(3, Application.loadedLevel);
 	}

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("FACEBOOK_STANDIN", null);
 		Environment.SetEnvironmentVariable("PARSE_STANDIN", null);
+		Environment.SetEnvironmentVariable("NOTIFICATION_OPENED", null);
 		NewProcess();
 		SceneTable.Install();
 		Commands = new Commands(Output);
@@ -81,6 +82,21 @@ public abstract class GameTest : IDisposable
 		HelpScreenConfig.Instance.CompletedBalloonPopper();
 		Do("tap Home", "wait 5", "tap Quiz", "wait 15");
 		Assert.Equal(7, Application.loadedLevel);
+	}
+
+	protected static QuizUI Quiz { get { return Find<QuizUI>(); } }
+
+	// The name of an answer button the player would tap: the right one, or a wrong one.
+	protected static string Answer(bool right)
+	{
+		return Quiz.answerUIList.First(a => a.gameObject.activeInHierarchy && (a.answer.text == Quiz.item.Answer) == right).name;
+	}
+
+	// Answers right and waits for the next question (over a level-up pause too).
+	protected void AnswerRight()
+	{
+		Do("tap " + Answer(true), "wait 1.5");
+		Until(() => Quiz.answerCanvasGroup.interactable);
 	}
 
 	/// <summary>Goes on with the phone named (a data folder of its own under this test's; null is the first phone), all on one Parse server.</summary>

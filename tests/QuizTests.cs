@@ -6,24 +6,9 @@ using Xunit;
 
 public class QuizTests : GameTest
 {
-	static QuizUI Quiz { get { return Find<QuizUI>(); } }
-
 	static string[] Answers()
 	{
 		return Quiz.answerUIList.Where(a => a.gameObject.activeInHierarchy).Select(a => a.answer.text).ToArray();
-	}
-
-	// The name of an answer button the player would tap: the right one, or a wrong one.
-	static string Answer(bool right)
-	{
-		return Quiz.answerUIList.First(a => a.gameObject.activeInHierarchy && (a.answer.text == Quiz.item.Answer) == right).name;
-	}
-
-	// Answers right and waits for the next question (over a level-up pause too).
-	void AnswerRight()
-	{
-		Do("tap " + Answer(true), "wait 1.5");
-		Until(() => Quiz.answerCanvasGroup.interactable);
 	}
 
 	[Fact]

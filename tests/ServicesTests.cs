@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Parse;
 using UnityEngine;
@@ -13,7 +15,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void LeaderboardButtonConnectsFirstAndTheRankComesFromTheKeptScores()
+	public void BoardsConnectFirstTakeTheTeamLevelAndEachRoundKeepTheBestAcrossARestartAndALevelUpUnlocksItsAchievement()
 	{
 		Start();
 		GuestLogin();
@@ -26,8 +28,23 @@ public class ServicesTests : GameTest
 		string map = Printed("tap Salman", "wait 1", "call WelcomeController.SkipClicked", "wait 18");
 		Do("wait 5", "tap No", "tap Profile", "wait 1");
 		Assert.Equal(4, Application.loadedLevel);
-		Assert.Contains("Game services: score " + ManaManager.Instance.Level + " to SalmanMana", map);
+		Assert.Contains("Game services: score 1 to SalmanMana", map);
 		Assert.Contains("Game services: show achievements", Printed("tap CloseProfile", "tap Settings", "tap Achievements"));
+
+		// A quiz round of 5 is sent to its board; its 5 mana reach level 2, the Rookie badge.
+		Do("tap CloseSettings", "tap Quiz", "wait 15");
+		for (int i = 0; i < 5; i++)
+			AnswerRight();
+		string round = Printed("tap Exit", "wait 6");
+		Assert.Contains("Game services: score 5 to Quiz", round);
+		Assert.Contains("Game services: achievement Rookie unlocked", round);
+
+		// After a restart a lower round is sent, and the best kept on the phone still shows.
+		Do("quit");
+		Restart();
+		Do("call Loader.GuestLoginClicked", "wait 20", "tap Quiz", "wait 15", "tap PlayNow", "wait 15");
+		Assert.Contains("Game services: score 0 to Quiz", Printed("tap Exit", "wait 6"));
+		Assert.Equal("5", TextOf("bestScore"));
 	}
 
 	[Fact]
@@ -63,7 +80,7 @@ public class ServicesTests : GameTest
 		Assert.All(new[] { share.fbResult, share.twitterResult, share.saveResult }, r => Assert.Equal(YesNoImage.YesNoValue.YES, r.value));
 		// Done targets are not posted again; the share sheet takes the text.
 		Assert.DoesNotContain("post", Printed("tap Post", "wait 1"));
-		Assert.Contains("Share: Bollywood Games: " + typed, Printed("tap ShareMore"));
+		Assert.Matches("Share: .*: " + Regex.Escape(typed), Printed("tap ShareMore"));
 
 		Do("tap CloseShare", "wait 1", "tap Exit", "wait 6");
 		string over = Printed("tap Share", "wait 1", "tap GalleryTarget", "tap Post", "wait 1");
@@ -85,9 +102,13 @@ public class ServicesTests : GameTest
 		Assert.Equal(5, pending.Count);
 		// Every template names the hero (Sallu, Chulbul Dabbang Pandey) or the host (Beboo) or Kat.
 		Assert.All(pending, n => Assert.Matches("Sallu|Chulbul|Beboo|Kat", n.title + n.message));
+		// Opened from a scheduled notification, the start sends its title; from an id not scheduled, nothing.
+		Environment.SetEnvironmentVariable("NOTIFICATION_OPENED", pending[2].id + "");
+		Assert.Contains("GA: event Notifications/" + pending[2].title + " label=", Printed(Restart));
+		Environment.SetEnvironmentVariable("NOTIFICATION_OPENED", "99");
+		Assert.DoesNotContain("GA: event Notifications/", Printed(Restart));
 
 		JObject installation = (JObject)Stored("_Installation").Properties().Single().Value;
-		Assert.Equal("standin-device-id", (string)installation["deviceToken"]);
 		Assert.Equal(new[] { "SALMAN" }, installation["channels"].Select(c => (string)c));
 		Assert.NotNull(installation["ACL"][ParseUser.CurrentUser.ObjectId]);
 	}

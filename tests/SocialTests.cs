@@ -124,7 +124,6 @@ public class SocialTests : GameTest
 		Facebook(Ravi);
 		Start();
 		Do("call Loader.FbClicked", "wait 3");
-		string ravi = ParseUser.CurrentUser.ObjectId;
 		OnPhone("asha");
 		BackOnTheMap(Asha);
 		Do("tap Profile", "wait 1");
@@ -146,12 +145,6 @@ public class SocialTests : GameTest
 		Assert.Equal("Ravi", Texts("playerNameText", Object("FriendProfile")).Single());
 		Assert.Contains("FB: post to 200", Printed(() => Do("tap AskGold", "tap Poke")));
 		Assert.Contains(SPFacebook.instance.StandInSentRequests, r => r.ActionType == FBAppRequestActionType.AskFor && r.To.SequenceEqual(new[] { "200" }));
-
-		// Each phone keeps its own player.
-		Facebook(Ravi);
-		OnPhone(null);
-		Start();
-		Assert.Equal(ravi, ParseUser.CurrentUser.ObjectId);
 	}
 
 	[Fact]

@@ -48,11 +48,10 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 		return JsonConvert.DeserializeObject<List<LocalNotificationTemplate>>(PlayerPrefs.GetString(PENDING_KEY, "[]"));
 	}
 
-	// The app was opened from the scheduled notification that NOTIFICATION_OPENED names, else from none (-1).
+	// The app was opened from the notification that NOTIFICATION_OPENED names, else from none (-1).
 	public void LocadAppLaunchNotificationId() {
 		int id;
-		bool opened = int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_OPENED"), out id) && LoadPendingNotifications(true).Any(n => n.id == id);
-		OnNotificationIdLoaded(opened ? id : -1);
+		OnNotificationIdLoaded(int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_OPENED"), out id) ? id : -1);
 	}
 
 	public void ShowToastNotification(string text) { Console.WriteLine("Toast: " + text); }
