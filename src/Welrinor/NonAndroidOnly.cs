@@ -5,12 +5,11 @@ namespace Welrinor
 	public class NonAndroidOnly : MonoBehaviour
 	{
 		/// <summary>
-		/// Destroys its object as soon as it wakes, on every platform, after logging the object's
-		/// name.
+		/// Destroys its object as soon as it wakes on Android, after logging the object's name.
 		/// </summary>
 		void Awake()
 		{
-			if (gameObject != null) {
+			if (gameObject != null && Application.platform == RuntimePlatform.Android) {
 				WelrinorLog.Error(gameObject.name + " is destroying");
 				Destroy(gameObject);
 			}
