@@ -11,11 +11,11 @@ namespace Welrinor
 		Stack prevTime = new Stack();
 
 		/// <summary>
-		/// True when the stack is empty.
+		/// True while a StopTime has not yet been matched by a StartTime.
 		/// </summary>
 		public bool IsPaused
 		{
-			get{ return prevTime.Count == 0;}
+			get{ return prevTime.Count > 0;}
 		}
 
 		public void StopTime()
