@@ -178,6 +178,19 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public async Task TopFanWhosePhotoCannotBeDownloadedKeepsTheName()
+	{
+		// Ravi signed in with Facebook; his photo comes from Facebook, which this machine cannot reach.
+		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi", FacebookId = "200" };
+		await fan.SignUpAsync();
+		ParseUser.LogOut();
+		EditServer(s => s["classes"]["ParseRanking"]["rank000003"]["topFan"] = Pointer(fan));
+		Start();
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		Assert.Contains("Ravi", Texts("TopFanName"));
+	}
+
+	[Fact]
 	public void CloudSaveKeepsTheUserAndAnAdminOverrideComesBack()
 	{
 		BackOnTheMap();

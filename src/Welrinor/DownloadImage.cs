@@ -43,6 +43,7 @@ namespace Welrinor{
 							}
 							return;
 						}else{
+							Destroy(texture);
 							File.Delete(GetPersistentFilePath(url));
 						}
 					}
@@ -58,7 +59,7 @@ namespace Welrinor{
 			}
 			using(WWW www = new WWW(url)){
 				yield return www;
-				if(www.isDone){	
+				if(www.isDone && string.IsNullOrEmpty(www.error)){	
 					Texture2D downloadedTexture = www.texture;
 					try{
 						if(IsImageValid(downloadedTexture)){
