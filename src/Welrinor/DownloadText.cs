@@ -23,9 +23,10 @@ namespace Welrinor{
 			WWW www = new WWW(url);
 			yield return www;
 			WelrinorLog.Dbg("Text downloaded at: " + url);
-			if(TextDownloaded != null){
+			if(TextDownloaded != null && string.IsNullOrEmpty(www.error)){
 				TextDownloaded(www.text); 
 			}
+			www.Dispose();
 		}
 	}
 }
