@@ -28,6 +28,9 @@ namespace Welrinor{
 		IEnumerator DownloadTextInternal(string url){
 			WWW www = new WWW(url);
 			yield return www;
+			if(!string.IsNullOrEmpty(www.error)){
+				yield break;
+			}
 			if(downloadCaller != null){
 				downloadCaller.TextDownloaded(www.text);
 			}else{
@@ -41,17 +44,23 @@ namespace Welrinor{
 		IEnumerator DownloadImageInternal(string url, Texture2D t){
 			WWW www = new WWW(url);
 			yield return www;
-			www.LoadImageIntoTexture(t);
+			if(string.IsNullOrEmpty(www.error)){
+				www.LoadImageIntoTexture(t);
+			}
 		}
 		IEnumerator DownloadImageInternal(string url, GUITexture t){
 			WWW www = new WWW(url);
 			yield return www;
-			t.texture = www.texture;
+			if(string.IsNullOrEmpty(www.error)){
+				t.texture = www.texture;
+			}
 		}
 		IEnumerator DownloadImageInternal(string url, SpriteRenderer sr){
 			WWW www = new WWW(url);
 			yield return www;
-			sr.sprite = Sprite.Create(www.texture, sr.sprite.rect, new Vector2(0.5f,0.5f), 100);
+			if(string.IsNullOrEmpty(www.error)){
+				sr.sprite = www.texture.spriteFromTexture2d();
+			}
 		}
 		
 	}
