@@ -24,6 +24,7 @@ namespace Welrinor {
 
         void OnDisable() {
             this.StopAllCoroutines ();
+            this.CancelInvoke ("DeActivateMe");
         }
 
         void Kickoff() {
