@@ -150,10 +150,11 @@ public class SocialTests : GameTest
 	[Fact]
 	public async Task TeamRankingIsDownloadedCachedAndShownInRankOrder()
 	{
-		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi" };
+		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi", FacebookId = "200" };
 		await fan.SignUpAsync();
 		ParseUser.LogOut();
-		// The server's rows of Shahrukh, Aamir and Salman get ranks 1 to 3; Ravi is Shahrukh's top fan.
+		// The server's rows of Shahrukh, Aamir and Salman get ranks 1 to 3; Ravi is Shahrukh's top fan, whose
+		// Facebook photo this machine cannot download: his name stays.
 		EditServer(s =>
 		{
 			int rank = 0;
@@ -175,19 +176,6 @@ public class SocialTests : GameTest
 		Restart();
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		shown();
-	}
-
-	[Fact]
-	public async Task TopFanWhosePhotoCannotBeDownloadedKeepsTheName()
-	{
-		// Ravi signed in with Facebook; his photo comes from Facebook, which this machine cannot reach.
-		var fan = new WelrinorUser { Username = "ravi", Password = "pw", Name = "Ravi", FacebookId = "200" };
-		await fan.SignUpAsync();
-		ParseUser.LogOut();
-		EditServer(s => s["classes"]["ParseRanking"]["rank000003"]["topFan"] = Pointer(fan));
-		Start();
-		Do("call Loader.GuestLoginClicked", "wait 2");
-		Assert.Contains("Ravi", Texts("TopFanName"));
 	}
 
 	[Fact]
