@@ -83,7 +83,9 @@ public class WelrinorDialogUI : MonoBehaviour {
 	public void ButtonClicked(string text){
 		WelrinorLog.Dbg("WelrinorDialogUI. Button clicked:" + text);
 		// Closed fires before the fade, so listeners act at once; the object is destroyed only
-		// after the 0.25 s fade-out, and that is when the close sound plays.
+		// after the 0.25 s fade-out, and that is when the close sound plays. The buttons stop
+		// taking clicks at once, so a second click during the fade does not close it again.
+		canvasGroup.interactable = false;
 		Closed(text);
 
 		LeanTween.value(canvasGroup.gameObject, (float v) => {

@@ -114,6 +114,18 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
+	public void YesTappedAgainWhileTheDialogFadesOutIsNotChargedAgain()
+	{
+		ToMap(PastTheTutorial);
+		Do("tap Clan", "tap Clan1Select", "tap Yes");
+		// The dialog fades out for a quarter second; its buttons take no second tap.
+		Commands.Execute("tap Yes");
+		Do("wait 1");
+		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
+		Assert.Equal(4, Diamonds);
+	}
+
+	[Fact]
 	public void WelcomeTourPicksTheHostAndDrivesOnToTheIntro()
 	{
 		Start();
