@@ -90,7 +90,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 					}, new Ranking { Rank = 2, Fame = 4120, Days = 190, Fans = 7455, Celebrity=Celebrity.SHAHRUKH}, new Ranking{ Rank = 3, Fame = 4050, Days = 180, Fans = 6223, Celebrity=Celebrity.AAMIR}})));
 				InitializeRanking();
 			}
-			catch(JsonSerializationException ex) {
+			catch(JsonException ex) {
 				WelrinorLog.Error("Ranking list is corrupted, loading again from parse: "+ex.Message);
 			}
 			// Runs even after a corrupt cache, so the server list replaces it.

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json.Linq;
 using Parse;
 using UnityEngine;
@@ -175,6 +176,15 @@ public class SocialTests : GameTest
 		Restart();
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		shown();
+	}
+
+	[Fact]
+	public void AGarbledCachedRankingGivesWayToTheServers()
+	{
+		Start();
+		ObscuredPrefs.SetString("CelebRanking", "[{\"Rank\":1,\"Fans\":89x");
+		Do("call Loader.GuestLoginClicked", "wait 2");
+		Assert.Equal(new[] { "ACE", "SALLU", "KING" }, new[] { "Clan1", "Clan2", "Clan3" }.Select(c => Texts("clanNameText", Object(c)).Single()));
 	}
 
 	[Fact]
