@@ -29,6 +29,7 @@ public class WelrinorSpeechDialog : MonoBehaviour {
 
 	public void Hide()
 	{
+		LeanTween.cancel (gameObject);
 		DisplayText (string.Empty);
 		cg.alpha = 0;
 	}
@@ -56,7 +57,9 @@ public class WelrinorSpeechDialog : MonoBehaviour {
 		rightTail.gameObject.SetActive ( pos == HostPosition.RIGHT);
 
 		Welrinor.WelrinorSingleton<Welrinor.WelrinorTween>.Instance.CrossFadeAlpha (cg, 1, 1);
-		// Tweens from 0 to the text length and shows the prefix up to the truncated value.
+		// Tweens from 0 to the text length and shows the prefix up to the truncated value; a line
+		// still typing is stopped first.
+		LeanTween.cancel (gameObject);
 		LeanTween.value (gameObject, delegate(float val) {
 			DisplayText (text.Substring (0, (int)val));
 		}, 0, text.Length, text.Length * speed); 

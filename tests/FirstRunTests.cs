@@ -186,6 +186,18 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
+	public void ATutorialLineStartedWhileAnotherTypesIsTheOneLeftShowing()
+	{
+		Start();
+		GuestLogin();
+		Do("tap Salman", "wait 3", "call WelcomeController.SkipClicked", "wait 5");
+		Until(() => Application.loadedLevel == 4);
+		// The next step comes while the host still types the longer Delhi line.
+		Do("call HelpScreenConfig.CompletedBalloonPopper", "call MenuTrainer.Check", "wait 3");
+		Assert.StartsWith("Mumbai - Quiz time", TextOf("SpeechText"));
+	}
+
+	[Fact]
 	public void LevelButtonDrivesTheCarBeforeItsGameLoads()
 	{
 		ToMap(PastTheTutorial);
