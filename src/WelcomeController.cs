@@ -24,15 +24,14 @@ public class WelcomeController : MonoBehaviour
         HeadingCanvas.Instance.Interactable(false);
         SkipButton.Skipped += Skipped;
 
-        // DEV builds go straight to Exit with default choices.
+        // DEV builds go straight to Exit with default choices, and no tour starts.
         if (AppConfig.DEV)
         {
             Exit();
         }
-
         // Jumps to host selection only when a celebrity is already chosen. The flag is cleared
-        // below on either path, so it applies to one entry only.
-        if (AppData.Instance.TransitionWelcomeJumpToHost && AppData.Instance.MyCelebrity != Celebrity.NONE)
+        // below on every path, so it applies to one entry only.
+        else if (AppData.Instance.TransitionWelcomeJumpToHost && AppData.Instance.MyCelebrity != Celebrity.NONE)
         {
             StartCoroutine(ShowHostSelection());
         }

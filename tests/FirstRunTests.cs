@@ -156,6 +156,20 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
+	public void ADevBuildDrivesStraightOnFromTheWelcomeWithoutTheTour()
+	{
+		Start();
+		GuestLogin();
+		AppConfig.DEV = true;
+		Do("tap Aamir", "wait 1.5");
+		// Still driving away from the welcome: the defaults are set and no greeting or fireworks come up.
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(Host.KAREENA, AppData.Instance.MyHost);
+		Assert.False(Shown("WelcomeText"));
+		Assert.False(Shown("firework"));
+	}
+
+	[Fact]
 	public void IntroEndsInTheMapWhereTheTutorialWalksItsSteps()
 	{
 		Start();
