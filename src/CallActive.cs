@@ -11,7 +11,7 @@ public class CallActive : MonoBehaviour
 
 	Animator anim;
 
-	private bool isStarted = true;
+	private bool isStarted = false;
 
 	void Awake()
 	{

@@ -65,6 +65,11 @@ public class HelpDialog : WelrinorSingletonScene<HelpDialog>
         }
         dialogMap.Clear();
 
+        //mark queued dialogs as dead
+        foreach (var d in dialogQueue) {
+            d.dead = true;
+        }
+
         //let Update process the dead queue items
     }
 

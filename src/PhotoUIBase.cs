@@ -50,6 +50,10 @@ public class PhotoUIBase : MonoBehaviour
 
    protected void OnDestroy()
    {
+      if (prevTexture2D != null)
+      {
+         Destroy(prevTexture2D);
+      }
       ParseLoginManager.ParseLoginCompleted -= SetPlayerDetails;
       UM_GameServiceManager.OnPlayerConnected -= SetPlayerDetails;
 

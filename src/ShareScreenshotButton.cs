@@ -6,8 +6,8 @@ using UnityEngine.UI;
 public class ShareScreenshotButton : WelrinorButtonBase
 {
     /// <summary>
-    /// Set before the capture is requested and cleared only by OnShareFinished, so a second click
-    /// while a share is open only logs.
+    /// Set before the capture is requested and cleared by OnShareFinished, or when the capture
+    /// returns nothing, so a second click while a share is open only logs.
     /// </summary>
     private bool isSharing = false;
 
@@ -123,6 +123,10 @@ public class ShareScreenshotButton : WelrinorButtonBase
                     // The error that was created might have nothing to do with the app itself. Regardless, adding this delayedCall prevents it.
                     SharePhotoUI.Instance.ShowShare(txt, screenshot, OnShareFinished);
                 });
+            }
+            else
+            {
+                isSharing = false;
             }
         }
     }

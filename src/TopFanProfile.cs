@@ -20,6 +20,7 @@ public class TopFanProfile : PhotoUIBase
 	{
 		if(rank == null || this == null)
 		{
+			topUser = null;
 			SetPhotoVisibility(true);
 			return;
 		}
