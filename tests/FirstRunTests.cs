@@ -102,7 +102,10 @@ public class FirstRunTests : GameTest
 		ToMap(PastTheTutorial);
 		Do("tap Clan", "tap Clan1Select");
 		Assert.Contains("using 1 Diamond", TextOf("mainText"));
-		Do("tap Yes", "wait 1");
+		// The dialog fades out for a quarter second; its buttons take no second tap.
+		Do("tap Yes");
+		Commands.Execute("tap Yes");
+		Do("wait 1");
 		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
 		Assert.Equal(4, Diamonds);
 
@@ -111,18 +114,6 @@ public class FirstRunTests : GameTest
 		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
 		Assert.Equal(0, Diamonds);
 		Assert.Contains(TextOf("titleText"), new[] { "Ship", "Diamond" });
-	}
-
-	[Fact]
-	public void YesTappedAgainWhileTheDialogFadesOutIsNotChargedAgain()
-	{
-		ToMap(PastTheTutorial);
-		Do("tap Clan", "tap Clan1Select", "tap Yes");
-		// The dialog fades out for a quarter second; its buttons take no second tap.
-		Commands.Execute("tap Yes");
-		Do("wait 1");
-		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
-		Assert.Equal(4, Diamonds);
 	}
 
 	[Fact]

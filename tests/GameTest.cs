@@ -45,11 +45,12 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Parse.ParseLocalServer.Reset();
-		// Statics outlive Engine.Reset; a new process would start without the last run's handlers and at the first log level.
+		// Statics outlive Engine.Reset; a new process would start without the last run's handlers, at the first log level and not as a dev build.
 		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction = delegate {};
 		UM_InAppPurchaseManager.OnBillingConnectFinishedAction = delegate {};
 		ParseLoginManager.ParseLoginCompleted = delegate {};
 		WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.Dbg);
+		AppConfig.DEV = false;
 	}
 
 	protected void GuestLogin()

@@ -163,6 +163,8 @@ public class SocialTests : GameTest
 			s["classes"]["ParseRanking"]["rank000003"]["topFan"] = Pointer(fan);
 		});
 		Start();
+		// A garbled cached list gives way to the server's.
+		ObscuredPrefs.SetString("CelebRanking", "[{\"Rank\":1,\"Fans\":89x");
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		Action shown = () =>
 		{
@@ -176,15 +178,6 @@ public class SocialTests : GameTest
 		Restart();
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		shown();
-	}
-
-	[Fact]
-	public void AGarbledCachedRankingGivesWayToTheServers()
-	{
-		Start();
-		ObscuredPrefs.SetString("CelebRanking", "[{\"Rank\":1,\"Fans\":89x");
-		Do("call Loader.GuestLoginClicked", "wait 2");
-		Assert.Equal(new[] { "ACE", "SALLU", "KING" }, new[] { "Clan1", "Clan2", "Clan3" }.Select(c => Texts("clanNameText", Object(c)).Single()));
 	}
 
 	[Fact]
