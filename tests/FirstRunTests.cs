@@ -102,7 +102,10 @@ public class FirstRunTests : GameTest
 		ToMap(PastTheTutorial);
 		Do("tap Clan", "tap Clan1Select");
 		Assert.Contains("using 1 Diamond", TextOf("mainText"));
-		Do("tap Yes", "wait 1");
+		// The dialog fades out for a quarter second; its buttons take no second tap.
+		Do("tap Yes");
+		Commands.Execute("tap Yes");
+		Do("wait 1");
 		Assert.Equal(Celebrity.AAMIR, AppData.Instance.MyCelebrity);
 		Assert.Equal(4, Diamonds);
 
@@ -144,6 +147,20 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
+	public void ADevBuildDrivesStraightOnFromTheWelcomeWithoutTheTour()
+	{
+		Start();
+		GuestLogin();
+		AppConfig.DEV = true;
+		Do("tap Aamir", "wait 1.5");
+		// Still driving away from the welcome: the defaults are set and no greeting or fireworks come up.
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(Host.KAREENA, AppData.Instance.MyHost);
+		Assert.False(Shown("WelcomeText"));
+		Assert.False(Shown("firework"));
+	}
+
+	[Fact]
 	public void IntroEndsInTheMapWhereTheTutorialWalksItsSteps()
 	{
 		Start();
@@ -171,6 +188,18 @@ public class FirstRunTests : GameTest
 		Do("tap PinkGift", "wait 6");
 		Assert.True(HelpScreenConfig.Instance.UserTraining.LocalGift);
 		Assert.StartsWith("How should I call you?", TextOf("SpeechText"));
+	}
+
+	[Fact]
+	public void ATutorialLineStartedWhileAnotherTypesIsTheOneLeftShowing()
+	{
+		Start();
+		GuestLogin();
+		Do("tap Salman", "wait 3", "call WelcomeController.SkipClicked", "wait 5");
+		Until(() => Application.loadedLevel == 4);
+		// The next step comes while the host still types the longer Delhi line.
+		Do("call HelpScreenConfig.CompletedBalloonPopper", "call MenuTrainer.Check", "wait 3");
+		Assert.StartsWith("Mumbai - Quiz time", TextOf("SpeechText"));
 	}
 
 	[Fact]

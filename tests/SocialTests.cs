@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json.Linq;
 using Parse;
 using UnityEngine;
@@ -163,6 +164,8 @@ public class SocialTests : GameTest
 			s["classes"]["ParseRanking"]["rank000003"]["topFan"] = Pointer(fan);
 		});
 		Start();
+		// A garbled cached list gives way to the server's.
+		ObscuredPrefs.SetString("CelebRanking", "[{\"Rank\":1,\"Fans\":89x");
 		Do("call Loader.GuestLoginClicked", "wait 2");
 		Action shown = () =>
 		{
