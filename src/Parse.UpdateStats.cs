@@ -34,8 +34,8 @@ public class ParseUpdateStats : MonoBehaviour
 
    bool updateGlobalCelebrityRanking = true;
 
-   string AdminUName = "Admin";
-   string AdminPswd =  "ADMIN_PASSWORD_PLACEHOLDER";
+   string AdminUName = Environment.GetEnvironmentVariable("PARSE_ADMIN_USER");
+   string AdminPswd =  Environment.GetEnvironmentVariable("PARSE_ADMIN_PASSWORD");
 
    void Start()
    {
