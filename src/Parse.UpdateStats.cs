@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
+using System.Linq;
 using Parse;
 using Welrinor;
 
@@ -248,9 +249,9 @@ public class ParseUpdateStats : MonoBehaviour
                }
 
 
-               // A page with nothing to save ends the traversal, so the celebrity ranking is saved
-               // only after an empty page.
-               if (toUpdate.Count == 0)
+               // A page with no players ends the traversal, so the celebrity ranking is saved only
+               // after an empty page.
+               if (!t.Result.Any())
                {
                   WelrinorLog.Warn("---All User Ranking updated correctly--");
 

@@ -188,4 +188,19 @@ public class ServicesTests : GameTest
 		rows = Stored("ParseRanking");
 		Assert.Equal(new[] { "2 10 100 11", "1 20 200 22", "3 300 3000 330" }, teams.Select(t => rows[t]).Select(r => r["rank"] + " " + r["fans"] + " " + r["fame"] + " " + r["days"]));
 	}
+
+	[Fact]
+	public async System.Threading.Tasks.Task AdminStatsGoOnPastAFullPageOfPlayersWithoutCloudData()
+	{
+		// A hundred players of Aamir's team without cloud data fill the first page; Salman's one player comes after them.
+		var players = Enumerable.Range(0, 100).Select(i => new WelrinorUser { Celebrity = (int)Celebrity.AAMIR, Level = 2, Mana = 0 })
+			.Append(new WelrinorUser { Celebrity = (int)Celebrity.SALMAN, Level = 1, Mana = 0, UserFromCloudData = new UserFromCloudData() }).ToArray();
+		await ParseObject.SaveAllAsync(players);
+
+		Engine.LoadScene(Engine.SceneIndex("UpdateStats"));
+		Do("wait 6");
+		Assert.Equal(101, (int)Stored("UserFromCloudData")[players[100].UserFromCloudData.ObjectId]["rank"]);
+		var rows = Stored("ParseRanking");
+		Assert.Equal(new[] { "200", "2" }, new[] { "rank000001", "rank000002" }.Select(t => (string)rows[t]["fans"]));
+	}
 }
