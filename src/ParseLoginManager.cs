@@ -112,8 +112,9 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 			{
 				if(t.IsFaulted || t.IsCanceled)
 				{
-					// On this failure LogInCompleted is not called, so IsLogging stays true.
+					// On this failure the login completes without an account.
 					WelrinorLog.Error("Cannot login via facebook: " + WelrinorQuick.GetExceptionDetails(t.Exception), null);
+					LogInCompleted();
 				}
 				else
 				{
@@ -158,17 +159,19 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 	
 	void OnLoggedIn(Task t)
 	{
-		// Cancelled or faulted logins show a toast but never complete, so IsLogging stays true and
-		// ParseLoginCompleted never fires.
+		// Cancelled or faulted logins show a toast and then complete without an account, as a
+		// sign-up that gives up does.
 		if(t.IsCanceled)
 		{
 			WelrinorLog.Warn("OnLoggedIn is cancelled: ", null);
 			WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Error logging in : Cancelled");
+			LogInCompleted();
 		}
 		else if(t.IsFaulted)
 		{
 			WelrinorLog.Warn("OnLoggedIn is IsFaulted: ", null);
 			WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Error logging in : Faulted");
+			LogInCompleted();
 		}
 		else
 		{			

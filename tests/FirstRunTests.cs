@@ -32,6 +32,13 @@ public class FirstRunTests : GameTest
 		GuestLogin();
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Equal(Host.KATRINA, AppData.Instance.MyHost);
+
+		// Logged out on a new server, which refuses the saved credentials: the toast tells so and the game goes on.
+		ParseUser.LogOut();
+		File.Delete(ParseLocalServer.FilePath);
+		Restart();
+		Assert.Contains("Error logging in : Faulted", Printed(GuestLogin));
+		Assert.Equal(3, Application.loadedLevel);
 	}
 
 	[Fact]
