@@ -33,9 +33,9 @@ public class ParseConfigDownloader : WelrinorSingleton<ParseConfigDownloader>
 	            config = JsonConvert.DeserializeObject<Config>(PlayerPrefs.GetString(PP_CONFIG));
 				ConfigLoaded();
 			}
-			catch(JsonSerializationException e)
+			catch(JsonException e)
 			{
-                // Only JsonSerializationException is caught; other parse errors propagate.
+                // Any JSON error, of the reader or the serializer; other errors propagate.
                 WelrinorLog.Error("Config is corrupted, loading again from parse: " + e.Message, null);
                 WelrinorLog.Exception(e, this);
 				// After this LoadConfig, the age check below can start a second fetch.

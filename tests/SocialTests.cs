@@ -249,4 +249,13 @@ public class SocialTests : GameTest
 		Assert.DoesNotContain("Double gold today", printed);
 		Assert.Null(TextOf("mainText"));
 	}
+
+	[Fact]
+	public void ACachedConfigCutShortIsLoadedAgainFromTheServer()
+	{
+		File.WriteAllText(ParseLocalServer.FilePath, "{\"config\":{\"announcement\":\"Diwali week!\"}}");
+		PlayerPrefs.SetString("Config", "{\"Version\":0,\"Announcement\":\"Hol");
+		Start();
+		Assert.Contains("Diwali week!", PlayerPrefs.GetString("Config"));
+	}
 }
