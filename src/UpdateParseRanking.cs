@@ -20,6 +20,11 @@ public class UpdateParseRanking : MonoBehaviour
 		ParseLoginManager.ParseLoginCompleted += LoadRanking;
 		ParseLoginManager.Instance.LoginParseUser();
 	}
+
+	void OnDestroy ()
+	{
+		ParseLoginManager.ParseLoginCompleted -= LoadRanking;
+	}
 	
 	 public void LoadRanking()
     {
@@ -37,14 +42,14 @@ public class UpdateParseRanking : MonoBehaviour
                 return;
             }
             WelrinorLog.Info("Ranking have loaded successfully.....");
+            rankingCount = 0;
             foreach(var item in t.Result) 
             {
                 UpdateMe(item);
                 rankingCount++;
             }
 			
-			// Three rows are expected, one per celebrity in GetRank. rankingCount is never reset,
-			// so repeat loads add to it.
+			// Three rows are expected, one per celebrity in GetRank; each load counts its own rows.
 			if(rankingCount != 3)
 			{
 				Debug.LogError("Invalid Ranks on cloud: " + rankingCount);
@@ -74,8 +79,8 @@ public class UpdateParseRanking : MonoBehaviour
 			if(t.IsFaulted || t.IsCanceled)
 			{
 				Debug.LogError("failed to save to parse." + WelrinorQuick.GetExceptionDetails(t.Exception));
-				// A failed save retries at once with the same row, with no limit or delay.
-				UpdateMe(rank);
+				// A failed save retries with the same row a second later, until it succeeds.
+				LeanTween.delayedCall(1f, () => UpdateMe(rank));
 				return;
 			}
 
