@@ -47,7 +47,9 @@ public class FbGiftItem : MonoBehaviour {
 		if (SPFacebook.instance.friends != null && SPFacebook.instance.friends.TryGetValue(req.FromId, out friend)) {
 			playerName.text = friend.name;
 			DownloadImage.Instance.Download(friend.GetProfileUrl(FacebookProfileImageSize.normal), image => {
-				playerPhoto.overrideSprite = WelrinorUILib.spriteFromTexture2d(image);
+				// The row may be destroyed before the image arrives.
+				if (playerPhoto != null)
+					playerPhoto.overrideSprite = WelrinorUILib.spriteFromTexture2d(image);
 			});
 		}
 		else
@@ -65,6 +67,12 @@ public class FbGiftItem : MonoBehaviour {
 		// name stays.
 		SPFacebook.instance.OnFriendsDataRequestCompleteAction -= FbFriendsLoaded;
 		if(string.IsNullOrEmpty(res.Error)) LoadContentFromFb();
+	}
+
+	void OnDestroy()
+	{
+		// A row destroyed before the friends list loads stops waiting for it.
+		if(SPFacebook.HasInstance) SPFacebook.instance.OnFriendsDataRequestCompleteAction -= FbFriendsLoaded;
 	}
 
 	void SetButtonImage () {

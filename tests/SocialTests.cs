@@ -118,6 +118,18 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public void GiftListRebuiltBeforeTheFriendsListComesTakesItsNames()
+	{
+		BackOnTheMap(Asha.Replace("\"fromName\":\"Zoya\"", "\"fromName\":\"Z\""));
+		// On a phone the friends list can come after the requests: not here yet, the rows show the senders' names.
+		SPFacebook.instance.friends.Clear();
+		Do("tap FbGift", "tap AcceptAll", "wait 8");
+		Assert.Equal(new[] { "Z" }, Texts("PlayerName"));
+		Do("call SPFacebook.LoadFrientdsInfo 20");
+		Assert.Equal(new[] { "Zoya" }, Texts("PlayerName"));
+	}
+
+	[Fact]
 	public void ProfileShowsThePlayerAndFriendsWhoPlay()
 	{
 		// Ravi plays on his phone first: his Parse user carries his Facebook id. Asha plays on hers, on the same server.
