@@ -7,9 +7,13 @@ public class LogParser : MonoBehaviour {
 	string hello;
 	// Use this for initialization
 	void Start () {
-		// Registered with the threaded variant, so HandleLog may be invoked from threads other
-		// than the main thread.
-		Application.RegisterLogCallbackThreaded (HandleLog);
+		// Registered with the main-thread variant, as HandleLog sets UI texts and the field OnGUI
+		// reads.
+		Application.RegisterLogCallback (HandleLog);
+	}
+
+	void OnDestroy () {
+		Application.RegisterLogCallback (null);
 	}
 
 	/// <summary>
@@ -76,8 +80,8 @@ public class LogParser : MonoBehaviour {
 			return " start or end is -1";
 		}
 		
-		string url = clickStr.Substring(start + 1 , end - start );
-		// Strips the leading space, colon and quote characters left from the slice.
+		string url = clickStr.Substring(start + 1 , end - start - 1 );
+		// Strips the space and quote characters left around the value.
 		url = url.Trim (" :\"".ToCharArray ());
 		
 		url = WWW.UnEscapeURL (url);

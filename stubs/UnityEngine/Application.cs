@@ -14,6 +14,7 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		internal static LogCallback logCallback;
 		public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
+		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
