@@ -25,11 +25,11 @@ public class DummyParseCloudTest : MonoBehaviour
         // object access.
         ParseCloud.CallFunctionAsync<string>("validateReceiptIos", methodParams).ContinueWith(t =>
         {
-            // Reading t.Result on a faulted task throws, so the error log rethrows rather than
-            // printing a message.
+            // A faulted task has no result to read, so its exception is logged.
             if (t.IsFaulted)
             {
-                Debug.LogError("Invalid validateReceiptIos purchase: " + t.Result);
+                Debug.LogError("Invalid validateReceiptIos purchase: " + t.Exception);
+                return;
             }
 
             string result = t.Result;
@@ -50,7 +50,8 @@ public class DummyParseCloudTest : MonoBehaviour
         {
             if (t.IsFaulted)
             {
-                Debug.LogError("Invalid validateReceiptAndroid purchase: " + t.Result);
+                Debug.LogError("Invalid validateReceiptAndroid purchase: " + t.Exception);
+                return;
             }
 
             string result = t.Result;
