@@ -105,7 +105,9 @@ public class ParseDummyTest : MonoBehaviour {
 		
 		// Schedule the timer to fire at that given time,
 		// i.e. don't have it repeat unless it's explicitly specified!
-		var timer = new System.Threading.Timer(_ => tcs.SetResult(0));
+		// The callback holds the timer, so it is not collected before it fires, and disposes it.
+		System.Threading.Timer timer = null;
+		timer = new System.Threading.Timer(_ => { tcs.SetResult(0); timer.Dispose(); });
 		
 		// A period of -1 ms turns off repeating, so the callback fires a single time.
 		timer.Change (duration, TimeSpan.FromMilliseconds (-1));
@@ -212,7 +214,7 @@ public class ParseDummyTest : MonoBehaviour {
 
 		public override string ToString ()
 		{
-			return string.Format ("[GameScore]: " + score + " , " + playerName);
+			return string.Format ("[GameScore]: {0} , {1}", score, playerName);
 		}
 		
 		public static GameScore newGameScore(ParseObject obj)
