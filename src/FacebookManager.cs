@@ -35,6 +35,7 @@ public class FacebookManager : WelrinorSingleton<FacebookManager> {
 	
 	private void OnReAuth(FBResult result)
 	{
+		SPFacebook.instance.OnAuthCompleteAction -= OnReAuth;
 		if(SPFacebook.instance.IsLoggedIn) {
 			SPFacebook.instance.OnPermissionsLoaded += OnReAuthPermissions;
 			SPFacebook.instance.LoadPermissions();
@@ -49,6 +50,7 @@ public class FacebookManager : WelrinorSingleton<FacebookManager> {
 	/// </summary>
 	private void OnReAuthPermissions(FBResult result)
 	{
+		SPFacebook.instance.OnPermissionsLoaded -= OnReAuthPermissions;
 		if(onComplete != null) {
 			onComplete();
 		}
