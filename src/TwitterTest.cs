@@ -28,6 +28,12 @@ public class TwitterTest : MonoBehaviour
 		SPTwitter.instance.OnAuthCompleteAction += OnAuth;
 	}
 
+	void OnDestroy ()
+	{
+		if (SPTwitter.HasInstance)
+			SPTwitter.instance.OnAuthCompleteAction -= OnAuth;
+	}
+
 	private void OnAuth(TWResult res)
 	{
 		Debug.Log("Onauth " + res.IsSucceeded);
