@@ -119,8 +119,9 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
             if (balloon.myType == Balloon.BalloonType.BOMB)
             {
                 WelrinorSingletonSafe<AudioManager>.Instance.BlackBalloonBursted();
-                // The 0.3 second delay lets the burst tween finish before time stops.
-                LeanTween.delayedCall(gameObject, 0.3f, () => Continue(true));
+                // The 0.3 second delay lets the burst tween finish before time stops; another bomb's
+                // call is dropped while the round is over or stopped for an offer.
+                LeanTween.delayedCall(gameObject, 0.3f, () => { if (isGameActive) Continue(true); });
             }
             else if (balloon.myType == Balloon.BalloonType.GOLD)
             {

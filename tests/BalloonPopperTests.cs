@@ -149,6 +149,19 @@ public class BalloonPopperTests : GameTest
 	}
 
 	[Fact]
+	public void TwoBombsAtOnceEndTheRoundOnce()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen");
+		string[] bombs = null;
+		Until(() => (bombs = Show("contact").Where(l => l.EndsWith(" bomb")).Select(l => l.Split(' ')[0]).ToArray()).Length > 1);
+		int mana = Mana;
+		// One bomb's blast meets both.
+		Do("call BalloonPopperGameScreen.Tapped 640,360", "call Bomb.OnTriggerEnter2D " + bombs[0], "call Bomb.OnTriggerEnter2D " + bombs[1], "wait 3");
+		Assert.Equal(mana + AppConfig.BalloonPopper.ManaBonus.ZeroStar, Mana);
+	}
+
+	[Fact]
 	public void ResultsScoreStarsBonusesTutorialStepAndLeaderboard()
 	{
 		ToBalloonPopper();
