@@ -236,11 +236,13 @@ public class GameOverUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores interactivity if the screen closes while a hint still has the buttons locked.
+    /// Restores interactivity if the screen closes while a hint still has the buttons locked, and
+    /// normal speed if it closes while a skip still runs.
     /// </summary>
     void OnDisable()
     {
         ActivateAllButtons();
+        ResetTime();
     }
 
     /// <summary>
@@ -260,12 +262,14 @@ public class GameOverUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs game time at five times normal speed; ResetTime sets it back to 1.
+    /// Runs game time at five times normal speed; ResetTime sets it back to 1 once the results'
+    /// reveal has had its time.
     /// </summary>
     public void Skipped()
     {
         Debug.Log("Setting time to 5");
         Time.timeScale = 5;
+        StartCoroutine(Wait(4 * SCORE_ANIM_TIME));
     }
 
     IEnumerator Wait(float time)

@@ -162,6 +162,19 @@ public class BalloonPopperTests : GameTest
 	}
 
 	[Fact]
+	public void SkippedResultsRunFastOnlyWhileTheyShow()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen", "wait 1", "tap Exit", "wait 0.5", "call GameOverUI.Skipped", "wait 0.5");
+		Assert.Equal("0", TextOf("netScore"));
+		Do("wait 1");
+		Assert.Equal(1f, Time.timeScale);
+		// Left at once, a skip leaves no speed behind either: the next countdown runs at its pace.
+		Do("call GameOverUI.Skipped", "tap Replay", "wait 1", "tap PlayNow", "wait 0.5");
+		Assert.Equal("3", Find<Countdown>().text.text);
+	}
+
+	[Fact]
 	public void ResultsScoreStarsBonusesTutorialStepAndLeaderboard()
 	{
 		ToBalloonPopper();
