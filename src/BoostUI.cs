@@ -111,16 +111,16 @@ public class BoostUI : MonoBehaviour
 
     public void AskFriend()
     {
-		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.AskFriendGold))
-		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
-			return;
-		}
         if(isSharing)
         {
             WelrinorLog.Warn("Already sharing the photo, returning.");
             return;
         }
+		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.AskFriendGold))
+		{
+			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			return;
+		}
         isSharing = true;
         WelrinorSingleton<WelrinorTween>.Instance.DelayFrame(() => {
             SAC_Singleton<SA_ScreenShotMaker>.instance.OnScreenshotReady += OnScreenshotReady;
@@ -134,6 +134,10 @@ public class BoostUI : MonoBehaviour
         if(this != null && screenshot != null)
         {
             WelrinorSingletonSafe<SharePhotoUI>.Instance.ShowShare(questionText.text, screenshot, () => { isSharing = false; });
+        }
+        else
+        {
+            isSharing = false;
         }
     }
 }
