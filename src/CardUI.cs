@@ -65,7 +65,8 @@ public class CardUI : WelrinorButtonInteractable
         if (ch.currency == Currency.GOLD)
         {
             // Gold is taken from the player before the bet is added; when the balance is too low
-            // the buy-gold dialog opens and nothing changes.
+            // the buy-gold dialog opens and nothing changes, and a bet the win panel refuses is
+            // given back.
             if (!GoldManager.Instance.Subtract(ch.value))
             {
                 WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog(true, "Not enough gold", null, true, true);
@@ -80,6 +81,10 @@ public class CardUI : WelrinorButtonInteractable
                 button.interactable = (goldAdded > 0);
                 goldGameObj.SetActive(goldAdded > 0);
                 WelrinorSingletonSafe<AudioManager>.Instance.ThreeCardFindChipAdded();
+            }
+            else
+            {
+                GoldManager.Instance.Add(ch.value);
             }
         }
         else
