@@ -68,8 +68,9 @@ public class CoinManager : BaseCoinManager
 
     public void OnDestroy()
     {
-        // Destroying this object also counts as quitting, so later Instance calls return null.
-        if (!applicationIsQuitting)
+        // Destroying the kept instance also counts as quitting, so later Instance calls return
+        // null; a double destroyed by Awake leaves it alone.
+        if (!applicationIsQuitting && _instance == this)
         {
             AppIsQuiting();
             applicationIsQuitting = true;
