@@ -65,7 +65,8 @@ public class ProgressTimer : MonoBehaviour {
 			addTimeButton.interactable = false;
 		}
 
-		coins.SetActive(false);
+		if(coins != null)
+			coins.SetActive(false);
 		
 		if (GoldManager.Instance.Subtract(goldValueToShow)) {
             AddTime(deltaTime);
