@@ -48,9 +48,11 @@ public class UseIncBuyCoins : WelrinorEventsBehaviour
 
 	void OnEnable ()
 	{
+		// OnEnable runs before Start, so the first display finds the text here.
+		uiText = gameObject.GetComponent<Text> ();
 		if (uiText != null)
 		{
-			// The price is only refreshed on enable, not when the counter changes.
+			// The price is refreshed on enable and when the counter changes.
 			uiText.text = WelrinorStringLib.getNumberString(CoinEventsManager.IncBuyEventInfo[(int)incBuyEventValue].getCoins(counter));
 		}
 	}
@@ -60,6 +62,8 @@ public class UseIncBuyCoins : WelrinorEventsBehaviour
 		if (eventValue == incBuyEventValue) {
             // After purchase number n the next price uses n + 1.
             this.counter = counter + 1;
+            if (uiText != null)
+                uiText.text = WelrinorStringLib.getNumberString(CoinEventsManager.IncBuyEventInfo[(int)incBuyEventValue].getCoins(this.counter));
         }
     }
 }
