@@ -29,6 +29,8 @@ public class BalloonSpawner : MonoBehaviour {
 		yMin = corners[0].y;
 		yMax = corners[1].y;
 
+		// Set before the first second's wait, so a stop within it holds.
+		spawningActive = true;
 		StartCoroutine(StartSpawningCoroutine());
 	}
 
@@ -64,8 +66,6 @@ public class BalloonSpawner : MonoBehaviour {
 	IEnumerator StartSpawningCoroutine ()
 	{
 		yield return new WaitForSeconds (1f);
-
-		spawningActive = true;
 
 		while (spawningActive) {
 			// Waves are not awaited, so they overlap: a wave lasts about 2.5–4 s, and the next one
