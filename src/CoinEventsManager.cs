@@ -298,6 +298,7 @@ public class CoinEventsManager
 			this.nextTime 				= Welrinor.WelrinorPlayerPrefs.GetDate(key, DateTime.UtcNow);
 			this.refreshDelayInHours 	= refreshDelayInHours;
 			this.needFbLogin 			= needFbLogin;
+			this.playEventOnly 			= playEventOnly;
 		}
 	}
 }
