@@ -34,8 +34,9 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 		
 		image.sprite = GetComponent<Image>().sprite;
 		// The icon size comes from the sprite's own pixel rect, not from this item's layout; a 128
-		// by 64 sprite gives a 64 by 32 icon.
-		image.rectTransform.sizeDelta = new Vector2(image.sprite.rect.width * DRAG_ICON_SCALE, image.sprite.rect.height * DRAG_ICON_SCALE);
+		// by 64 sprite gives a 64 by 32 icon. Without a sprite the icon keeps its default size.
+		if (image.sprite != null)
+			image.rectTransform.sizeDelta = new Vector2(image.sprite.rect.width * DRAG_ICON_SCALE, image.sprite.rect.height * DRAG_ICON_SCALE);
 		
 		if (dragOnSurfaces)
 			m_DraggingPlane = transform as RectTransform;
