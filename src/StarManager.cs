@@ -39,8 +39,8 @@ public class StarManager : MonoBehaviour
         {
             AnimateStarColor(left, 0, animate);
             AnimateStarColor(middle, STAR_ANIM_TIME, animate);
-            // Middle and right share the same delay, so they light together.
-            AnimateStarColor(right, STAR_ANIM_TIME, animate);
+            // Each star lights after the one before it.
+            AnimateStarColor(right, 2 * STAR_ANIM_TIME, animate);
 
             if (spawner != null)
             {
