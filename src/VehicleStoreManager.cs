@@ -106,6 +106,7 @@ public class VehicleStoreManager : MonoBehaviour
     public void Select()
     {
         AppData.Instance.SetMyVehicle(items[index].vehicle);
+        SelectedItemChanged();
     }
 
     int GetDiamondPrice()
