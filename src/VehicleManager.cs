@@ -63,7 +63,7 @@ public class VehicleManager : MonoBehaviour
 		// Faces 0 when the target lies to the right, otherwise 180. The turn ends 0.3s before the
 		// move starts.
 		LeanTween.rotateY(movingCarObject, to.x > movingCarObject.transform.position.x ? 0f : 180f, startDelay - 0.3f);
-		LeanTween.delayedCall(startDelay, delegate
+		LeanTween.delayedCall(gameObject, startDelay, delegate
 		{
 			LeanTween.move(movingCarObject, to, time).setOnComplete( 
 				delegate 
@@ -84,7 +84,7 @@ public class VehicleManager : MonoBehaviour
 						onComplete();
 					}
 				}).setEase(LeanTweenType.linear);
-			LeanTween.delayedCall(time - stopDelay, delegate
+			LeanTween.delayedCall(gameObject, time - stopDelay, delegate
 			{
 				StopPlayerVehicle();
 			});
