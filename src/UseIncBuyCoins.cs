@@ -19,7 +19,6 @@ public class UseIncBuyCoins : WelrinorEventsBehaviour
 	{
         base.Start();
 
-		uiText = gameObject.GetComponent<Text> ();
 		counter = 0;
 	}
 
