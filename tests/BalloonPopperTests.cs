@@ -149,6 +149,32 @@ public class BalloonPopperTests : GameTest
 	}
 
 	[Fact]
+	public void TwoBombsAtOnceEndTheRoundOnce()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen");
+		string[] bombs = null;
+		Until(() => (bombs = Show("contact").Where(l => l.EndsWith(" bomb")).Select(l => l.Split(' ')[0]).ToArray()).Length > 1);
+		int mana = Mana;
+		// One bomb's blast meets both.
+		Do("call BalloonPopperGameScreen.Tapped 640,360", "call Bomb.OnTriggerEnter2D " + bombs[0], "call Bomb.OnTriggerEnter2D " + bombs[1], "wait 3");
+		Assert.Equal(mana + AppConfig.BalloonPopper.ManaBonus.ZeroStar, Mana);
+	}
+
+	[Fact]
+	public void SkippedResultsRunFastOnlyWhileTheyShow()
+	{
+		ToBalloonPopper();
+		Do("tap HelpScreen", "wait 1", "tap Exit", "wait 0.5", "call GameOverUI.Skipped", "wait 0.5");
+		Assert.Equal("0", TextOf("netScore"));
+		Do("wait 1");
+		Assert.Equal(1f, Time.timeScale);
+		// Left at once, a skip leaves no speed behind either: the next countdown runs at its pace.
+		Do("call GameOverUI.Skipped", "tap Replay", "wait 1", "tap PlayNow", "wait 0.5");
+		Assert.Equal("3", Find<Countdown>().text.text);
+	}
+
+	[Fact]
 	public void ResultsScoreStarsBonusesTutorialStepAndLeaderboard()
 	{
 		ToBalloonPopper();
