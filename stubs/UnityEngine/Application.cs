@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		internal static LogCallback logCallback;
-		public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
 		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
