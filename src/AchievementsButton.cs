@@ -10,13 +10,13 @@ public class AchievementsButton : WelrinorButtonInteractable
 	protected override void OnClick()
 	{
 		base.OnClick();
-		if(WelrinorSingleton<LoginManager>.Instance.IsConnected)
+		if(LoginManager.Instance.IsConnected)
 		{
 			SA_Singleton<UM_GameServiceManager>.instance.ShowAchievementsUI();
 		}
 		else
 		{
-			WelrinorSingleton<LoginManager>.Instance.Connect();
+			LoginManager.Instance.Connect();
 		}
 	}
 }

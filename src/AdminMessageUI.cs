@@ -22,46 +22,46 @@ public class AdminMessageUI : MonoBehaviour
 	void Check()
 	{
 		WelrinorLog.Info(gameObject.name + " Checking for admin message in Bollywood");
-		if(WelrinorSingleton<ParseManager>.Instance.HasUser)
+		if(ParseManager.Instance.HasUser)
 		{
-			if(WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData != null)
+			if(ParseManager.Instance.User.UserFromCloudData != null)
 			{
 				MobileNativeMessage userMessage;
-				if(!string.IsNullOrEmpty(WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData.AdminMessage))
+				if(!string.IsNullOrEmpty(ParseManager.Instance.User.UserFromCloudData.AdminMessage))
 				{
 					userMessage = new MobileNativeMessage("Admin Message", 
-					                                      WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData.AdminMessage);
+					                                      ParseManager.Instance.User.UserFromCloudData.AdminMessage);
 					// The admin message is cleared and saved only after the player dismisses it,
 					// so it shows again until then.
 					userMessage.OnComplete += () => 
 					{
-						WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData.AdminMessage = string.Empty;
-						WelrinorSingleton<ParseManager>.Instance.SaveUserDataToCloud();
+						ParseManager.Instance.User.UserFromCloudData.AdminMessage = string.Empty;
+						ParseManager.Instance.SaveUserDataToCloud();
 					};
 				}
 			}
 		}
 		
-		if(!string.IsNullOrEmpty(WelrinorSingleton<ParseConfigDownloader>.Instance.config.Announcement))
+		if(!string.IsNullOrEmpty(ParseConfigDownloader.Instance.config.Announcement))
 		{
 
 			// The announcement text is stored only when the dialog closes, so it reappears each
 			// launch until dismissed; a changed text counts as new.
-			if(PlayerPrefs.GetString(PP_ANNOUNCEMENT, string.Empty) != WelrinorSingleton<ParseConfigDownloader>.Instance.config.Announcement)
+			if(PlayerPrefs.GetString(PP_ANNOUNCEMENT, string.Empty) != ParseConfigDownloader.Instance.config.Announcement)
 			{
-				WelrinorSingletonSafe<WelrinorDialog>.Instance.Closed += DialogClosed;
-				WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(WelrinorSingleton<ParseConfigDownloader>.Instance.config.Announcement);
+				WelrinorDialog.Instance.Closed += DialogClosed;
+				WelrinorDialog.Instance.Show(ParseConfigDownloader.Instance.config.Announcement);
 			}
 		}
-		if(!string.IsNullOrEmpty(WelrinorSingleton<ParseConfigDownloader>.Instance.config.Message))
+		if(!string.IsNullOrEmpty(ParseConfigDownloader.Instance.config.Message))
 		{
 			
 			// Unlike the announcement, the message is stored as soon as it is shown, so each text
 			// appears once.
-			if(PlayerPrefs.GetString(PP_MESSAGE, string.Empty) != WelrinorSingleton<ParseConfigDownloader>.Instance.config.Message)
+			if(PlayerPrefs.GetString(PP_MESSAGE, string.Empty) != ParseConfigDownloader.Instance.config.Message)
 			{
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(WelrinorSingleton<ParseConfigDownloader>.Instance.config.Message);
-				PlayerPrefs.SetString(PP_MESSAGE, WelrinorSingleton<ParseConfigDownloader>.Instance.config.Message);
+				WelrinorToast.Instance.Show(ParseConfigDownloader.Instance.config.Message);
+				PlayerPrefs.SetString(PP_MESSAGE, ParseConfigDownloader.Instance.config.Message);
 			}
 		}
 	}
@@ -71,7 +71,7 @@ public class AdminMessageUI : MonoBehaviour
 	/// </summary>
 	void DialogClosed(string origText, string buttonText)
 	{
-		WelrinorSingletonSafe<WelrinorDialog>.Instance.Closed -= DialogClosed;
-		PlayerPrefs.SetString(PP_ANNOUNCEMENT, WelrinorSingleton<ParseConfigDownloader>.Instance.config.Announcement);
+		WelrinorDialog.Instance.Closed -= DialogClosed;
+		PlayerPrefs.SetString(PP_ANNOUNCEMENT, ParseConfigDownloader.Instance.config.Announcement);
 	}
 }

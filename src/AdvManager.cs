@@ -65,7 +65,7 @@ public class AdvManager : WelrinorSingletonSafe<AdvManager>
     {
 		WelrinorLog.Info ("Hiding the game");
 		isAdVisible = true;
-		WelrinorSingleton<WelrinorEscape>.Instance.Disable ();
+		WelrinorEscape.Instance.Disable ();
 		foreach (var cg in runtimeGameCanvasList)
 		{
 			if (cg != null)
@@ -89,7 +89,7 @@ public class AdvManager : WelrinorSingletonSafe<AdvManager>
 		CancelInvoke ("DismissedAd");
 		
 		isAdVisible = false;
-		WelrinorSingleton<WelrinorEscape>.Instance.Enable ();
+		WelrinorEscape.Instance.Enable ();
 		foreach (var cg in runtimeGameCanvasList)
 		{
 			if (cg != null)

@@ -45,7 +45,7 @@ public class Balloon : MonoBehaviour
         // Pushes stop while the game is paused or over and once bursting starts, so a shrinking
         // balloon stays put.
         if (Time.time > nextTime &&
-            WelrinorSingletonScene<BalloonGameController>.Instance.isGameActive &&
+            BalloonGameController.Instance.isGameActive &&
             !isBursting)
         {
             nextTime = Time.time + DELTA_TIME;
@@ -76,7 +76,7 @@ public class Balloon : MonoBehaviour
     /// </summary>
     public void HitTopWall()
     {
-        WelrinorSingletonScene<BalloonGameController>.Instance.ReachedUpperWall(this);
+        BalloonGameController.Instance.ReachedUpperWall(this);
         speedX = 0;
         speedY = 0;
         Burst();
@@ -110,11 +110,11 @@ public class Balloon : MonoBehaviour
                 // NONE uses the image's own sprite via a null override, not the none field.
                 return null;
             case BalloonType.AAMIR:
-                return WelrinorSingleton<AppData>.Instance.GetHeroSprite(Celebrity.AAMIR, AppData.HeroSpriteType.BALLOON);
+                return AppData.Instance.GetHeroSprite(Celebrity.AAMIR, AppData.HeroSpriteType.BALLOON);
             case BalloonType.SALMAN:
-                return WelrinorSingleton<AppData>.Instance.GetHeroSprite(Celebrity.SALMAN, AppData.HeroSpriteType.BALLOON);
+                return AppData.Instance.GetHeroSprite(Celebrity.SALMAN, AppData.HeroSpriteType.BALLOON);
             case BalloonType.SHAHRUKH:
-                return WelrinorSingleton<AppData>.Instance.GetHeroSprite(Celebrity.SHAHRUKH, AppData.HeroSpriteType.BALLOON);
+                return AppData.Instance.GetHeroSprite(Celebrity.SHAHRUKH, AppData.HeroSpriteType.BALLOON);
             case BalloonType.GOLD:
                 return gold;
             case BalloonType.BOMB:

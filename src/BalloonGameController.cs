@@ -74,7 +74,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
     {
         gameOverUI.gameObject.SetActive(false);
         // When the help screen shows, play does not start here.
-        if (checkHelpScreen && WelrinorSingleton<HelpScreenConfig>.Instance.BalloonPopperHelp)
+        if (checkHelpScreen && HelpScreenConfig.Instance.BalloonPopperHelp)
         {
             helpScreen.Activate();
             return;
@@ -83,7 +83,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
         ballonSpawner.StartSpawning();
         timer.Initialize(AppConfig.BalloonPopper.PLAY_TIME);
         timer.ActivateAddTimeButton(AppConfig.BalloonPopper.BoostCost.AddTimeGold, AppConfig.BalloonPopper.ADD_TIME);
-        WelrinorSingletonSafe<AudioManager>.Instance.BalloonPopperStart();
+        AudioManager.Instance.BalloonPopperStart();
         exitButton.gameObject.SetActive(true);
     }
 
@@ -92,7 +92,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
     /// </summary>
     void HandleTimerExpired()
     {
-        WelrinorSingletonSafe<AudioManager>.Instance.BalloonTimeout();
+        AudioManager.Instance.BalloonTimeout();
         if (isGameActive)
         {
             Continue(false);
@@ -103,7 +103,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
     {
         // Matches by int value, so this relies on BalloonType and Celebrity lining up; NONE, GOLD
         // and BOMB score for nobody.
-        if ((int)balloon.myType == (int)WelrinorSingleton<AppData>.Instance.MyCelebrity)
+        if ((int)balloon.myType == (int)AppData.Instance.MyCelebrity)
             winner += 1;
         else if (balloon.myType == Balloon.BalloonType.AAMIR ||
                  balloon.myType == Balloon.BalloonType.SALMAN ||
@@ -118,7 +118,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
             balloon.Burst();
             if (balloon.myType == Balloon.BalloonType.BOMB)
             {
-                WelrinorSingletonSafe<AudioManager>.Instance.BlackBalloonBursted();
+                AudioManager.Instance.BlackBalloonBursted();
                 // The 0.3 second delay lets the burst tween finish before time stops; another bomb's
                 // call is dropped while the round is over or stopped for an offer.
                 LeanTween.delayedCall(gameObject, 0.3f, () => { if (isGameActive) Continue(true); });
@@ -126,13 +126,13 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
             else if (balloon.myType == Balloon.BalloonType.GOLD)
             {
                 GoldManager.Instance.Add(AppConfig.BalloonPopper.BALLOON_GOLD_POP);
-                if(WelrinorSingletonSafe<AudioManager>.HasInstance)
-                    WelrinorSingletonSafe<AudioManager>.Instance.GiftBalloonBursted();
+                if(AudioManager.HasInstance)
+                    AudioManager.Instance.GiftBalloonBursted();
             }
             else
             {
-                if(WelrinorSingletonSafe<AudioManager>.HasInstance)
-                    WelrinorSingletonSafe<AudioManager>.Instance.BalloonBursted();
+                if(AudioManager.HasInstance)
+                    AudioManager.Instance.BalloonBursted();
             }
         }
     }
@@ -145,7 +145,7 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
     {
         continueCount++;
         // Until the balloon popper training flag is set, any continue ends the game at once.
-        if (continueCount > MAX_CONTINUE || !WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.BalloonPopper)
+        if (continueCount > MAX_CONTINUE || !HelpScreenConfig.Instance.UserTraining.BalloonPopper)
         {
             GameOver();
             return;
@@ -208,9 +208,9 @@ public class BalloonGameController : WelrinorSingletonScene<BalloonGameControlle
         // Results show after a quarter second, once the spawner stops and any burst is under way.
         LeanTween.delayedCall(gameObject, 0.25f, () =>
         {
-            WelrinorSingletonSafe<HeadingCanvas>.Instance.Show(false);
+            HeadingCanvas.Instance.Show(false);
             gameOverUI.Show(winner, opponents);
-            WelrinorSingletonSafe<AudioManager>.Instance.BalloonGameOver();
+            AudioManager.Instance.BalloonGameOver();
         });
     }
 }

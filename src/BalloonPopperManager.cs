@@ -62,6 +62,6 @@ public class BalloonPopperManager : MiniGameManager<BalloonPopperManager> {
 
 	public override bool ShowCountDown() {
 		// The countdown is shown only when the help flag is off.
-		return !WelrinorSingleton<HelpScreenConfig>.Instance.BalloonPopperHelp;
+		return !HelpScreenConfig.Instance.BalloonPopperHelp;
 	}
 }

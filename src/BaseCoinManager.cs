@@ -63,7 +63,7 @@ public class BaseCoinManager : MonoBehaviour
         {
             numCoins += value;
             Save();
-            WelrinorSingletonSafe<AudioManager>.Instance.CurrencyAdded();
+            AudioManager.Instance.CurrencyAdded();
         }
     }
 
@@ -95,7 +95,7 @@ public class BaseCoinManager : MonoBehaviour
         {
             numCoins -= value;
             Save();
-            WelrinorSingletonSafe<AudioManager>.Instance.CurrencySubtracted();
+            AudioManager.Instance.CurrencySubtracted();
             return true;
         }
         return false;

@@ -17,7 +17,7 @@ public class Bomb : MonoBehaviour
 			Balloon b = other.GetComponent<Balloon>();
 			if(b != null)
 			{
-				WelrinorSingletonScene<BalloonGameController>.Instance.BalloonTapped(b);	
+				BalloonGameController.Instance.BalloonTapped(b);	
 			}
 		}
 	}

@@ -45,7 +45,7 @@ public class BoostUI : MonoBehaviour
 	{
 		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.FiftyFiftyGold))
 		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			BuyDialog.Instance.AddGoldDialog();
 			return;
 		}
 		fiftyFiftyButton.interactable = false;
@@ -80,7 +80,7 @@ public class BoostUI : MonoBehaviour
 	{
 		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.AddTimeGold))
 		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			BuyDialog.Instance.AddGoldDialog();
 			return;
 		}
 		quizUI.timer.AddTime(AppConfig.Quiz.ADD_TIME);
@@ -90,7 +90,7 @@ public class BoostUI : MonoBehaviour
 	{
 		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.SkipGold))
 		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			BuyDialog.Instance.AddGoldDialog();
 			return;
 		}
 		skipButton.interactable = false;
@@ -101,7 +101,7 @@ public class BoostUI : MonoBehaviour
 	{
 		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.HintGold))
 		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			BuyDialog.Instance.AddGoldDialog();
 			return;
 		}
 		hintButton.interactable = false;
@@ -118,11 +118,11 @@ public class BoostUI : MonoBehaviour
         }
 		if(!GoldManager.Instance.Subtract(AppConfig.Quiz.BoostCost.AskFriendGold))
 		{
-			WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog();
+			BuyDialog.Instance.AddGoldDialog();
 			return;
 		}
         isSharing = true;
-        WelrinorSingleton<WelrinorTween>.Instance.DelayFrame(() => {
+        WelrinorTween.Instance.DelayFrame(() => {
             SAC_Singleton<SA_ScreenShotMaker>.instance.OnScreenshotReady += OnScreenshotReady;
             SAC_Singleton<SA_ScreenShotMaker>.instance.GetScreenshot();
         });
@@ -133,7 +133,7 @@ public class BoostUI : MonoBehaviour
         SAC_Singleton<SA_ScreenShotMaker>.instance.OnScreenshotReady -= OnScreenshotReady;
         if(this != null && screenshot != null)
         {
-            WelrinorSingletonSafe<SharePhotoUI>.Instance.ShowShare(questionText.text, screenshot, () => { isSharing = false; });
+            SharePhotoUI.Instance.ShowShare(questionText.text, screenshot, () => { isSharing = false; });
         }
         else
         {

@@ -18,10 +18,10 @@ public class BuyDialog : WelrinorSingletonSafe<BuyDialog>
 	{
 		if(!SA_Singleton<UM_InAppPurchaseManager>.instance.IsPurchasingAvailable)
 		{
-			WelrinorSingleton<TimeScalor>.Instance.StopTime();
-			WelrinorSingletonSafe<WelrinorDialog>.Instance.Show("Please enable In App Purchase", "Enable Billing", null, true, null, true, parent).Closed += (buttonText) =>
+			TimeScalor.Instance.StopTime();
+			WelrinorDialog.Instance.Show("Please enable In App Purchase", "Enable Billing", null, true, null, true, parent).Closed += (buttonText) =>
 			{
-				WelrinorSingleton<TimeScalor>.Instance.StartTime();
+				TimeScalor.Instance.StartTime();
 			};
 			return true;
 		}
@@ -47,17 +47,17 @@ public class BuyDialog : WelrinorSingletonSafe<BuyDialog>
 		var buyText = WelrinorRandom.pickRandom(new []{"BUY", "YES", "Buy", "Yes", price});
 
 		if(stopTime)
-			WelrinorSingleton<TimeScalor>.Instance.StopTime();
-		WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(desc, title,
+			TimeScalor.Instance.StopTime();
+		WelrinorDialog.Instance.Show(desc, title,
 			new string[]{buyText},
 			true, GetItemIcon(product.id), true, parent).Closed += (string buttonText) => {
 			if(!string.IsNullOrEmpty(buttonText) && buttonText.Equals(buyText))
 			{
 				GoogleAnalytics.Client.SendEventHit("Button", "BuyDialog", product.id, 1);
-				WelrinorSingleton<BillingManager>.Instance.Purchase(product.id);
+				BillingManager.Instance.Purchase(product.id);
 			}
 			if(stopTime)
-				WelrinorSingleton<TimeScalor>.Instance.StartTime();
+				TimeScalor.Instance.StartTime();
 		};
 	}
 
@@ -65,15 +65,15 @@ public class BuyDialog : WelrinorSingletonSafe<BuyDialog>
 		bool canShowCombo = true, bool stopTime = true)
 	{
 		bool skip;
-		if(WelrinorSingleton<LocalAnalytics>.Instance.getEvent(LocalAnalytics.ProfilerEventType.ITEMS_PURCHASED).value <= 3)
+		if(LocalAnalytics.Instance.getEvent(LocalAnalytics.ProfilerEventType.ITEMS_PURCHASED).value <= 3)
 		{
-			skip = WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() > 10 && canSkipDialog;
+			skip = LocalAnalytics.Instance.GetAppSessionCount() > 10 && canSkipDialog;
 			BuyItem(WelrinorRandom.getRandomBool()? (canShowCombo? "meltalia.golddiamond.ship" : "meltalia.gold.chest") : "meltalia.gold.bag",
 				title, skip, parent, stopTime);
 		}
 		else
 		{
-			skip = WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() > 10 && canSkipDialog;
+			skip = LocalAnalytics.Instance.GetAppSessionCount() > 10 && canSkipDialog;
 			BuyItem("meltalia.gold.chest",
 				title, skip, parent, stopTime);
 		}
@@ -83,15 +83,15 @@ public class BuyDialog : WelrinorSingletonSafe<BuyDialog>
 		bool canShowCombo = true, bool stopTime = true)
 	{
 		bool skip;
-		if(WelrinorSingleton<LocalAnalytics>.Instance.getEvent(LocalAnalytics.ProfilerEventType.ITEMS_PURCHASED).value <= 3)
+		if(LocalAnalytics.Instance.getEvent(LocalAnalytics.ProfilerEventType.ITEMS_PURCHASED).value <= 3)
 		{
-			skip = WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() > 10 && canSkipDialog;
+			skip = LocalAnalytics.Instance.GetAppSessionCount() > 10 && canSkipDialog;
 			BuyItem(WelrinorRandom.getRandomBool()? (canShowCombo? "meltalia.golddiamond.ship" : "meltalia.diamond.chest") : "meltalia.diamond.bag",
 				title, skip, parent, stopTime);
 		}
 		else
 		{
-			skip = WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() > 10 && canSkipDialog;
+			skip = LocalAnalytics.Instance.GetAppSessionCount() > 10 && canSkipDialog;
 			BuyItem("meltalia.diamond.chest",
 				title, skip, parent, stopTime);
 		}
@@ -149,7 +149,7 @@ public class BuyDialog : WelrinorSingletonSafe<BuyDialog>
     
     public string GetItemDescription(string sku)
 	{
-		BillingManager.Currency currency = WelrinorSingleton<BillingManager>.Instance.GetRewardNumber(sku);
+		BillingManager.Currency currency = BillingManager.Instance.GetRewardNumber(sku);
 		switch(sku)
 		{
 			case BillingManager.Ids.GOLD_PILE:

@@ -6,6 +6,6 @@ public class BuyDialogTest : WelrinorButtonBase
 	protected override void OnClick ()
 	{
 		base.OnClick ();
-		WelrinorSingletonSafe<AdvManager>.Instance.ShowingAd();
+		AdvManager.Instance.ShowingAd();
 	}
 }

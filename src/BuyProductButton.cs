@@ -26,7 +26,7 @@ public class BuyProductButton : WelrinorButtonInteractable {
 		base.OnClick ();
 		if(!string.IsNullOrEmpty(productId))
 		{
-			WelrinorSingleton<BillingManager>.Instance.Purchase(productId);
+			BillingManager.Instance.Purchase(productId);
 		}
 	}
 }

@@ -37,7 +37,7 @@ public class CardMatcherBoost : MonoBehaviour
         }
         else
         {
-            WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog(true, null, null, true, true);
+            BuyDialog.Instance.AddGoldDialog(true, null, null, true, true);
         }
     }
 }

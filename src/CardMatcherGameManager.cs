@@ -151,8 +151,8 @@ namespace CardMatchNewGUI
 		{
 			isGameActive = false;
 			LeanTween.cancel(gameObject);
-			WelrinorSingletonSafe<AudioManager>.Instance.Timeout();
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.Show(false);
+			AudioManager.Instance.Timeout();
+			HeadingCanvas.Instance.Show(false);
 			gameOverUI.Show(wins, loses);
 		}
 	}

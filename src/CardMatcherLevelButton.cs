@@ -55,7 +55,7 @@ public class CardMatcherLevelButton : LevelButton
         {
             // Unlocking becomes possible at mana level 5, or earlier through the training local
             // gift; the state is saved at once so it is not lost.
-            if (Welrinor.WelrinorSingleton<ManaManager>.Instance.Level >= 5 || Welrinor.WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.LocalGift)
+            if (ManaManager.Instance.Level >= 5 || HelpScreenConfig.Instance.UserTraining.LocalGift)
             {
                 this.state = State.READY_TO_UNLOCK;
 
@@ -129,7 +129,7 @@ public class CardMatcherLevelButton : LevelButton
                     {
                         this.unlocking.Spawn();
                     }
-                    Welrinor.WelrinorSingletonSafe<WelrinorToast>.Instance.Show(Communicator.LevelUnlocked());
+                    WelrinorToast.Instance.Show(Communicator.LevelUnlocked());
                     LeanTween.delayedCall(this.gameObject, 2, delegate()
                     {
                         this.state = State.UNLCOKED;
@@ -140,7 +140,7 @@ public class CardMatcherLevelButton : LevelButton
         }
         else
         {
-            Welrinor.WelrinorSingletonSafe<WelrinorToast>.Instance.Show(Communicator.GetUnlockLevelText());
+            WelrinorToast.Instance.Show(Communicator.GetUnlockLevelText());
             // Re-checks in case the player has reached the unlock condition since Awake.
             this.Refresh();
         }

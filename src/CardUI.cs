@@ -69,7 +69,7 @@ public class CardUI : WelrinorButtonInteractable
             // given back.
             if (!GoldManager.Instance.Subtract(ch.value))
             {
-                WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog(true, "Not enough gold", null, true, true);
+                BuyDialog.Instance.AddGoldDialog(true, "Not enough gold", null, true, true);
                 return;
             }
 
@@ -80,7 +80,7 @@ public class CardUI : WelrinorButtonInteractable
                 // The card becomes clickable only after a bet is placed.
                 button.interactable = (goldAdded > 0);
                 goldGameObj.SetActive(goldAdded > 0);
-                WelrinorSingletonSafe<AudioManager>.Instance.ThreeCardFindChipAdded();
+                AudioManager.Instance.ThreeCardFindChipAdded();
             }
             else
             {

@@ -112,7 +112,7 @@ public class CelebrityClan : MonoBehaviour
                 int diamondCost = 1 + ManaManager.Instance.Level / 5;
                 string message = string.Format("Change team from {0} to {1} using {2} Diamond ?", AppData.Instance.GetHeroName(Celebrity.NONE, false, string.Empty), AppData.Instance.GetHeroName(this.myRanking.Celebrity, false, string.Empty), diamondCost);
                 string title = "Change Team";
-                WelrinorSingletonSafe<WelrinorDialog>.Instance.ShowYesNo(message, title, null, true, null).Closed += (string buttonText) =>
+                WelrinorDialog.Instance.ShowYesNo(message, title, null, true, null).Closed += (string buttonText) =>
                 {
                     // Only a yes answer, in any case, goes on; any other button text closes the
                     // dialog without charging.
@@ -127,7 +127,7 @@ public class CelebrityClan : MonoBehaviour
                         }
                         else
                         {
-                            WelrinorSingletonSafe<BuyDialog>.Instance.AddDiamondDialog(true, null, null, true, true);
+                            BuyDialog.Instance.AddDiamondDialog(true, null, null, true, true);
                         }
                     }
                 };

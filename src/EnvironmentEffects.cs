@@ -38,7 +38,7 @@ public class EnvironmentEffects : WelrinorSingletonSafe<EnvironmentEffects> {
 		base.Awake();
 
 		// With animations turned off, the whole effects object is removed.
-		if(WelrinorSingleton<WelrinorSetting>.Instance.userSetting.animationOn == false) {
+		if(WelrinorSetting.Instance.userSetting.animationOn == false) {
 			Destroy(this.gameObject);
 		}
 	}

@@ -30,8 +30,8 @@ public class FbGiftsUI : CanvasUISingletonSafe<FbGiftsUI> {
 	void Awake() {
 		base.Awake ();
 
-		WelrinorSingletonSafe<HeadingCanvas>.Instance.fbGiftUI = this;
-		WelrinorSingletonSafe<HeadingCanvas>.Instance.FbGiftsAvailable(false);
+		HeadingCanvas.Instance.fbGiftUI = this;
+		HeadingCanvas.Instance.FbGiftsAvailable(false);
 
 		SPFacebook.instance.OnAppRequestsLoaded += OnAppRequestsLoaded;
 		// Builds the list once at start, before any load event arrives.
@@ -106,7 +106,7 @@ public class FbGiftsUI : CanvasUISingletonSafe<FbGiftsUI> {
 		}
 		InitializeUI ();
 
-		if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance) WelrinorSingletonSafe<HeadingCanvas>.Instance.FbGiftsAvailable(pendingValidRequest.Count > 0);
+		if(HeadingCanvas.HasInstance) HeadingCanvas.Instance.FbGiftsAvailable(pendingValidRequest.Count > 0);
 	}
 
 	bool IsUniqueGiftRequest(FBAppRequest request)
@@ -223,13 +223,13 @@ public class FbGiftsUI : CanvasUISingletonSafe<FbGiftsUI> {
 				GiftStateManager.Instance.SetGoldTime(req.FromId, req.ActionType);
 				LeanTween.delayedCall(this.gameObject, delay, () => {
 					// Each accepted gold gift credits 100 gold; a diamond gift credits 1 diamond.
-					if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance) WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.GOLD, 100, 0, 0, false);
+					if(HeadingCanvas.HasInstance) HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.GOLD, 100, 0, 0, false);
 				});
 			} else if (req.Object.Id == FbAppRequestManager.DiamondId) {
 				// P_DIAMOND
 				GiftStateManager.Instance.SetDiamondTime(req.FromId, req.ActionType);
 				LeanTween.delayedCall(this.gameObject, delay, () => {
-					if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance) WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, 1, 0, 0, false);
+					if(HeadingCanvas.HasInstance) HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, 1, 0, 0, false);
 				});
 			}
 		}

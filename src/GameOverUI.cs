@@ -111,21 +111,21 @@ public class GameOverUI : MonoBehaviour
         switch (eventType)
         {
             case PlayEventManager.Event.BalloonPopperBonus:
-                WelrinorSingleton<HelpScreenConfig>.Instance.CompletedBalloonPopper();
+                HelpScreenConfig.Instance.CompletedBalloonPopper();
                 GoogleAnalytics.Client.SendEventHit("Game", "BalloonPopper", string.Empty);
                 break;
             case PlayEventManager.Event.QuizBonus:
-                WelrinorSingleton<HelpScreenConfig>.Instance.CompletedQuiz();
+                HelpScreenConfig.Instance.CompletedQuiz();
                 GoogleAnalytics.Client.SendEventHit("Game", "Quiz", string.Empty);
                 break;
             case PlayEventManager.Event.CardMatcherBonus:
-                WelrinorSingleton<HelpScreenConfig>.Instance.CompletedCardMatcher();
+                HelpScreenConfig.Instance.CompletedCardMatcher();
                 GoogleAnalytics.Client.SendEventHit("Game", "CardMatcher", string.Empty);
                 break;
         }
         // Clears the bonus event's state as soon as the screen opens, not after the animation
         // finishes.
-        WelrinorSingleton<PlayEventManager>.Instance[eventType].Reset();
+        PlayEventManager.Instance[eventType].Reset();
     }
 
     void Reset()
@@ -166,10 +166,10 @@ public class GameOverUI : MonoBehaviour
         yield return new WaitForSeconds(2*SCORE_ANIM_TIME);
         netScore.text = result.score.ToString();
         // The best score is read after submitting, so a new record shows at once.
-        WelrinorSingleton<ScoreManager>.Instance.SubmitScore(leaderBoardId, result.score);
-        long bestScoreLong = WelrinorSingleton<ScoreManager>.Instance.GetHighScore(leaderBoardId);
+        ScoreManager.Instance.SubmitScore(leaderBoardId, result.score);
+        long bestScoreLong = ScoreManager.Instance.GetHighScore(leaderBoardId);
         bestScore.text = bestScoreLong.ToString();
-        WelrinorSingleton<ManaManager>.Instance.Add(result.manaBonus);
+        ManaManager.Instance.Add(result.manaBonus);
         GoldManager.Instance.Add(result.goldBonus);
         ShowHelp();
     }
@@ -180,12 +180,12 @@ public class GameOverUI : MonoBehaviour
     /// </summary>
     public void ShowHelp()
     {
-        if(!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.GameOverBollywood)
+        if(!HelpScreenConfig.Instance.UserTraining.GameOverBollywood)
         {
             Speak("Good job. Remember whenever you want to go back to Bollywood, tap vehicle on top right.",HostPosition.RIGHT);
-            WelrinorSingleton<HelpScreenConfig>.Instance.CompletedGameOverBollywood();
+            HelpScreenConfig.Instance.CompletedGameOverBollywood();
         }
-        else if(!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.GameOverLeaderboard)
+        else if(!HelpScreenConfig.Instance.UserTraining.GameOverLeaderboard)
         {
             // Locks every button except the one being taught until the host has finished speaking.
             DisableAllButtons();
@@ -197,7 +197,7 @@ public class GameOverUI : MonoBehaviour
                 ActivateAllButtons();
             });
         }
-        else if(!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.GameOverShare)
+        else if(!HelpScreenConfig.Instance.UserTraining.GameOverShare)
         {
             DisableAllButtons();
             shareButtonUI.IsInteractable = true;
@@ -212,9 +212,9 @@ public class GameOverUI : MonoBehaviour
 
     private void ActivateAllButtons()
     {
-        if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+        if (HeadingCanvas.HasInstance)
         {
-            WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(true);
+            HeadingCanvas.Instance.Interactable(true);
         }
         shareButtonUI.IsInteractable = true;
         reloadButtonUI.IsInteractable = true;
@@ -223,9 +223,9 @@ public class GameOverUI : MonoBehaviour
 
     private void DisableAllButtons()
     {
-        if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+        if (HeadingCanvas.HasInstance)
         {
-            WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(false);
+            HeadingCanvas.Instance.Interactable(false);
         }
         reloadButtonUI.IsInteractable = false;
         shareButtonUI.IsInteractable = false;

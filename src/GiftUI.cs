@@ -26,7 +26,7 @@ public class GiftUI : MonoBehaviour
     {
         DisableAll();
         // Registers itself with the heading canvas so it can be reached from there.
-        WelrinorSingletonSafe<HeadingCanvas>.Instance.giftUI = this;
+        HeadingCanvas.Instance.giftUI = this;
     }
 
     void OnApplicationQuit()
@@ -111,7 +111,7 @@ public class GiftUI : MonoBehaviour
         Animator giftAnim = GetAnimator(toBurst.type);
         yield return new WaitForSeconds(0.5f);
         giftAnim.SetTrigger("Burst");
-        WelrinorSingletonSafe<AudioManager>.Instance.GiftBursted();
+        AudioManager.Instance.GiftBursted();
         yield return new WaitForSeconds(1.2f);
         giftBurst.Spawn();
         yield return new WaitForSeconds(0.2f);
@@ -120,11 +120,11 @@ public class GiftUI : MonoBehaviour
         giftSparkle.Spawn();
         yield return new WaitForSeconds(1f);
         giftBurst.Stop();
-        WelrinorSingletonSafe<ParticleEffects>.Instance.ShowFirework();
+        ParticleEffects.Instance.ShowFirework();
         LeanTween.delayedCall(GIFT_LIFE, () =>
         {
             giftSparkle.Stop();
-            WelrinorSingletonSafe<ParticleEffects>.Instance.Close();
+            ParticleEffects.Instance.Close();
         });
         if (toBurst.onBurst != null)
         {
@@ -154,9 +154,9 @@ public class GiftUI : MonoBehaviour
         }
         giftBurst.Stop();
         giftSparkle.Stop();
-        if (WelrinorSingletonSafe<ParticleEffects>.HasInstance)
+        if (ParticleEffects.HasInstance)
         {
-            WelrinorSingletonSafe<ParticleEffects>.Instance.Close();
+            ParticleEffects.Instance.Close();
         }
     } 
 

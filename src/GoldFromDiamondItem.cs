@@ -29,7 +29,7 @@ public class GoldFromDiamondItem : WelrinorButtonInteractable
         }
         else
         {
-            Welrinor.WelrinorSingletonSafe<BuyDialog>.Instance.AddDiamondDialog();
+            BuyDialog.Instance.AddDiamondDialog();
         }
     }
 

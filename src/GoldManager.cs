@@ -117,7 +117,7 @@ public class GoldManager : BaseCoinManager
     {
         // While training is active the saved balance never drops below 250, so 100 coins are saved
         // as 250.
-        if (Welrinor.WelrinorSingleton<HelpScreenConfig>.Instance.IsTrainingActive() && (int)numCoins < 250)
+        if (HelpScreenConfig.Instance.IsTrainingActive() && (int)numCoins < 250)
         {
             numCoins = 250;
         }

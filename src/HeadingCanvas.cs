@@ -141,7 +141,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
             HomeToast();
         }
 
-        WelrinorSingleton<HelpScreenConfig>.Instance.CompletedHeadingProfile();
+        HelpScreenConfig.Instance.CompletedHeadingProfile();
         if (menuTrainer != null) {
             menuTrainer.ScheduleMenuTrainerCheck();
         }
@@ -157,7 +157,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         if (storeUI != null) {
             storeUI.Show(WelrinorShop.Tag.GOLD);
             GoogleAnalytics.Client.SendEventHit("Button", "Gold");
-            WelrinorSingleton<HelpScreenConfig>.Instance.CompletedHeadingStore();
+            HelpScreenConfig.Instance.CompletedHeadingStore();
             if (menuTrainer != null) {
                 menuTrainer.ScheduleMenuTrainerCheck();
             }
@@ -169,7 +169,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         if (storeUI != null) {
             storeUI.Show(WelrinorShop.Tag.DIAMOND);
             GoogleAnalytics.Client.SendEventHit("Button", "Diamond");
-            WelrinorSingleton<HelpScreenConfig>.Instance.CompletedHeadingStore();
+            HelpScreenConfig.Instance.CompletedHeadingStore();
             if (menuTrainer != null) {
                 menuTrainer.ScheduleMenuTrainerCheck();
             }
@@ -180,7 +180,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         AnyButtonClicked();
         if (selectClanUI != null) {
             selectClanUI.Show();
-            WelrinorSingleton<HelpScreenConfig>.Instance.CompletedHeadingClan();
+            HelpScreenConfig.Instance.CompletedHeadingClan();
             GoogleAnalytics.Client.SendEventHit("Button", "Hero");
             if (menuTrainer != null) {
                 menuTrainer.ScheduleMenuTrainerCheck();
@@ -205,19 +205,19 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         // that dialog closes.
         if (!FB.IsLoggedIn && canShowfbDialog) {
             canShowfbDialog = false;
-            WelrinorSingletonSafe<WelrinorDialog>.Instance.ShowYesNo("Play with friends by connecting with facebook.", "Facebook", null, true, null)
+            WelrinorDialog.Instance.ShowYesNo("Play with friends by connecting with facebook.", "Facebook", null, true, null)
                 .Closed += buttonText => {
                     canShowfbDialog = true;
                     // Matches the button text exactly, so a change to the dialog's "yes" label
                     // would stop the login.
                     if (buttonText == "yes") {
-                        WelrinorSingleton<FacebookManager>.Instance.Login();
+                        FacebookManager.Instance.Login();
                     }
                 };
         }
         else if (fbGiftUI != null) {
             fbGiftUI.Show();
-            WelrinorSingleton<HelpScreenConfig>.Instance.CompletedHeadingFbGift();
+            HelpScreenConfig.Instance.CompletedHeadingFbGift();
             GoogleAnalytics.Client.SendEventHit("Button", "FbGift");
         }
         else {
@@ -249,7 +249,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     }
 
     private void HomeToast() {
-        WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Go back to Bollywood");
+        WelrinorToast.Instance.Show("Go back to Bollywood");
     }
 
     /// <summary>
@@ -296,7 +296,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         home.HideHelp();
 
         //close the particle effects
-        if (WelrinorSingletonSafe<ParticleEffects>.HasInstance)
-            WelrinorSingletonSafe<ParticleEffects>.Instance.Close();
+        if (ParticleEffects.HasInstance)
+            ParticleEffects.Instance.Close();
     }
 }

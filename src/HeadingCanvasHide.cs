@@ -17,7 +17,7 @@ public class HeadingCanvasHide : MonoBehaviour
     private bool quitting = false;
 
     void OnEnable() {
-        WelrinorSingletonSafe<HeadingCanvas>.Instance.Hide();
+        HeadingCanvas.Instance.Hide();
     }
 
     void OnApplicationQuit() {
@@ -31,9 +31,9 @@ public class HeadingCanvasHide : MonoBehaviour
     void OnDisable() {
         Debug.LogWarning(gameObject.name + " HeadingCanvasHide.OnDisable");
         //If we are actually a singleton destructively being destroyed...
-        if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance && !this.quitting) { //Not on the application quitting.
+        if (HeadingCanvas.HasInstance && !this.quitting) { //Not on the application quitting.
             //Then instead of losing the original heading.  Just show it.
-            WelrinorSingletonSafe<HeadingCanvas>.Instance.Show();
+            HeadingCanvas.Instance.Show();
         }
     }
 }

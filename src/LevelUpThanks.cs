@@ -49,7 +49,7 @@ public class LevelUpThanks : MonoBehaviour
 		{
 			// Skips when this milestone was already thanked or training is running; the test flag
 			// bypasses both checks.
-			if (this.lastLevelWelcomed >= this.LevelToWelcome() || WelrinorSingleton<HelpScreenConfig>.Instance.IsTrainingActive())
+			if (this.lastLevelWelcomed >= this.LevelToWelcome() || HelpScreenConfig.Instance.IsTrainingActive())
 			{
 				result = false;
 				return result;
@@ -95,7 +95,7 @@ public class LevelUpThanks : MonoBehaviour
 	private void GiftUsed()
 	{
 		// Picks 5, 5 or 7 diamonds, so 5 comes up twice as often as 7.
-		WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, WelrinorRandom.pickRandom<int>(new int[]
+		HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, WelrinorRandom.pickRandom<int>(new int[]
 		{
 			5,
 			5,
@@ -125,14 +125,14 @@ public class LevelUpThanks : MonoBehaviour
 	/// </summary>
 	private int LevelToWelcome()
 	{
-		if (WelrinorSingleton<ManaManager>.Instance.Level >= 10)
+		if (ManaManager.Instance.Level >= 10)
 		{
-			int modeLevel = WelrinorSingleton<ManaManager>.Instance.Level % 3;
-			return WelrinorSingleton<ManaManager>.Instance.Level - modeLevel;
+			int modeLevel = ManaManager.Instance.Level % 3;
+			return ManaManager.Instance.Level - modeLevel;
 		}
 		for (int i = this.welcomeLevels.Length - 1; i >= 0; i--)
 		{
-			if (WelrinorSingleton<ManaManager>.Instance.Level >= this.welcomeLevels[i])
+			if (ManaManager.Instance.Level >= this.welcomeLevels[i])
 			{
 				return this.welcomeLevels[i];
 			}
@@ -149,7 +149,7 @@ public class LevelUpThanks : MonoBehaviour
 		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
 		float num = 0.04f * (float)text.Length;
 		float num2 = 0.03f * (float)text.Length;
-		if (WelrinorSingleton<AppData>.Instance.TestDialog)
+		if (AppData.Instance.TestDialog)
 		{
 			num = 0.5f;
 			num2 = 0.5f;

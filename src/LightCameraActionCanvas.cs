@@ -32,10 +32,10 @@ public class LightCameraActionCanvas : MonoBehaviour
 		if (AppConfig.DEV)
 		{
 			base.gameObject.SetActive(false);
-			WelrinorSingleton<LoginManager>.Instance.Connect();
+			LoginManager.Instance.Connect();
 			return;
 		}
-		WelrinorSingleton<LoginManager>.Instance.Connect();
+		LoginManager.Instance.Connect();
 		this.background.gameObject.SetActive(false);
 		// Timeline measured from spawning the prefab: applause at 4.5 s, curtain at 6 s, prefab
 		// removed at 8 s, object deactivated at 9.5 s.
@@ -74,6 +74,6 @@ public class LightCameraActionCanvas : MonoBehaviour
 
 	public void Applause(bool value)
 	{
-		this.source.enabled = (value && WelrinorSingleton<WelrinorSetting>.Instance.userSetting.soundOn);
+		this.source.enabled = (value && WelrinorSetting.Instance.userSetting.soundOn);
 	}
 }

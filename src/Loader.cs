@@ -22,13 +22,13 @@ public class Loader : MonoBehaviour
 	public void FbClicked()
 	{
 		GoogleAnalytics.Client.SendEventHit("Button", "FacebookLogin", string.Empty, -1);
-		WelrinorSingleton<FacebookManager>.Instance.Login();
+		FacebookManager.Instance.Login();
 	}
 
 	public void GuestLoginClicked()
 	{
 		GoogleAnalytics.Client.SendEventHit("Button", "GuestLogin", string.Empty, -1);
-		WelrinorSingleton<ParseLoginManager>.Instance.LoginParseUser();
+		ParseLoginManager.Instance.LoginParseUser();
 	}
 
 	private void Start()
@@ -37,7 +37,7 @@ public class Loader : MonoBehaviour
 		AppConfig.DEV = this.AppConfigDev;
 		if (this.SkipTraining)
 		{
-			WelrinorSingleton<HelpScreenConfig>.Instance.SetTrainingComplete(this.SkipTraining);
+			HelpScreenConfig.Instance.SetTrainingComplete(this.SkipTraining);
 		}
 		if (this.TestQuizCsv)
 		{
@@ -49,13 +49,13 @@ public class Loader : MonoBehaviour
 		// Subscribed before the services start so a fast user-data load is not missed.
 		ParseManager.UserDataLoaded += new Action(this.OnParseUserLoaded);
 		SA_Singleton<ImmersiveMode>.instance.EnableImmersiveMode();
-		WelrinorSingleton<AppData>.Instance.Initialize();
-		WelrinorSingleton<FacebookManager>.Instance.Initialize();
-		WelrinorSingleton<BillingManager>.Instance.Initialize();
-		WelrinorSingleton<OneSignalPushNotifications>.Instance.Initialize();
-		WelrinorSingleton<LocalNotifications>.Instance.Initialize();
-		WelrinorSingleton<ScoreManager>.Instance.Initialize();
-		WelrinorSingleton<CardSprites>.Instance.Initialize();
+		AppData.Instance.Initialize();
+		FacebookManager.Instance.Initialize();
+		BillingManager.Instance.Initialize();
+		OneSignalPushNotifications.Instance.Initialize();
+		LocalNotifications.Instance.Initialize();
+		ScoreManager.Instance.Initialize();
+		CardSprites.Instance.Initialize();
 		GoldManager.Instance.Initialize();
 		DiamondManager.Instance.Initialize();
 		// Reading each name forces these singletons to be created at startup; the log text itself
@@ -63,15 +63,15 @@ public class Loader : MonoBehaviour
 		WelrinorLog.Info(string.Concat(new string[]
 		{
 			"Initializing : ",
-			WelrinorSingleton<WelrinorTween>.Instance.name,
-			WelrinorSingleton<HelpScreenConfig>.Instance.name,
-			WelrinorSingleton<GiftStateManager>.Instance.name,
-			WelrinorSingleton<InventoryManager>.Instance.name,
-			WelrinorSingleton<ManaManager>.Instance.name,
-			WelrinorSingleton<ParseConfigDownloader>.Instance.name,
-			WelrinorSingletonSafe<BuyDialog>.Instance.name
+			WelrinorTween.Instance.name,
+			HelpScreenConfig.Instance.name,
+			GiftStateManager.Instance.name,
+			InventoryManager.Instance.name,
+			ManaManager.Instance.name,
+			ParseConfigDownloader.Instance.name,
+			BuyDialog.Instance.name
 		}), null);
-		GoogleAnalytics.Client.SetCustomDimension(11, WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount().ToString());
+		GoogleAnalytics.Client.SetCustomDimension(11, LocalAnalytics.Instance.GetAppSessionCount().ToString());
 		// A cached user only triggers an automatic guest login when testLogin is set.
 		if (ParseUser.CurrentUser != null)
 		{
@@ -98,13 +98,13 @@ public class Loader : MonoBehaviour
 		// Unsubscribes at once so a second load event cannot start another scene change.
 		ParseManager.UserDataLoaded -= new Action(this.OnParseUserLoaded);
 		// Scene order: 1 picks a celebrity, 2 picks a host, 3 is the main game.
-		if (WelrinorSingleton<AppData>.Instance.MyCelebrity == MyCelebrityState.NotDefined)
+		if (AppData.Instance.MyCelebrity == MyCelebrityState.NotDefined)
 		{
 			Application.LoadLevel(1);
 		}
-		else if (WelrinorSingleton<AppData>.Instance.MyHost == MyHostState.NotDefined)
+		else if (AppData.Instance.MyHost == MyHostState.NotDefined)
 		{
-			WelrinorSingleton<AppData>.Instance.TransitionWelcomeJumpToHost = true;
+			AppData.Instance.TransitionWelcomeJumpToHost = true;
 			Application.LoadLevel(2);
 		}
 		else

@@ -30,7 +30,7 @@ public class LocalGiftManager : MonoBehaviour
 	{
 		if (value == GiftValue.DIAMOND)
 		{
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, WelrinorRandom.pickRandom<int>(new int[]
+			HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, WelrinorRandom.pickRandom<int>(new int[]
 			{
 				2,
 				2,
@@ -39,7 +39,7 @@ public class LocalGiftManager : MonoBehaviour
 		}
 		else if (value == GiftValue.GOLD)
 		{
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.GOLD, WelrinorRandom.pickRandom<int>(new int[]
+			HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.GOLD, WelrinorRandom.pickRandom<int>(new int[]
 			{
 				50,
 				100,
@@ -47,21 +47,21 @@ public class LocalGiftManager : MonoBehaviour
 			}), 0, 0f, false);
 		}
 		// Restarts the timer for the next local gift.
-		WelrinorSingleton<PlayEventManager>.Instance[PlayEventManager.Event.LocalGiftBonus].Reset();
+		PlayEventManager.Instance[PlayEventManager.Event.LocalGiftBonus].Reset();
 		LeanTween.delayedCall(0.5f, delegate()
 		{
 			this.ButtonClicked();
 		});
 		// The first burst also completes the local-gift training step and lets the menu trainer
 		// continue 2 s later.
-		if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.LocalGift)
+		if (!HelpScreenConfig.Instance.UserTraining.LocalGift)
 		{
-			WelrinorSingleton<HelpScreenConfig>.Instance.CompletedLocalGift();
+			HelpScreenConfig.Instance.CompletedLocalGift();
 			LeanTween.delayedCall(2f, delegate()
 			{
-				if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance && WelrinorSingletonSafe<HeadingCanvas>.Instance.menuTrainer != null)
+				if (HeadingCanvas.HasInstance && HeadingCanvas.Instance.menuTrainer != null)
 				{
-					WelrinorSingletonSafe<HeadingCanvas>.Instance.menuTrainer.Check();
+					HeadingCanvas.Instance.menuTrainer.Check();
 				}
 			});
 		}
@@ -84,7 +84,7 @@ public class LocalGiftManager : MonoBehaviour
 	{
 		// Gold with 95% weight, diamonds otherwise.
 		GiftValue value = (!WelrinorRandom.getRandomWeightageBool(95f)) ? GiftValue.DIAMOND : GiftValue.GOLD;
-		if (WelrinorSingletonSafe<HeadingCanvas>.Instance.giftUI.Show(GiftUI.GiftType.PINK, value, delegate
+		if (HeadingCanvas.Instance.giftUI.Show(GiftUI.GiftType.PINK, value, delegate
 		{
 			this.GiftIsBursted(value);
 		}, delegate
@@ -102,7 +102,7 @@ public class LocalGiftManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.isGiftReady && !this.isGiftVisible && WelrinorSingletonSafe<HeadingCanvas>.HasInstance && WelrinorSingletonSafe<HeadingCanvas>.Instance.giftUI != null)
+		if (this.isGiftReady && !this.isGiftVisible && HeadingCanvas.HasInstance && HeadingCanvas.Instance.giftUI != null)
 		{
 			this.ShowGift();
 		}

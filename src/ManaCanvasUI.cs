@@ -14,7 +14,7 @@ public class ManaCanvasUI : CanvasUISingletonSafe<ManaCanvasUI> {
 
   void Awake () {
     base.Awake ();
-    WelrinorSingletonSafe<HeadingCanvas>.Instance.manaCanvasUI = this;
+    HeadingCanvas.Instance.manaCanvasUI = this;
   }
 
   /// <summary>
@@ -37,25 +37,25 @@ public class ManaCanvasUI : CanvasUISingletonSafe<ManaCanvasUI> {
     string name = "Guest";
     int rankValue = 0;
 
-    if (WelrinorSingleton<ParseManager>.Instance.HasUser) {
-      name = WelrinorSingleton<ParseManager>.Instance.User.Name;
-      if (WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData != null) {
-        rankValue = WelrinorSingleton<ParseManager>.Instance.User.UserFromCloudData.Rank;
+    if (ParseManager.Instance.HasUser) {
+      name = ParseManager.Instance.User.Name;
+      if (ParseManager.Instance.User.UserFromCloudData != null) {
+        rankValue = ParseManager.Instance.User.UserFromCloudData.Rank;
         if (rankValue == 0)
-          rankValue = WelrinorSingleton<ScoreManager>.Instance.GetRank ();
+          rankValue = ScoreManager.Instance.GetRank ();
       }
         
     }
     nameText.text = name;
     rank.text = "Rank: " + rankValue;
-    badge.text = WelrinorSingleton<AppData>.Instance.GetMyBadgeText ();
-    level.text = "Fame: " + WelrinorStringLib.getNumberString (WelrinorSingleton<ManaManager>.Instance.Level, true);
+    badge.text = AppData.Instance.GetMyBadgeText ();
+    level.text = "Fame: " + WelrinorStringLib.getNumberString (ManaManager.Instance.Level, true);
 
     //fetch next objective
-    Objective objective = WelrinorSingleton<AppData>.Instance.GetNextBadgeObjective ();
+    Objective objective = AppData.Instance.GetNextBadgeObjective ();
     // The badge objective is assumed non-null; a null return would throw here.
-    SpawnObjective (WelrinorSingleton<AppData>.Instance.GetHeroSprite (Celebrity.NONE, AppData.HeroSpriteType.CLAN_ICON), objective.Message, "Reach Level " + objective.Level);
-    SpawnObjective (rankSprite, "Rank: " + WelrinorStringLib.getNumberString (rankValue, true), "Become " + WelrinorSingleton<AppData>.Instance.GetHeroName (Celebrity.NONE, true) + " biggest fan");
+    SpawnObjective (AppData.Instance.GetHeroSprite (Celebrity.NONE, AppData.HeroSpriteType.CLAN_ICON), objective.Message, "Reach Level " + objective.Level);
+    SpawnObjective (rankSprite, "Rank: " + WelrinorStringLib.getNumberString (rankValue, true), "Become " + AppData.Instance.GetHeroName (Celebrity.NONE, true) + " biggest fan");
   }
 
   ObjectiveItem SpawnObjective (Sprite sp, string message, string required) {

@@ -36,7 +36,7 @@ public class ManaManager : WelrinorSingleton<ManaManager> {
     if (value > 0) {
       Mana += value;
       if (!IncrementLevels ())
-        WelrinorSingletonSafe<AudioManager>.Instance.FameIncreased ();
+        AudioManager.Instance.FameIncreased ();
       SaveLocal ();
       if (ManaChanged != null)
         ManaChanged ();
@@ -55,8 +55,8 @@ public class ManaManager : WelrinorSingleton<ManaManager> {
     IncrementLevelInternal ();
 
     if (Level > oldLevel) {
-      if (WelrinorSingleton<LoginManager>.Instance.IsConnected) {
-        UM_Achievement achievement = UltimateMobileSettings.Instance.GetAchievementById (WelrinorSingleton<AppData>.Instance.GetMyBadgeText ());
+      if (LoginManager.Instance.IsConnected) {
+        UM_Achievement achievement = UltimateMobileSettings.Instance.GetAchievementById (AppData.Instance.GetMyBadgeText ());
         // Unlocks the achievement named by the current badge only when it is not already at full
         // progress.
         if (achievement != null && SA_Singleton<UM_GameServiceManager>.instance.GetAchievementProgress (achievement) != 100) {
@@ -78,7 +78,7 @@ public class ManaManager : WelrinorSingleton<ManaManager> {
     if (Mana >= MaxManaLevel) {
       Mana -= MaxManaLevel;
       Level++;
-      WelrinorSingletonSafe<AudioManager>.Instance.LevelUp ();
+      AudioManager.Instance.LevelUp ();
       MaxManaLevel = LevelMana.GetNum(Level);
       IncrementLevelInternal ();
     }

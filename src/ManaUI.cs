@@ -17,8 +17,8 @@ public class ManaUI : MonoBehaviour {
   void OnEnable () {
     // Starting from the current values means enabling shows no catch-up animation for earlier
     // changes.
-    currentManaValue = WelrinorSingleton<ManaManager>.Instance.Mana;
-    currentLevel = WelrinorSingleton<ManaManager>.Instance.Level;
+    currentManaValue = ManaManager.Instance.Mana;
+    currentLevel = ManaManager.Instance.Level;
     ManaManager.ManaChanged += HandleManaChanged;
     HandleManaChanged();
   }
@@ -33,7 +33,7 @@ public class ManaUI : MonoBehaviour {
   /// </summary>
   void HandleManaChanged()
   {
-    long levelDifference = WelrinorSingleton<ManaManager>.Instance.Level - currentLevel;
+    long levelDifference = ManaManager.Instance.Level - currentLevel;
     if (levelDifference > 0) {
       //level up, animate progress
       long maxLevelMana =  LevelMana.GetNum (currentLevel);
@@ -50,12 +50,12 @@ public class ManaUI : MonoBehaviour {
       // The tween reads MaxManaLevel each frame, so it uses the threshold of the new level.
       LeanTween.value (progressValue.gameObject, (float val) => {
         progressValue.text = WelrinorStringLib.getNumberString((long)val, true);
-        progressBar.fillAmount = val / WelrinorSingleton<ManaManager>.Instance.MaxManaLevel;
-      }, currentManaValue, WelrinorSingleton<ManaManager>.Instance.Mana, SCORE_ANIM_TIME).setEase (LeanTweenType.linear);
+        progressBar.fillAmount = val / ManaManager.Instance.MaxManaLevel;
+      }, currentManaValue, ManaManager.Instance.Mana, SCORE_ANIM_TIME).setEase (LeanTweenType.linear);
 
-      levelValue.text = WelrinorStringLib.getNumberString (WelrinorSingleton<ManaManager>.Instance.Level, true);
-      currentLevel = WelrinorSingleton<ManaManager>.Instance.Level;
-      currentManaValue = WelrinorSingleton<ManaManager>.Instance.Mana;
+      levelValue.text = WelrinorStringLib.getNumberString (ManaManager.Instance.Level, true);
+      currentLevel = ManaManager.Instance.Level;
+      currentManaValue = ManaManager.Instance.Mana;
     }
   }
 

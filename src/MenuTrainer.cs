@@ -22,16 +22,16 @@ public class MenuTrainer : MonoBehaviour {
   public MainCanvas mainCanvas;
 
   void Awake () {
-    WelrinorSingletonSafe<HeadingCanvas>.Instance.menuTrainer = this;
+    HeadingCanvas.Instance.menuTrainer = this;
   }
 
   void Start () {
-    WelrinorSingleton<ScoreManager>.Instance.SubmitLevelScore ();
+    ScoreManager.Instance.SubmitLevelScore ();
     // The heading gift stays hidden until the tutorial's gift step shows it.
-    if (WelrinorSingleton<HelpScreenConfig>.Instance.CanShowTraining 
-      && !WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.LocalGift) {
+    if (HelpScreenConfig.Instance.CanShowTraining 
+      && !HelpScreenConfig.Instance.UserTraining.LocalGift) {
       //Close local gift if training is not completed
-      WelrinorSingletonSafe<HeadingCanvas>.Instance.localGiftManager.gameObject.SetActive (false);
+      HeadingCanvas.Instance.localGiftManager.gameObject.SetActive (false);
     }
     Check ();
   }
@@ -59,49 +59,49 @@ public class MenuTrainer : MonoBehaviour {
   public void Check () {
     // The this check guards against calls arriving after the object was destroyed, as from delayed
     // callbacks.
-    if (this != null && WelrinorSingleton<HelpScreenConfig>.Instance.CanShowTraining) {
-      if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.BalloonPopper) {
+    if (this != null && HelpScreenConfig.Instance.CanShowTraining) {
+      if (!HelpScreenConfig.Instance.UserTraining.BalloonPopper) {
         Activate (balloonPopper);
         Speak ("Delhi - Let's Race for 500 crore. Help " + 
-          WelrinorSingleton<AppData>.Instance.GetHeroName (Celebrity.NONE) + 
+          AppData.Instance.GetHeroName (Celebrity.NONE) + 
           " to reach the 500 crore mark.");
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.Quiz) {
-        WelrinorSingleton<OneSignalPushNotifications>.Instance.InitNow();
+      } else if (!HelpScreenConfig.Instance.UserTraining.Quiz) {
+        OneSignalPushNotifications.Instance.InitNow();
         Activate (quiz);
         Speak ("Mumbai - Quiz time. Let's see how much you know about Bollywood?");
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.ThreeCardFind) {
+      } else if (!HelpScreenConfig.Instance.UserTraining.ThreeCardFind) {
         Activate (threeCardFind);
         Speak ("Goa - Gamble time. Casino is open 24x7, double your money anytime.");
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.Bedroom) {
+      } else if (!HelpScreenConfig.Instance.UserTraining.Bedroom) {
         Activate (bedroom);
         Speak ("Home - Bedroom Time. Let's get more famous by decorating your home.", HostPosition.RIGHT);
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.LocalGift) {
+      } else if (!HelpScreenConfig.Instance.UserTraining.LocalGift) {
         StartCoroutine (LocalGift ());
-      } else if (!FB.IsLoggedIn && WelrinorSingleton<LoginManager>.Instance.CanPromptForFBLogin () && WelrinorSingletonSafe<WelrinorDialog>.HasInstance) {
+      } else if (!FB.IsLoggedIn && LoginManager.Instance.CanPromptForFBLogin () && WelrinorDialog.HasInstance) {
 
         DisableAllButton ();
         // Speak returns the talk plus pause time, used as the delay before the dialog opens.
         LeanTween.delayedCall (gameObject, Speak ("How should I call you? Let's connect with facebook"), () => {
-          WelrinorSingletonSafe<WelrinorDialog>.Instance.ShowYesNo ("Play with friends by connecting with facebook.", "Facebook", null, true).Closed += (buttonText) => {
+          WelrinorDialog.Instance.ShowYesNo ("Play with friends by connecting with facebook.", "Facebook", null, true).Closed += (buttonText) => {
             ActivateAllButton ();
             if (buttonText == "yes") {
-              WelrinorSingleton<FacebookManager>.Instance.Login ();
+              FacebookManager.Instance.Login ();
               // The handler is added on every yes, so repeated prompts stack handlers that each
               // call Check.
               SPFacebook.instance.OnAuthCompleteAction += (obj) => {
                 //Incase login is failed
                 if (!FB.IsLoggedIn)
-                  WelrinorSingleton<LoginManager>.Instance.FbPromptRejected ();
+                  LoginManager.Instance.FbPromptRejected ();
                 Check ();
               };
             } else {
-              WelrinorSingleton<LoginManager>.Instance.FbPromptRejected ();
+              LoginManager.Instance.FbPromptRejected ();
               Check ();
             }
             CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
           };
         });
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.CardMatcher) {
+      } else if (!HelpScreenConfig.Instance.UserTraining.CardMatcher) {
         cardMatcherButton.Refresh ();
         // This step stays silent until the card game can be unlocked; Check runs again later
         // through scheduled checks.
@@ -109,14 +109,14 @@ public class MenuTrainer : MonoBehaviour {
           Activate (cardMatcher);
           Speak ("Bangalore - Let's unlock new game", HostPosition.RIGHT);
         }
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.FinalBye) {
+      } else if (!HelpScreenConfig.Instance.UserTraining.FinalBye) {
         StartCoroutine (FinalBye ());
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.HeadingClan) {
-        WelrinorSingletonSafe<HeadingCanvas>.Instance.clan.ShowHelp (false);
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.HeadingProfile) {
-        WelrinorSingletonSafe<HeadingCanvas>.Instance.userPhoto.ShowHelp (false);
-      } else if (!WelrinorSingleton<HelpScreenConfig>.Instance.UserTraining.HeadingStore) {
-        WelrinorSingletonSafe<HeadingCanvas>.Instance.gold.ShowHelp (false);
+      } else if (!HelpScreenConfig.Instance.UserTraining.HeadingClan) {
+        HeadingCanvas.Instance.clan.ShowHelp (false);
+      } else if (!HelpScreenConfig.Instance.UserTraining.HeadingProfile) {
+        HeadingCanvas.Instance.userPhoto.ShowHelp (false);
+      } else if (!HelpScreenConfig.Instance.UserTraining.HeadingStore) {
+        HeadingCanvas.Instance.gold.ShowHelp (false);
       } else {
         WelrinorLog.Info ("------Training is completed-----", null);
         // Disabling the trainer ends all further checks.
@@ -127,12 +127,12 @@ public class MenuTrainer : MonoBehaviour {
 
   IEnumerator LocalGift () {
     DisableAllButton ();
-    WelrinorSingletonSafe<HeadingCanvas>.Instance.localGiftManager.gameObject.SetActive (true);
-    WelrinorSingletonSafe<HeadingCanvas>.Instance.localGiftManager.GiftIsReady ();
+    HeadingCanvas.Instance.localGiftManager.gameObject.SetActive (true);
+    HeadingCanvas.Instance.localGiftManager.GiftIsReady ();
 
     // Wait uses scaled time, so skipping at five times speed also shortens these pauses.
     yield return StartCoroutine (Wait (Speak ("Here is my gift for you. Next gift in "
-    + WelrinorSingleton<PlayEventManager>.Instance[PlayEventManager.Event.LocalGiftBonus].totalPlayTimeSec
+    + PlayEventManager.Instance[PlayEventManager.Event.LocalGiftBonus].totalPlayTimeSec
     + " seconds", HostPosition.RIGHT)));
     yield return StartCoroutine (Wait (2));
     CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
@@ -144,26 +144,26 @@ public class MenuTrainer : MonoBehaviour {
     yield return StartCoroutine (Wait (Speak ("Awesome. I've to go now, but we'll meet soon.")));
     yield return StartCoroutine (Wait (Speak ("Goal is to earn more and more fame.")));
     yield return StartCoroutine (Wait (Speak ("More famous you become, More famous "
-    + WelrinorSingleton<AppData>.Instance.GetHeroName (Celebrity.NONE) + " become.")));
+    + AppData.Instance.GetHeroName (Celebrity.NONE) + " become.")));
     yield return StartCoroutine (Wait (Speak ("Team "
-    + WelrinorSingleton<AppData>.Instance.GetHeroName (Celebrity.NONE) + " will win with your support.")));
+    + AppData.Instance.GetHeroName (Celebrity.NONE) + " will win with your support.")));
 
     string name = "My Hero";
-    if (WelrinorSingleton<ParseManager>.Instance.HasUser && !string.IsNullOrEmpty (WelrinorSingleton<ParseManager>.Instance.User.Name))
-      name = WelrinorSingleton<ParseManager>.Instance.User.Name;
+    if (ParseManager.Instance.HasUser && !string.IsNullOrEmpty (ParseManager.Instance.User.Name))
+      name = ParseManager.Instance.User.Name;
 
     yield return StartCoroutine(Wait(Speak(name + ", Here is my final gift for you. Good luck !!!", HostPosition.LEFT)));
 
     giftUI.Show (GiftUI.GiftType.RED, GiftValue.AUTO, () => {
-      WelrinorSingleton<InventoryManager>.Instance.UnlockVehicle(Vehicle.AUTO);
-      WelrinorSingleton<AppData>.Instance.SetMyVehicle(Vehicle.AUTO);
+      InventoryManager.Instance.UnlockVehicle(Vehicle.AUTO);
+      AppData.Instance.SetMyVehicle(Vehicle.AUTO);
     }, null);
 
     yield return StartCoroutine (Wait (3));
     CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
     // Completion is recorded before the next check is scheduled, so the check moves past this
     // step.
-    WelrinorSingleton<HelpScreenConfig>.Instance.CompletedFinalBye ();
+    HelpScreenConfig.Instance.CompletedFinalBye ();
     LeanTween.delayedCall (gameObject, 2.0f, () => {
       if (moreAppAdButton != null)
         moreAppAdButton.Check ();
@@ -183,7 +183,7 @@ public class MenuTrainer : MonoBehaviour {
     float duration = 0.025f * text.Length;
     float stopDuration = 0.032f * text.Length;
     // Test dialog mode fixes both parts at half a second whatever the length.
-    if (WelrinorSingleton<AppData>.Instance.TestDialog) {
+    if (AppData.Instance.TestDialog) {
       duration = 0.5f;
       stopDuration = 0.5f;
     }
@@ -218,8 +218,8 @@ public class MenuTrainer : MonoBehaviour {
   }
 
   private void DisableAllButton () {
-    if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
-      WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable (false);
+    if (HeadingCanvas.HasInstance)
+      HeadingCanvas.Instance.Interactable (false);
     balloonPopper.IsInteractable = false;
     bedroom.IsInteractable = false;
     quiz.IsInteractable = false;
@@ -240,8 +240,8 @@ public class MenuTrainer : MonoBehaviour {
   /// Leaves help highlights hidden; only interactability and spawners return.
   /// </summary>
   private void ActivateAllButton () {
-    if (WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
-      WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable (true);
+    if (HeadingCanvas.HasInstance)
+      HeadingCanvas.Instance.Interactable (true);
     balloonPopper.IsInteractable = true;
     bedroom.IsInteractable = true;
     quiz.IsInteractable = true;

@@ -42,15 +42,15 @@ public class MiniGameManagerUI : MonoBehaviour
 		{
 			case PlayEventManager.Event.BalloonPopperBonus:
 				miniGameManager = MiniGameManager<BalloonPopperManager>.Instance;
-				gameController = WelrinorSingletonScene<BalloonGameController>.Instance;
+				gameController = BalloonGameController.Instance;
 				break;
 			case PlayEventManager.Event.QuizBonus:
 				miniGameManager = MiniGameManager<QuizManager>.Instance;
-				gameController = WelrinorSingletonScene<QuizUI>.Instance;
+				gameController = QuizUI.Instance;
 				break;
 			case PlayEventManager.Event.CardMatcherBonus:
 				miniGameManager = MiniGameManager<CardMatcherManager>.Instance;
-				gameController = WelrinorSingletonScene<CardMatchNewGUI.CardMatcherGameManager>.Instance;
+				gameController = CardMatchNewGUI.CardMatcherGameManager.Instance;
 				break;
 		}
 	}
@@ -70,7 +70,7 @@ public class MiniGameManagerUI : MonoBehaviour
 				}
 				else 
 				{
-					WelrinorSingletonSafe<BuyDialog>.Instance.AddDiamondDialog(true, null, null, true, true);
+					BuyDialog.Instance.AddDiamondDialog(true, null, null, true, true);
 				}
 			}
 		});
@@ -107,7 +107,7 @@ public class MiniGameManagerUI : MonoBehaviour
 			StartGame();
 			
 			// Resets the event's state so the same trigger does not start a second game.
-			WelrinorSingleton<PlayEventManager>.Instance[eventType].Reset();
+			PlayEventManager.Instance[eventType].Reset();
 		}
 	}
 	
@@ -129,7 +129,7 @@ public class MiniGameManagerUI : MonoBehaviour
 				{
 					if(hideHeadingCanvas)
 					{
-						WelrinorSingletonSafe<HeadingCanvas>.Instance.Hide(showGoldCoins, showHomeButton);
+						HeadingCanvas.Instance.Hide(showGoldCoins, showHomeButton);
 					}
 					
 					// Tells the controller the countdown began before it finishes, so it can
@@ -145,7 +145,7 @@ public class MiniGameManagerUI : MonoBehaviour
 				{
 					if(hideHeadingCanvas)
 					{
-						WelrinorSingletonSafe<HeadingCanvas>.Instance.Hide(showGoldCoins, showHomeButton);
+						HeadingCanvas.Instance.Hide(showGoldCoins, showHomeButton);
 					}
 					
 					gameController.StartGame(false);
@@ -169,9 +169,9 @@ public class MiniGameManagerUI : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance && !quitting) 
+		if(HeadingCanvas.HasInstance && !quitting) 
 		{
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.Show(false);
+			HeadingCanvas.Instance.Show(false);
 		}
 	}
 	

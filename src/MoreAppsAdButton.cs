@@ -32,7 +32,7 @@ public class MoreAppsAdButton : WelrinorButtonInteractable
 
     public bool HasAd ()
     {
-		if (WelrinorSingletonSafe<AdvManager>.Instance.CBInited)
+		if (AdvManager.Instance.CBInited)
 		{
 			return ChartboostSDK.Chartboost.hasMoreApps (ChartboostSDK.CBLocation.Default);
 		}
@@ -41,19 +41,19 @@ public class MoreAppsAdButton : WelrinorButtonInteractable
 
     protected override void OnClick ()
     {
-		if (WelrinorSingletonSafe<AudioManager>.HasInstance)
+		if (AudioManager.HasInstance)
 		{
-			WelrinorSingletonSafe<AudioManager>.Instance.Clicked ();
+			AudioManager.Instance.Clicked ();
 		}
 		
 		// Shows a non-Chartboost interstitial first, then more apps after 0.6 seconds.
-		WelrinorSingletonSafe<AdvManager>.Instance.ShowInterstitial (true);
+		AdvManager.Instance.ShowInterstitial (true);
 		
 		// Tied to this object so OnDestroy can cancel the delayed call before it touches a
 		// destroyed button.
 		LeanTween.delayedCall (gameObject, 0.6f, () =>
 			{
-				WelrinorSingletonSafe<AdvManager>.Instance.ShowMoreApps ();
+				AdvManager.Instance.ShowMoreApps ();
 			}
 		);
 	}

@@ -24,7 +24,7 @@ public class MoreAppsLevelButton : WelrinorButtonInteractable
 	{
 		bool show = false;
 		
-		if(!Welrinor.WelrinorSingleton<HelpScreenConfig>.Instance.IsTrainingActive())
+		if(!HelpScreenConfig.Instance.IsTrainingActive())
 		{
 			DateTime lastClicked = Welrinor.WelrinorPlayerPrefs.GetDate(PP, DateTime.MinValue);
 			if(DateTime.UtcNow.Subtract(lastClicked).TotalHours > 50d || 
@@ -61,15 +61,15 @@ public class MoreAppsLevelButton : WelrinorButtonInteractable
 			spawnerClick.Spawn();
 		}
 
-		WelrinorSingletonSafe<WelrinorToast>.Instance.Show(Communicator.LevelUnlocked());
+		WelrinorToast.Instance.Show(Communicator.LevelUnlocked());
 		
 		CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(destination.position, () => 
 		{ 
 			// The more-apps screen opens 0.6 s after the interstitial is requested.
-			WelrinorSingletonSafe<AdvManager>.Instance.ShowInterstitial(true);
+			AdvManager.Instance.ShowInterstitial(true);
 			LeanTween.delayedCall(gameObject, 0.6f, () => 
 			{
-				WelrinorSingletonSafe<AdvManager>.Instance.ShowMoreApps(); 
+				AdvManager.Instance.ShowMoreApps(); 
 			});
 		});
 	}

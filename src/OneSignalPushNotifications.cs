@@ -10,7 +10,7 @@ public class OneSignalPushNotifications : WelrinorSingleton<OneSignalPushNotific
     {
 		// On iOS the first session delays setup by 60 seconds, so the permission prompt is not the
 		// first thing a new player sees.
-		if (Application.platform == RuntimePlatform.IPhonePlayer && WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() == 0)
+		if (Application.platform == RuntimePlatform.IPhonePlayer && LocalAnalytics.Instance.GetAppSessionCount() == 0)
 		{
 			LeanTween.delayedCall(60f, () => InitNow());
 		}

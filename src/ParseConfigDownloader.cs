@@ -51,7 +51,7 @@ public class ParseConfigDownloader : WelrinorSingleton<ParseConfigDownloader>
     
     void LoadConfig()
     {
-        WelrinorSingleton<WelrinorQuick>.Instance.Execute(ParseConfig.GetAsync(), (Task<ParseConfig> t) =>
+        WelrinorQuick.Instance.Execute(ParseConfig.GetAsync(), (Task<ParseConfig> t) =>
         {
             // On failure the current config, cached or default, stays in use and nothing is saved.
             if (t.IsFaulted || t.IsCanceled || t.Result == null)

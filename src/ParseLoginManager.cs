@@ -48,12 +48,12 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 						
 			WelrinorLog.Info("Signing up, creating new user in Parse", null);
 						
-			WelrinorSingleton<WelrinorQuick>.Instance.Execute(user.SignUpAsync(), new Action<Task>(OnSignUp));
+			WelrinorQuick.Instance.Execute(user.SignUpAsync(), new Action<Task>(OnSignUp));
 		}
 		else
 		{
 			WelrinorLog.Warn("-- Login in with existing local saved credentials to Parse", null);
-			WelrinorSingleton<WelrinorQuick>.Instance.Execute<ParseUser>(ParseUser.LogInAsync(ObscuredPrefs.GetString(ppKeyUN), ObscuredPrefs.GetString(ppKeyPW)), new Action<Task<ParseUser>>(OnLoggedIn));
+			WelrinorQuick.Instance.Execute<ParseUser>(ParseUser.LogInAsync(ObscuredPrefs.GetString(ppKeyUN), ObscuredPrefs.GetString(ppKeyPW)), new Action<Task<ParseUser>>(OnLoggedIn));
 		}
 	}
 	
@@ -74,7 +74,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 		{
 			if(!ParseFacebookUtils.IsLinked(ParseUser.CurrentUser))
 			{
-				WelrinorSingleton<WelrinorQuick>.Instance.Execute(ParseFacebookUtils.LinkAsync(ParseUser.CurrentUser, FB.UserId, FB.AccessToken, FB.AccessTokenExpiresAt), (Task t) => 
+				WelrinorQuick.Instance.Execute(ParseFacebookUtils.LinkAsync(ParseUser.CurrentUser, FB.UserId, FB.AccessToken, FB.AccessTokenExpiresAt), (Task t) => 
 				{
 					if(t.IsFaulted || t.IsCanceled) 
 					{
@@ -87,7 +87,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 						{ 
 							WelrinorLog.Warn("Overriding now", null);
 							
-							WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Overriding local account from cloud facebook account");
+							WelrinorToast.Instance.Show("Overriding local account from cloud facebook account");
 							LinkLoginWithFacebook();
 						});
 					}
@@ -108,7 +108,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 		{
 			WelrinorLog.Warn("Logging into Parse using facebook account", null);
 	
-			WelrinorSingleton<WelrinorQuick>.Instance.Execute<ParseUser>(ParseFacebookUtils.LogInAsync(FB.UserId, FB.AccessToken, FB.AccessTokenExpiresAt), (Task<ParseUser> t) => 
+			WelrinorQuick.Instance.Execute<ParseUser>(ParseFacebookUtils.LogInAsync(FB.UserId, FB.AccessToken, FB.AccessTokenExpiresAt), (Task<ParseUser> t) => 
 			{
 				if(t.IsFaulted || t.IsCanceled)
 				{
@@ -146,7 +146,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 			else
 			{
 				WelrinorLog.Warn("Cannot login into parse, moving forward without parse login.", null);
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Error during login, please check internet");
+				WelrinorToast.Instance.Show("Error during login, please check internet");
 				LogInCompleted();
 			}
 		}
@@ -164,13 +164,13 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 		if(t.IsCanceled)
 		{
 			WelrinorLog.Warn("OnLoggedIn is cancelled: ", null);
-			WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Error logging in : Cancelled");
+			WelrinorToast.Instance.Show("Error logging in : Cancelled");
 			LogInCompleted();
 		}
 		else if(t.IsFaulted)
 		{
 			WelrinorLog.Warn("OnLoggedIn is IsFaulted: ", null);
-			WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Error logging in : Faulted");
+			WelrinorToast.Instance.Show("Error logging in : Faulted");
 			LogInCompleted();
 		}
 		else
@@ -203,7 +203,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 			GoogleAnalytics.Client.Send();
 		}
 		
-		WelrinorSingleton<ParseManager>.Instance.ParseUserLoggedIn();
+		ParseManager.Instance.ParseUserLoggedIn();
 		ParseLoginCompleted();
     }
 	

@@ -55,7 +55,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 			query = query.WhereGreaterThan("updatedAt",DateTime.UtcNow.AddDays(-30));
 			query = query.Include("userFromCloudData");
 			query = query.Limit(50).OrderByDescending("level");
-			WelrinorSingleton<WelrinorQuick>.Instance.Execute<WelrinorUser>(query.FindAsync(),(t) => {
+			WelrinorQuick.Instance.Execute<WelrinorUser>(query.FindAsync(),(t) => {
 				if(t.IsFaulted || t.IsCanceled || t.Result==null){
 					WelrinorLog.Error( "Error finding friends from parse." + WelrinorQuick.GetExceptionDetails(t.Exception));
 					return;
@@ -84,7 +84,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 				&& User.FacebookUser == null 
 				&& SPFacebook.instance.userInfo != null 
 				&& ParseFacebookUtils.IsLinked(ParseUser.CurrentUser)
-				&& !WelrinorSingleton<ParseLoginManager>.Instance.IsLogging
+				&& !ParseLoginManager.Instance.IsLogging
 				)
 		{	
 			WelrinorLog.Info("Updating my facebook info to Parse for "+User.ObjectId);
@@ -118,7 +118,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 		if(HasUser){
 			InitializeDefaultParseUser();
 			// refetch the user data from the cloud
-			WelrinorSingleton<WelrinorQuick>.Instance.Execute(User.FetchAsync(),(t) => {
+			WelrinorQuick.Instance.Execute(User.FetchAsync(),(t) => {
 				WelrinorLog.Warn("Parse user loggin in successfully : "+User.Username);
 				
 				if(User.UserFromCloudData == null){
@@ -127,7 +127,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 					StartSyncing();
 				}
 				else{
-					WelrinorSingleton<WelrinorQuick>.Instance.Execute(User.UserFromCloudData.FetchAsync(),(d) => {
+					WelrinorQuick.Instance.Execute(User.UserFromCloudData.FetchAsync(),(d) => {
 						if(d.IsFaulted || d.IsCanceled){
 							WelrinorLog.Warn("Failed to fetch UserFromCloudData from Parse, creating new UserFromCloudData");
 							User.UserFromCloudData = null;
@@ -202,10 +202,10 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 			}
 			else {
 				WelrinorLog.Info("Saving Local Data to Cloud..");
-				if(WelrinorSingleton<ManaManager>.Instance.Level - User.Level > 20) // user more than 20 levels ahead of cloud, refuse to save 
+				if(ManaManager.Instance.Level - User.Level > 20) // user more than 20 levels ahead of cloud, refuse to save 
 				{
-					WelrinorLog.Error("Force Overriding Data:" + User.Username + " Cloud: "+WelrinorSingleton<ManaManager>.Instance.Level + " , Local: "+User.Level);	
-					WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Reverting to last saved state.");
+					WelrinorLog.Error("Force Overriding Data:" + User.Username + " Cloud: "+ManaManager.Instance.Level + " , Local: "+User.Level);	
+					WelrinorToast.Instance.Show("Reverting to last saved state.");
 					RetrieveUserDataFromCloud();
 					return;
 				}
@@ -216,7 +216,7 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 		SaveUserDataToCloud();
 		
 		//submit level score
-		WelrinorSingleton<ScoreManager>.Instance.SubmitLevelScore();
+		ScoreManager.Instance.SubmitLevelScore();
 	}
 	
 	private void SyncUserDataToCloud(){
@@ -226,31 +226,31 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 		
 		if(DiamondManager.HasInstance) User.Diamond = DiamondManager.Instance.GetCoins();
 		if(GoldManager.HasInstance) User.Gold = GoldManager.Instance.GetCoins();
-		if(WelrinorSingleton<ManaManager>.HasInstance){
-			User.Mana = WelrinorSingleton<ManaManager>.Instance.Mana;
-			User.Level = WelrinorSingleton<ManaManager>.Instance.Level;
+		if(ManaManager.HasInstance){
+			User.Mana = ManaManager.Instance.Mana;
+			User.Level = ManaManager.Instance.Level;
 		}
 		
 		
 		//AppData (shopItems)
-		if(WelrinorSingleton<AppData>.HasInstance){
-			User.Celebrity = (int)WelrinorSingleton<AppData>.Instance.MyCelebrity;
-			User.Vehicle = (int)WelrinorSingleton<AppData>.Instance.MyVehicle;
-			User.Host = (int)WelrinorSingleton<AppData>.Instance.MyHost;
-			User.Theme = (int)WelrinorSingleton<AppData>.Instance.MyTheme;		
+		if(AppData.HasInstance){
+			User.Celebrity = (int)AppData.Instance.MyCelebrity;
+			User.Vehicle = (int)AppData.Instance.MyVehicle;
+			User.Host = (int)AppData.Instance.MyHost;
+			User.Theme = (int)AppData.Instance.MyTheme;		
 		}
 		
 		//GiftState
-		if(WelrinorSingleton<GiftStateManager>.HasInstance){
-			User.GoldFbGiftGiven = WelrinorSingleton<GiftStateManager>.Instance.GetGoldGiftGiven();
-			User.DiamondFbGiftGiven = WelrinorSingleton<GiftStateManager>.Instance.GetDiamondGiftGiven();
-			User.FriendIdsBonus = WelrinorSingleton<GiftStateManager>.Instance.FriendIdsBonus;
+		if(GiftStateManager.HasInstance){
+			User.GoldFbGiftGiven = GiftStateManager.Instance.GetGoldGiftGiven();
+			User.DiamondFbGiftGiven = GiftStateManager.Instance.GetDiamondGiftGiven();
+			User.FriendIdsBonus = GiftStateManager.Instance.FriendIdsBonus;
 		}
 		
 		//InventoryManager
-		if(WelrinorSingleton<InventoryManager>.HasInstance){
-			User.UnlockedHost = WelrinorSingleton<InventoryManager>.Instance.unlockedHost;
-			User.UnlockedVehicle = WelrinorSingleton<InventoryManager>.Instance.unlockedVehicles;
+		if(InventoryManager.HasInstance){
+			User.UnlockedHost = InventoryManager.Instance.unlockedHost;
+			User.UnlockedVehicle = InventoryManager.Instance.unlockedVehicles;
 		}
 		
 		//local settings
@@ -278,24 +278,24 @@ public class ParseManager : WelrinorSingleton<ParseManager>
 		//mana
 		DiamondManager.Instance.Set(User.Diamond);
 		GoldManager.Instance.Set(User.Gold);
-		WelrinorSingleton<ManaManager>.Instance.Set(User.Mana,User.Level);
+		ManaManager.Instance.Set(User.Mana,User.Level);
 		//AppData (shopItems)
-		WelrinorSingleton<AppData>.Instance.SetMyCelebrity((Celebrity)User.Celebrity);
-		WelrinorSingleton<AppData>.Instance.SetMyHost((Host)User.Host);
-		WelrinorSingleton<AppData>.Instance.SetMyTheme((Theme)User.Theme);
-		WelrinorSingleton<AppData>.Instance.SetMyVehicle((Vehicle)User.Vehicle);
+		AppData.Instance.SetMyCelebrity((Celebrity)User.Celebrity);
+		AppData.Instance.SetMyHost((Host)User.Host);
+		AppData.Instance.SetMyTheme((Theme)User.Theme);
+		AppData.Instance.SetMyVehicle((Vehicle)User.Vehicle);
 		//GiftState
-		WelrinorSingleton<GiftStateManager>.Instance.SetGoldGiftGiven(User.GoldFbGiftGiven);
-		WelrinorSingleton<GiftStateManager>.Instance.SetDiamondGiftGiven(User.DiamondFbGiftGiven);
-		WelrinorSingleton<GiftStateManager>.Instance.SetFriendIdsBonus(User.FriendIdsBonus);
+		GiftStateManager.Instance.SetGoldGiftGiven(User.GoldFbGiftGiven);
+		GiftStateManager.Instance.SetDiamondGiftGiven(User.DiamondFbGiftGiven);
+		GiftStateManager.Instance.SetFriendIdsBonus(User.FriendIdsBonus);
 		//InventoryManager
-		WelrinorSingleton<InventoryManager>.Instance.unlockedHost = new List<int>(User.UnlockedHost);
-		WelrinorSingleton<InventoryManager>.Instance.unlockedVehicles = new List<int>(User.UnlockedVehicle);
-		WelrinorSingleton<InventoryManager>.Instance.SaveNow();
+		InventoryManager.Instance.unlockedHost = new List<int>(User.UnlockedHost);
+		InventoryManager.Instance.unlockedVehicles = new List<int>(User.UnlockedVehicle);
+		InventoryManager.Instance.SaveNow();
 	}
 	
 	private void SaveUser(string logInfo = ""){
-		WelrinorSingleton<WelrinorQuick>.Instance.Execute(User.SaveAsync(),(t) => {
+		WelrinorQuick.Instance.Execute(User.SaveAsync(),(t) => {
 			if(t.IsFaulted || t.IsCanceled) WelrinorLog.Warn(logInfo + " Failed to save user data to Parse" + WelrinorQuick.GetExceptionDetails(t.Exception));
 			else WelrinorLog.Info(logInfo+ " User Data saved to cloud successfully: "+ParseUser.CurrentUser);	
 		});

@@ -75,6 +75,6 @@ public class ParsePushRegistration : MonoBehaviour
         // Every Celebrity value is removed from channels first, then only the current celebrity is
         // added, leaving a single celebrity channel.
         obj.RemoveAllFromList<Celebrity>("channels", (Celebrity[])Enum.GetValues(typeof(Celebrity)));
-        obj.AddUniqueToList ("channels", WelrinorSingleton<AppData>.Instance.MyCelebrity);
+        obj.AddUniqueToList ("channels", AppData.Instance.MyCelebrity);
     }
 }

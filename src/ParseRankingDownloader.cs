@@ -13,7 +13,7 @@ public class ParseRankingDownloader : WelrinorSingleton<ParseRankingDownloader>
 	public void LoadRanking(){
 		WelrinorLog.Info("LoadRanking from Parse");
 		ParseQuery<ParseRanking> query = new ParseQuery<ParseRanking>().Include("topFan").Include("topFan.userFromCloudData").Limit(10).OrderByDescending("rank");
-		WelrinorSingleton<WelrinorQuick>.Instance.Execute<ParseRanking>(query.FindAsync(),(t) => {
+		WelrinorQuick.Instance.Execute<ParseRanking>(query.FindAsync(),(t) => {
 			if(t.IsFaulted || t.IsCanceled || t.Result==null){
 				WelrinorLog.Error( "Error loading ranking from parse." + WelrinorQuick.GetExceptionDetails(t.Exception));
 				return;

@@ -107,7 +107,7 @@ public class PhotoUIBase : MonoBehaviour
 
             if (setImage != null)
             {
-               WelrinorSingleton<DownloadImage>.Instance.Download(fbfriend.GetProfileUrl(hd ? FacebookProfileImageSize.LARGE : FacebookProfileImageSize.VERY_SMALL), (image) =>
+               DownloadImage.Instance.Download(fbfriend.GetProfileUrl(hd ? FacebookProfileImageSize.LARGE : FacebookProfileImageSize.VERY_SMALL), (image) =>
                {
                   setImage(image);
                });
@@ -117,7 +117,7 @@ public class PhotoUIBase : MonoBehaviour
          {
             // Friend info not cached: the photo is fetched by id, and setImage is called without a
             // null check.
-            WelrinorSingleton<DownloadImage>.Instance.Download(WelrinorSPFacebook.GetProfileUrl(user.FacebookId, hd ? FacebookProfileImageSize.LARGE : FacebookProfileImageSize.VERY_SMALL), (image) =>
+            DownloadImage.Instance.Download(WelrinorSPFacebook.GetProfileUrl(user.FacebookId, hd ? FacebookProfileImageSize.LARGE : FacebookProfileImageSize.VERY_SMALL), (image) =>
             {
                setImage(image);
             });
@@ -135,7 +135,7 @@ public class PhotoUIBase : MonoBehaviour
 
             if (setImage != null)
             {
-               WelrinorSingleton<DownloadImage>.Instance.Download(hd ? googleTemplate.hiResImageUrl : googleTemplate.iconImageUrl, (image) =>
+               DownloadImage.Instance.Download(hd ? googleTemplate.hiResImageUrl : googleTemplate.iconImageUrl, (image) =>
                {
                   setImage(image);
                });

@@ -51,12 +51,12 @@ public class PlayEventManager : WelrinorSingleton<PlayEventManager>
       {
          // Sets the countdown so RemainingSeconds() returns `time` now; for example, time 5 with a
          // total of 20 leaves 5s.
-         lastEventTime = -totalPlayTimeSec + WelrinorSingleton<LocalAnalytics>.Instance.GetSessionPlayTimeInSeconds() + time;
+         lastEventTime = -totalPlayTimeSec + LocalAnalytics.Instance.GetSessionPlayTimeInSeconds() + time;
       }
 
       public void Reset()
       {
-         lastEventTime = WelrinorSingleton<LocalAnalytics>.Instance.GetSessionPlayTimeInSeconds();
+         lastEventTime = LocalAnalytics.Instance.GetSessionPlayTimeInSeconds();
       }
 
       public void SetTotalPlayTimeSec(float time)
@@ -66,12 +66,12 @@ public class PlayEventManager : WelrinorSingleton<PlayEventManager>
 
       public float RemainingSeconds()
       {
-         if(!WelrinorSingleton<LocalAnalytics>.HasInstance)
+         if(!LocalAnalytics.HasInstance)
          {
             return totalPlayTimeSec;
          }
 
-         float currentBonusTotalTime = WelrinorSingleton<LocalAnalytics>.Instance.GetSessionPlayTimeInSeconds() - lastEventTime;
+         float currentBonusTotalTime = LocalAnalytics.Instance.GetSessionPlayTimeInSeconds() - lastEventTime;
          // Session time can drop below the stored mark, e.g. in a new session, so the countdown
          // restarts at full length.
          if (currentBonusTotalTime < 0)

@@ -24,7 +24,7 @@ public class PlayEventUI : MonoBehaviour
    {
       if (eventType != PlayEventManager.Event.None)
       {
-         playEvent = WelrinorSingleton<PlayEventManager>.Instance[eventType];
+         playEvent = PlayEventManager.Instance[eventType];
       }
       else
       {

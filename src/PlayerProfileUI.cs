@@ -51,15 +51,15 @@ public class PlayerProfileUI : PhotoUIBase
       // Rank 0 means no stored global rank, so the locally computed rank is shown.
       if (rank == 0)
       {
-         rank = WelrinorSingleton<ScoreManager>.Instance.GetRank();
+         rank = ScoreManager.Instance.GetRank();
       }
 
       rankText.text = WelrinorStringLib.getNumberString(rank, true);
-      clanText.text = WelrinorSingleton<AppData>.Instance.GetHeroName((Celebrity)user.Celebrity).ToUpper();
+      clanText.text = AppData.Instance.GetHeroName((Celebrity)user.Celebrity).ToUpper();
 
       levelText.text = WelrinorStringLib.getNumberString(user.Level, true);
-      hostIcon.overrideSprite = WelrinorSingleton<AppData>.Instance.GetHostButtonSprite((Host)user.Host);
-      playerBadgeText.text = WelrinorSingleton<AppData>.Instance.GetBadgeText(user.Level);
+      hostIcon.overrideSprite = AppData.Instance.GetHostButtonSprite((Host)user.Host);
+      playerBadgeText.text = AppData.Instance.GetBadgeText(user.Level);
       goldText.text = WelrinorStringLib.getNumberString(user.Gold, true);
       diamondText.text = WelrinorStringLib.getNumberString(user.Diamond, true);
 

@@ -18,7 +18,7 @@ public class PlayerVehicle : MonoBehaviour
 
     public bool Refresh()
     {
-        var active = Welrinor.WelrinorSingleton<AppData>.Instance.MyVehicle == vehicle;
+        var active = AppData.Instance.MyVehicle == vehicle;
         // Non-matching models are deactivated, which hides them and stops their Animator.
         gameObject.SetActive(active);
         return active;

@@ -27,7 +27,7 @@ public class PrefabSpawner : MonoBehaviour {
     void Awake() {
         // With animations turned off in user settings, spawners marked destroyFromSetting remove
         // themselves before spawning anything.
-        if(destroyFromSetting && !WelrinorSingleton<WelrinorSetting>.Instance.userSetting.animationOn) {
+        if(destroyFromSetting && !WelrinorSetting.Instance.userSetting.animationOn) {
             Destroy(gameObject);
         }
     }

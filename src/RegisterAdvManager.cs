@@ -17,15 +17,15 @@ public class RegisterAdvManager : MonoBehaviour
     /// </summary>
     void OnEnable ()
     {
-		WelrinorSingletonSafe<AdvManager>.Instance.AddCanvasGroup (cg);
+		AdvManager.Instance.AddCanvasGroup (cg);
 	}
 
     void OnDisable ()
     {
 		// HasInstance check avoids creating the manager during shutdown.
-		if (WelrinorSingletonSafe<AdvManager>.HasInstance)
+		if (AdvManager.HasInstance)
 		{
-			WelrinorSingletonSafe<AdvManager>.Instance.RemoveCanvasGroup (cg);
+			AdvManager.Instance.RemoveCanvasGroup (cg);
 		}
 	}
 }

@@ -94,14 +94,14 @@ using CodeStage.AntiCheat.ObscuredTypes;
 				WelrinorLog.Error("Ranking list is corrupted, loading again from parse: "+ex.Message);
 			}
 			// Runs even after a corrupt cache, so the server list replaces it.
-			WelrinorSingleton<ParseRankingDownloader>.Instance.LoadRanking();
+			ParseRankingDownloader.Instance.LoadRanking();
 		}
 
 	void RankingLoaded()
 		{
 			// Replaces the whole list rather than merging, then persists and redraws.
 			rankingList = new List<Ranking>();
-			foreach (var parseObj in WelrinorSingleton<ParseRankingDownloader>.Instance.Ranking) {
+			foreach (var parseObj in ParseRankingDownloader.Instance.Ranking) {
 				rankingList.Add(new Ranking(parseObj));
 			}
 			Save();

@@ -45,13 +45,13 @@ using Welrinor;
 		{
 			switch (spriteName) {
 			case SpriteName.HOST:
-				img.overrideSprite = WelrinorSingleton<AppData>.Instance.GetHostButtonSprite (hostToSet);
+				img.overrideSprite = AppData.Instance.GetHostButtonSprite (hostToSet);
 				break;
 			case SpriteName.VEHICLE:
-				img.overrideSprite = WelrinorSingleton<AppData>.Instance.GetVehicleSprite (vehicleToSet);
+				img.overrideSprite = AppData.Instance.GetVehicleSprite (vehicleToSet);
 				break;
 			case SpriteName.CLAN:
-				img.overrideSprite = WelrinorSingleton<AppData>.Instance.GetHeroSprite (heroToSet, AppData.HeroSpriteType.CLAN_ICON);
+				img.overrideSprite = AppData.Instance.GetHeroSprite (heroToSet, AppData.HeroSpriteType.CLAN_ICON);
 				break;
 			}
 		}

@@ -12,6 +12,6 @@ using Welrinor;
 		{
 			GetComponent<Text>().text = "Come later for more fame";
 			// This version's bedroom has nothing to teach, so reaching it completes its training step.
-			WelrinorSingleton<HelpScreenConfig>.Instance.CompletedBedroom();
+			HelpScreenConfig.Instance.CompletedBedroom();
 		}
 	}

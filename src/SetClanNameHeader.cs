@@ -30,7 +30,7 @@ using Welrinor;
 		/// </summary>
 		void Refresh ()
 		{
-			text.text = WelrinorSingleton<AppData>.Instance.GetHeroName(Celebrity.NONE, true, string.Empty).ToUpper();
+			text.text = AppData.Instance.GetHeroName(Celebrity.NONE, true, string.Empty).ToUpper();
 		}
 
 	}

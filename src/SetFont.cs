@@ -54,7 +54,7 @@ using Welrinor;
 		void SetColor ()
 		{
 			if (SetThemeColor) {
-				switch (WelrinorSingleton<AppData>.Instance.MyTheme) {
+				switch (AppData.Instance.MyTheme) {
 				case Theme.RED_SWEET:
 					text.color = new Color (20f / MAX, 20f / MAX, 20f / MAX); // 20,20,20
 					break;
@@ -97,7 +97,7 @@ using Welrinor;
 				text.font = comfortaBold;
 				if (SetThemeColor) {
 					text.color = Color.white;
-					switch (WelrinorSingleton<AppData>.Instance.MyTheme) {
+					switch (AppData.Instance.MyTheme) {
 					case Theme.RED_SWEET:
 						if(outline != null) {
 							outline.effectColor = Color.red;
@@ -116,7 +116,7 @@ using Welrinor;
 			case FontClass.PageTitle:
 				text.font = courgette; 
 				if (SetThemeColor) {
-					switch (WelrinorSingleton<AppData>.Instance.MyTheme) {
+					switch (AppData.Instance.MyTheme) {
 					case Theme.RED_SWEET:
 						if(outline != null) {
 							outline.effectColor = Color.red;

@@ -29,7 +29,7 @@ using Welrinor;
 
 	void Refresh ()
 		{
-			img.overrideSprite = WelrinorSingleton<AppData>.Instance.GetHostButtonSprite (hostToSet);
+			img.overrideSprite = AppData.Instance.GetHostButtonSprite (hostToSet);
 		}
 
 	/// <summary>

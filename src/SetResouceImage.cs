@@ -57,7 +57,7 @@ using Welrinor;
 		// NONE falls back to AppData's MyCelebrity; unknown values add nothing, leaving only
 		// folderPath.
 		if(myCelebrity == Celebrity.NONE) {
-			myCelebrity = WelrinorSingleton<AppData>.Instance.MyCelebrity;
+			myCelebrity = AppData.Instance.MyCelebrity;
 		}
 
 		switch (myCelebrity) {

@@ -21,6 +21,6 @@ public class SetTakeText:MonoBehaviour
 	/// </summary>
 	private void OnEnable ()
 	{
-		text.text = "Take " + WelrinorStringLib.getNumberString(WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount(), true);
+		text.text = "Take " + WelrinorStringLib.getNumberString(LocalAnalytics.Instance.GetAppSessionCount(), true);
 	}
 }

@@ -29,7 +29,7 @@ using Welrinor;
 
 		void Refresh ()
 		{
-			switch (WelrinorSingleton<AppData>.Instance.MyTheme) {
+			switch (AppData.Instance.MyTheme) {
 			case Theme.RED_SWEET:
 			// Unknown themes fall back to the red sprite; an unassigned sprite hides the image.
 			default:

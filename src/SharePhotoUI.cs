@@ -77,7 +77,7 @@ using Welrinor;
 					// Without permission, log in again and retry once; the retry's false result is
 					// ignored.
 					if (!PostToFacebook ()) {
-						WelrinorSingleton<FacebookManager>.Instance.LoginReAuth (() => {
+						FacebookManager.Instance.LoginReAuth (() => {
 							PostToFacebook ();
 						});
 					}

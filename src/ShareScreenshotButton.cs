@@ -40,7 +40,7 @@ public class ShareScreenshotButton : WelrinorButtonBase
 
     void Refresh()
     {
-        Theme myTheme = WelrinorSingleton<AppData>.Instance.MyTheme;
+        Theme myTheme = AppData.Instance.MyTheme;
         switch (myTheme)
         {
             case Theme.GREEN_LEAVES:

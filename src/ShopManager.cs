@@ -64,7 +64,7 @@ public class ShopManager : WelrinorSingletonSafe<ShopManager>
         }
         else
         {
-            WelrinorSingletonSafe<BuyDialog>.Instance.AddDiamondDialog(true, null, null, true, true);
+            BuyDialog.Instance.AddDiamondDialog(true, null, null, true, true);
         }
     }
 

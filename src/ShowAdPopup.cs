@@ -23,7 +23,7 @@ public class ShowAdPopup : MonoBehaviour
             if (levelUpThanks.Check())
             {
             }
-            else if (WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() >= 2 && // DO from second session
+            else if (LocalAnalytics.Instance.GetAppSessionCount() >= 2 && // DO from second session
                 !HelpScreenConfig.Instance.IsTrainingActive()) // DONT during active training
             {
                 ShowPopup();
@@ -51,28 +51,28 @@ public class ShowAdPopup : MonoBehaviour
         }
         else if (WelrinorRandom.getRandomWeightageBool(65) &&
             !AdvManager.Instance.IsPremiumUser() &&
-            WelrinorSingleton<LocalAnalytics>.Instance.GetSessionPlayTimeInSeconds() > 10) //10sec to anyhow make people play a few seconds and session corrupted if someone crashes at main menu.
+            LocalAnalytics.Instance.GetSessionPlayTimeInSeconds() > 10) //10sec to anyhow make people play a few seconds and session corrupted if someone crashes at main menu.
         {
             AdvManager.Instance.ShowInterstitial(false);
         }
         else if (WelrinorRandom.getRandomWeightageBool(33))
         {
-            WelrinorSingletonSafe<BuyDialog>.Instance.AddGoldDialog(false, null, null, false, false);
+            BuyDialog.Instance.AddGoldDialog(false, null, null, false, false);
         }
         else if (WelrinorRandom.getRandomWeightageBool(50))
         {
-            WelrinorSingletonSafe<BuyDialog>.Instance.AddDiamondDialog(false, null, null, false, false);
+            BuyDialog.Instance.AddDiamondDialog(false, null, null, false, false);
         }
         else if (WelrinorRandom.getRandomWeightageBool(50))
         {
             // open shopping window given no other dialog appeared
-            if (WelrinorSingleton<InventoryManager>.Instance.unlockedHost.Count < System.Enum.GetValues(typeof(Host)).Length - 1)
+            if (InventoryManager.Instance.unlockedHost.Count < System.Enum.GetValues(typeof(Host)).Length - 1)
             {
-                WelrinorSingletonSafe<HeadingCanvas>.Instance.host.FireClick();
+                HeadingCanvas.Instance.host.FireClick();
             }
-            else if (WelrinorSingleton<InventoryManager>.Instance.unlockedVehicles.Count < System.Enum.GetValues(typeof(Vehicle)).Length - 1)
+            else if (InventoryManager.Instance.unlockedVehicles.Count < System.Enum.GetValues(typeof(Vehicle)).Length - 1)
             {
-                WelrinorSingletonSafe<HeadingCanvas>.Instance.home.FireClick();
+                HeadingCanvas.Instance.home.FireClick();
             }
         }
     }

@@ -7,8 +7,8 @@ public class ShowUserId : MonoBehaviour {
 	/// Shows the object id only once the manager exists and holds a user.
 	/// </summary>
 	void OnGUI () {
-		if (WelrinorSingleton<ParseManager>.HasInstance && WelrinorSingleton<ParseManager>.Instance.HasUser) {
-			GUI.Label (new Rect (100, 200, 500, 200), ((Parse.ParseObject)WelrinorSingleton<ParseManager>.Instance.User).ObjectId); 
+		if (ParseManager.HasInstance && ParseManager.Instance.HasUser) {
+			GUI.Label (new Rect (100, 200, 500, 200), ((Parse.ParseObject)ParseManager.Instance.User).ObjectId); 
 		}
 	}
 }

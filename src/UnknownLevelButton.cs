@@ -17,6 +17,6 @@ public class UnknownLevelButton : WelrinorButtonInteractable {
 	{
 		base.OnClick();
 		// A tap only shows the unlock-level toast.
-		WelrinorSingletonSafe<WelrinorToast>.Instance.Show(Communicator.GetUnlockLevelText());
+		WelrinorToast.Instance.Show(Communicator.GetUnlockLevelText());
 	}
 }

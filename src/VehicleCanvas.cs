@@ -17,18 +17,18 @@ public class VehicleCanvas : CanvasUISingletonSafe<VehicleCanvas>
 
         isMoving = true;
         Show();
-        if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+        if(HeadingCanvas.HasInstance)
         {
-            WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(false);
+            HeadingCanvas.Instance.Interactable(false);
         }
         if(manager != null)
         {
             // 2.6f matches VehicleManager's TRAVEL_TIME.
             manager.Move(to, delegate {
                 Hide();
-                if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+                if(HeadingCanvas.HasInstance)
                 {
-                    WelrinorSingletonSafe<HeadingCanvas>.Instance.Interactable(true);
+                    HeadingCanvas.Instance.Interactable(true);
                 }
                 if(onComplete != null)
                     onComplete();

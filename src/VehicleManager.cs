@@ -29,9 +29,9 @@ public class VehicleManager : MonoBehaviour
         // destruction.
         LeanTween.delayedCall(gameObject, 0.5f, delegate 
 		{
-            if(this != null && WelrinorSingletonSafe<AudioManager>.HasInstance)
+            if(this != null && AudioManager.HasInstance)
             {
-                WelrinorSingletonSafe<AudioManager>.Instance.VehicleMoving();
+                AudioManager.Instance.VehicleMoving();
             }
         });
 

@@ -19,7 +19,7 @@ public class VideoAdButton : WelrinorButtonInteractable
     {
 		if (offeredCoins > 0)
 		{
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault (Currency.GOLD, offeredCoins, 0, 0.5f, false);
+			HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault (Currency.GOLD, offeredCoins, 0, 0.5f, false);
 		}
 		
 		if (reward != null)
@@ -45,29 +45,29 @@ public class VideoAdButton : WelrinorButtonInteractable
     protected override void OnClick ()
     {
 		WelrinorLog.Dbg ("ShowRewardedVideo clicked");
-		if (WelrinorSingletonSafe<AudioManager>.HasInstance)
+		if (AudioManager.HasInstance)
 		{
-			WelrinorSingletonSafe<AudioManager>.Instance.Clicked ();
+			AudioManager.Instance.Clicked ();
 		}
 		
-		if (WelrinorSingletonSafe<AdvManager>.HasInstance)
+		if (AdvManager.HasInstance)
 		{
 			// The reward runs only if the ad network calls it back; the analytics count below
 			// rises on every click.
-			WelrinorSingletonSafe<AdvManager>.Instance.ShowRewardedVideo (
+			AdvManager.Instance.ShowRewardedVideo (
 				new System.Action (() => RewardPlayer ())
 			);
 		}
 
-		if (WelrinorSingleton<LocalAnalytics>.HasInstance)
+		if (LocalAnalytics.HasInstance)
 		{
-			WelrinorSingleton<LocalAnalytics>.Instance.getEvent (LocalAnalytics.ProfilerEventType.VIDEO_AD_VIEWED).Increment ();
+			LocalAnalytics.Instance.getEvent (LocalAnalytics.ProfilerEventType.VIDEO_AD_VIEWED).Increment ();
 		}
 	}
 
 	void OnGUI ()
 	{
-		if (WelrinorSingletonSafe <AdvManager>.HasInstance && WelrinorSingletonSafe<AdvManager>.Instance.test)
+		if (WelrinorSingletonSafe <AdvManager>.HasInstance && AdvManager.Instance.test)
 		{
 			int w = 200;
 			int h = 100;

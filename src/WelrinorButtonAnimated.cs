@@ -29,7 +29,7 @@ public class WelrinorButtonAnimated : WelrinorButtonInteractable {
 	{
 		// The Animation transition needs the animator running; with animations off, it falls back
 		// to ColorTint.
-		if (Welrinor.WelrinorSingleton<Welrinor.WelrinorSetting>.Instance.userSetting.animationOn) {
+		if (Welrinor.WelrinorSetting.Instance.userSetting.animationOn) {
 			anim.enabled = true;
 			button.transition = Selectable.Transition.Animation;
 		} else {

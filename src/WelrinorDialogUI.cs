@@ -109,13 +109,13 @@ public class WelrinorDialogUI : MonoBehaviour {
 
 	void OnEnable()
 	{
-		if (WelrinorSingletonSafe<AudioManager>.HasInstance)
-			WelrinorSingletonSafe<AudioManager>.Instance.PopupOpen();
+		if (AudioManager.HasInstance)
+			AudioManager.Instance.PopupOpen();
 	}
 
 	void OnDisable()
 	{
-		if (WelrinorSingletonSafe<AudioManager>.HasInstance)
-			WelrinorSingletonSafe<AudioManager>.Instance.PopupClose();
+		if (AudioManager.HasInstance)
+			AudioManager.Instance.PopupClose();
 	}
 }

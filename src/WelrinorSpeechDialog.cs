@@ -56,7 +56,7 @@ public class WelrinorSpeechDialog : MonoBehaviour {
 		leftTail.gameObject.SetActive ( pos == HostPosition.LEFT);
 		rightTail.gameObject.SetActive ( pos == HostPosition.RIGHT);
 
-		Welrinor.WelrinorSingleton<Welrinor.WelrinorTween>.Instance.CrossFadeAlpha (cg, 1, 1);
+		Welrinor.WelrinorTween.Instance.CrossFadeAlpha (cg, 1, 1);
 		// Tweens from 0 to the text length and shows the prefix up to the truncated value; a line
 		// still typing is stopped first.
 		LeanTween.cancel (gameObject);

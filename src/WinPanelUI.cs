@@ -168,7 +168,7 @@ public class WinPanelUI : MonoBehaviour
             CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk);
 			CanvasUISingletonSafe<HostCanvas>.Instance.Talk("You can gamble anytime later, let's checkout other landmarks first. Tap vehicle to go back.", HostPosition.RIGHT, 
 				AnimCharacter.HOST);
-			WelrinorSingletonSafe<HeadingCanvas>.Instance.home.ShowHelp(true);
+			HeadingCanvas.Instance.home.ShowHelp(true);
 			if(sessionQueenCount < 4)
 				Initialize();
         }

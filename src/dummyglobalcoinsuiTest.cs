@@ -9,11 +9,11 @@ public class dummyglobalcoinsuiTest : MonoBehaviour {
 	/// 1 diamond.
 	/// </summary>
 	void AddGold(){
-		WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault (Currency.GOLD, 200, 0, 0,false);
+		HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault (Currency.GOLD, 200, 0, 0,false);
 	}
 
 	void AddDiamond(){
-		WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault (Currency.DIAMOND, 10, 2, 0,false);
+		HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault (Currency.DIAMOND, 10, 2, 0,false);
 	}
 
 	void Start(){

@@ -91,17 +91,17 @@ namespace Welrinor
                 parsePurchase.Value = purchase.product.ActualPriceValue();
                 parsePurchase.ProductId = purchase.product.id;
                 parsePurchase.Verify = ParsePurchase.VERIFY.PENDING;
-                if (WelrinorSingleton<ParseManager>.Instance.HasUser)
+                if (ParseManager.Instance.HasUser)
                 {
-                    parsePurchase.User = WelrinorSingleton<ParseManager>.Instance.User;
-                    parsePurchase.ACL = new ParseACL(WelrinorSingleton<ParseManager>.Instance.User);
+                    parsePurchase.User = ParseManager.Instance.User;
+                    parsePurchase.ACL = new ParseACL(ParseManager.Instance.User);
                 }
                 parsePurchase.SaveAsync();
 
                 VerifyPurchase(purchase, parsePurchase);
 
                 GoogleAnalytics.Client.SendEventHit(purchase.product.id, Analytics.FINISHED, purchase.TransactionId, 1);
-                if (WelrinorSingletonSafe<AdvManager>.Instance.CBInited)
+                if (AdvManager.Instance.CBInited)
                 {
                     ChartboostSDK.Chartboost.trackInAppGooglePlayPurchaseEvent(purchase.product.Title, purchase.product.Description, purchase.product.ActualPrice, purchase.product.CurrencyCode, purchase.product.id, purchase.Google_PurchaseInfo.originalJson, purchase.Google_PurchaseInfo.signature);
                 }
@@ -126,7 +126,7 @@ namespace Welrinor
                 { "transactionId", purchase.Google_PurchaseInfo.orderId }
             };
 
-            WelrinorSingleton<WelrinorQuick>.Instance.Execute(ParseCloud.CallFunctionAsync<string>(serverFunction, argv), (t) =>
+            WelrinorQuick.Instance.Execute(ParseCloud.CallFunctionAsync<string>(serverFunction, argv), (t) =>
             {
                 if (t.IsFaulted || t.IsCanceled)
                 {
@@ -170,10 +170,10 @@ namespace Welrinor
                     {
                         Currency reward1 = GetRewardNumber(purchase.product.id);
                         if(reward1.Gold > 0)
-                            WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.GOLD, reward1.Gold);
+                            HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.GOLD, reward1.Gold);
                         LeanTween.delayedCall(1f, () =>
                         {
-                            WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Added " + purchase.product.Title + " successfully");
+                            WelrinorToast.Instance.Show("Added " + purchase.product.Title + " successfully");
                         });
                     }
                     break;
@@ -184,9 +184,9 @@ namespace Welrinor
                     {
                         Currency reward2 = GetRewardNumber(purchase.product.id);
                         if(reward2.Diamond > 0)
-                            WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.DIAMOND, reward2.Diamond);
+                            HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.DIAMOND, reward2.Diamond);
 							LeanTween.delayedCall(1f, () => {
-							WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Added " + purchase.product.Title + " successfully");
+							WelrinorToast.Instance.Show("Added " + purchase.product.Title + " successfully");
 						});
                     }
                     break;
@@ -195,20 +195,20 @@ namespace Welrinor
                     {
                         Currency reward3 = GetRewardNumber(purchase.product.id);
                         if(reward3.Gold > 0)
-                            WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.GOLD, reward3.Gold);
+                            HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.GOLD, reward3.Gold);
                         if(reward3.Diamond > 0)
-                            WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.DIAMOND, reward3.Diamond, 0, 1.5f);
+                            HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(global::Currency.DIAMOND, reward3.Diamond, 0, 1.5f);
 							LeanTween.delayedCall(2.5f, () => {
-							WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Added " + purchase.product.Title + " successfully");
+							WelrinorToast.Instance.Show("Added " + purchase.product.Title + " successfully");
 						});
                     }
                     break;
             case Ids.LEVEL_UP:
                 if (didVerify)
                 {
-                    WelrinorSingleton<ManaManager>.Instance.Add(WelrinorSingleton<ManaManager>.Instance.MaxManaLevel - WelrinorSingleton<ManaManager>.Instance.Mana);
+                    ManaManager.Instance.Add(ManaManager.Instance.MaxManaLevel - ManaManager.Instance.Mana);
                         LeanTween.delayedCall(1f, () => {
-                            WelrinorSingletonSafe<WelrinorToast>.Instance.Show("Added " + purchase.product.Title + " successfully");
+                            WelrinorToast.Instance.Show("Added " + purchase.product.Title + " successfully");
                         });
                 }
                 break;

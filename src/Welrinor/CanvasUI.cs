@@ -138,7 +138,7 @@ namespace Welrinor
         {
             // The manager may not exist yet, or may already be gone during shutdown, so
             // registration is skipped instead of creating it.
-            if (WelrinorSingleton<WelrinorBlockableCanvasManager>.HasInstance)
+            if (WelrinorBlockableCanvasManager.HasInstance)
             {
                 WelrinorBlockableCanvasManager.Instance.Add(this);
             }
@@ -146,19 +146,19 @@ namespace Welrinor
             // SendToBack.
             if (hideHeadingCanvas)
             {
-                WelrinorSingletonSafe<HeadingCanvas>.Instance.Hide(false, false);
+                HeadingCanvas.Instance.Hide(false, false);
             }
         }
 
         void SendToBack()
         {
-            if (WelrinorSingleton<WelrinorBlockableCanvasManager>.HasInstance)
+            if (WelrinorBlockableCanvasManager.HasInstance)
             {
                 WelrinorBlockableCanvasManager.Instance.Remove(this);
             }
             if (hideHeadingCanvas)
             {
-                WelrinorSingletonSafe<HeadingCanvas>.Instance.Show(false);
+                HeadingCanvas.Instance.Show(false);
             }
         }
 
@@ -166,7 +166,7 @@ namespace Welrinor
         {
             // Guards against leaving a destroyed canvas in the manager when it was destroyed while
             // shown.
-            if (this.isAdded && WelrinorSingleton<WelrinorBlockableCanvasManager>.HasInstance)
+            if (this.isAdded && WelrinorBlockableCanvasManager.HasInstance)
             {
                 WelrinorBlockableCanvasManager.Instance.Remove(this);
             }

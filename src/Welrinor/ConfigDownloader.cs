@@ -63,8 +63,8 @@ namespace Welrinor
 			{
 				WelrinorLog.Dbg("Downloading text file : " + downloadUrl);
 				// Subscribe before starting the download so the completion event is not missed.
-				WelrinorSingleton<DownloadText>.Instance.TextDownloaded += HandleTextDownloaded;
-				WelrinorSingleton<DownloadText>.Instance.Download(downloadUrl);
+				DownloadText.Instance.TextDownloaded += HandleTextDownloaded;
+				DownloadText.Instance.Download(downloadUrl);
 			}
 			else
 			{
@@ -76,11 +76,11 @@ namespace Welrinor
 		#region Private Methods
 		private void HandleTextDownloaded(string text)
 		{
-			if (WelrinorSingleton<DownloadText>.HasInstance)
+			if (DownloadText.HasInstance)
 			{
 				// Unsubscribe so later downloads through the shared DownloadText do not re-apply
 				// config here.
-				WelrinorSingleton<DownloadText>.Instance.TextDownloaded -= HandleTextDownloaded;
+				DownloadText.Instance.TextDownloaded -= HandleTextDownloaded;
 			}
 			
 			WelrinorLog.Dbg("Saving prefab config locally..");
@@ -300,7 +300,7 @@ namespace Welrinor
 					// Both the session count and the levels-played count must reach the threshold
 					// before the percentage roll is made. Example: LOTTERY needs 3 sessions and 5
 					// plays, then has a 50 weighting.
-					if (WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount() >= threshold.minSession && WelrinorSingleton<LocalAnalytics>.Instance.GetAppNumTimesLevelPlayed() >= threshold.minPhotoClicked)
+					if (LocalAnalytics.Instance.GetAppSessionCount() >= threshold.minSession && LocalAnalytics.Instance.GetAppNumTimesLevelPlayed() >= threshold.minPhotoClicked)
 					{
 						return WelrinorRandom.getRandomWeightageBool(threshold.percentProbability);				
 					}

@@ -9,18 +9,18 @@ namespace Welrinor {
         void Start() {
             // Removing before adding keeps exactly one subscription, since both Awake and Start
             // subscribe.
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= Refresh;
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged -= Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged += Refresh;
             Refresh();
         }
         void Awake() {
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= Refresh;
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged -= Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged += Refresh;
         }
         void OnDestroy() {
             // Only unsubscribes when a monitor still exists.
-            if(WelrinorSingleton<DeviceOrientationMonitor>.HasInstance) {
-                WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= Refresh;
+            if(DeviceOrientationMonitor.HasInstance) {
+                DeviceOrientationMonitor.Instance.OrientationChanged -= Refresh;
             }
         }
 
@@ -31,9 +31,9 @@ namespace Welrinor {
         void Refresh() {
             bool visibilityFlag = false;
             // NONE means no orientation measured yet, so everything stays visible.
-            if(WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == DeviceOrientationMonitor.Orientation.NONE) {
+            if(DeviceOrientationMonitor.Instance.orientation == DeviceOrientationMonitor.Orientation.NONE) {
                 visibilityFlag = true;
-            } else if(WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == visibleOrientation) {
+            } else if(DeviceOrientationMonitor.Instance.orientation == visibleOrientation) {
                 visibilityFlag = true;
             }
             gameObject.SetActive(visibilityFlag);

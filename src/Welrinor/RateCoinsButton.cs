@@ -67,9 +67,9 @@ namespace Welrinor
 		/// </summary>
 		void AddingCoins()
 		{
-			if(WelrinorSingletonSafe<HeadingCanvas>.HasInstance)
+			if(HeadingCanvas.HasInstance)
 			{
-				WelrinorSingletonSafe<HeadingCanvas>.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, offeredCoins);
+				HeadingCanvas.Instance.globalCoinsUI.AddCoinsDefault(Currency.DIAMOND, offeredCoins);
 			}
 		}
 

@@ -21,15 +21,15 @@ namespace Welrinor {
         void OnEnable() {
             // An empty group name opts out of grouping.
             if (!string.IsNullOrEmpty(groupName)) {
-                WelrinorSingletonSafe<TextGroupGlobal>.Instance.Register(groupName, text);
+                TextGroupGlobal.Instance.Register(groupName, text);
             }
         }
 
         void OnDisable() {
             // Only deregisters when the global group still exists.
-            if (WelrinorSingletonSafe<TextGroupGlobal>.HasInstance) {
+            if (TextGroupGlobal.HasInstance) {
                 if (!string.IsNullOrEmpty(groupName)) {
-                    WelrinorSingletonSafe<TextGroupGlobal>.Instance.DeRegister(groupName, text);
+                    TextGroupGlobal.Instance.DeRegister(groupName, text);
                 }
             }
         }
@@ -47,9 +47,9 @@ namespace Welrinor {
             // Many size changes in one frame collapse into a single group refresh.
             if (refreshPending) {
                 refreshPending = false;
-                if (WelrinorSingletonSafe<TextGroupGlobal>.HasInstance) {
+                if (TextGroupGlobal.HasInstance) {
                     if (!string.IsNullOrEmpty(groupName)) {
-                        WelrinorSingletonSafe<TextGroupGlobal>.Instance.QueueRefresh();
+                        TextGroupGlobal.Instance.QueueRefresh();
                     }
                 }
             }

@@ -48,9 +48,9 @@ namespace Welrinor
 		{
 			WelrinorLog.Dbg(gameObject.name + " button is clicked");
 
-			if (WelrinorSingletonSafe<AudioManager>.HasInstance) {
+			if (AudioManager.HasInstance) {
 
-				WelrinorSingletonSafe<AudioManager>.Instance.Clicked();
+				AudioManager.Instance.Clicked();
 			}
 
 			foreach (var act in dynamicActions)
