@@ -4,7 +4,7 @@ using System;
 namespace Welrinor
 {
 	/// <summary>
-	/// Describes one shop product; the shown code never sets price, so the display price falls back
+	/// Describes one shop product; price is never set, so the display price falls back
 	/// to defaultPrice.
 	/// </summary>
 	public class ShoppingItem
