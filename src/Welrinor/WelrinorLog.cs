@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class WelrinorLog
 {
-	// Named as the scripts name them.
 	public enum LoggingLevel
 	{
 		Dbg, INFO, Warn, Error
