@@ -175,7 +175,7 @@ namespace Welrinor
 				return;
 			}
 			
-			string platform = "dummy";
+			string platform;
 			
 				// Only the Android section is read.
 				platform = ConfigKeys.Advertisement.ANDROID;
@@ -229,8 +229,7 @@ namespace Welrinor
 			{
 				return;
 			}
-			string platform = "dummy";
-			platform = ConfigKeys.Bundles.ANDROID;
+			string platform = ConfigKeys.Bundles.ANDROID;
 
 			if (platform == "dummy")
 			{
