@@ -100,11 +100,11 @@ public class CelebrityClan : MonoBehaviour
             case Mode.NONE:
                 // Scenes are loaded by build index, so reordering the build scene list changes
                 // where each button leads.
-                Application.LoadLevel(4);
+                Application.LoadLevel(Constants.Levels.BOLLYWOOD);
                 break;
             case Mode.SELECT:
                 AppData.Instance.SetMyCelebrity(this.myRanking.Celebrity);
-                Application.LoadLevel(2);
+                Application.LoadLevel(Constants.Levels.WELCOME);
                 break;
             case Mode.CHANGE:
                 // The switching price rises by one diamond every 5 mana levels: level 0–4 costs 1,
@@ -123,7 +123,7 @@ public class CelebrityClan : MonoBehaviour
                         if (DiamondManager.Instance.Subtract(diamondCost))
                         {
                             AppData.Instance.SetMyCelebrity(this.myRanking.Celebrity);
-                            Application.LoadLevel(4);
+                            Application.LoadLevel(Constants.Levels.BOLLYWOOD);
                         }
                         else
                         {

@@ -95,7 +95,7 @@ public class DummyParseCloudTest : MonoBehaviour
     {
         // Unsubscribing first makes the handler run only once across scene loads.
         ParseLoginManager.ParseLoginCompleted -= OnParseLoginCompleted;
-        Application.LoadLevel(0);
+        Application.LoadLevel(Constants.Levels.LOADER);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public class EnvironmentEffects : WelrinorSingletonSafe<EnvironmentEffects> {
 	/// <summary>
 	/// Only these scene indices get an effect. Other scenes show none.
 	/// </summary>
-	private List<int> environmentLevels = new List<int>(){6, 5, 8, 7, 9};
+	private List<int> environmentLevels = new List<int>(){Constants.Levels.BALLOON_POPPER, Constants.Levels.BEDROOM, Constants.Levels.CARD_MATCHER, Constants.Levels.QUIZ, Constants.Levels.THREE_CARD_FIND};
 	
 	public enum EffectName {
 		NONE=0,
