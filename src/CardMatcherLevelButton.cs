@@ -55,7 +55,7 @@ public class CardMatcherLevelButton : LevelButton
         {
             // Unlocking becomes possible at mana level 5, or earlier through the training local
             // gift; the state is saved at once so it is not lost.
-            if (ManaManager.Instance.Level >= 5 || HelpScreenConfig.Instance.UserTraining.LocalGift)
+            if (ManaManager.Instance.Level >= AppConfig.CardMatcher.UNLOCK_LEVEL || HelpScreenConfig.Instance.UserTraining.LocalGift)
             {
                 this.state = State.READY_TO_UNLOCK;
 
