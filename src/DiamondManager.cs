@@ -92,6 +92,6 @@ public class DiamondManager : BaseCoinManager
     {
         // Starts the balance at 5 and persists it under the "DiamondCount" key; changing the key
         // loses saved balances.
-        Initialize(5, "DiamondCount");
+        Initialize(AppConfig.StartingDiamond, "DiamondCount");
     }
 }
