@@ -161,7 +161,7 @@ public class CoinEventsManager
 		BonusEventState state = BonusEventInfo[(int)bonusEventValue];
 		// None always counts as visible. Other bonuses are visible once their UTC next time has
 		// passed.
-		if ((int)bonusEventValue != 0 && state.nextTime > DateTime.UtcNow)
+		if (bonusEventValue != BonusEvents.None && state.nextTime > DateTime.UtcNow)
 		{
 			return false;
 		}
