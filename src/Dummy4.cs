@@ -39,7 +39,7 @@ public class Dummy4 : MonoBehaviour
 
     void Start () 
     {
-        string st = AppData.Instance.ToString();
+        AppData.Instance.ToString();
 
         Print();
 	}
