@@ -6,7 +6,7 @@ public class AdminMessageUI : MonoBehaviour
 	private const string PP_ANNOUNCEMENT = "LastAnnouncement";
 	private const string PP_MESSAGE = "LastMessage";
 	/// <summary>
-	/// Not read by any shown code.
+	/// Never set or read.
 	/// </summary>
 	static System.Action ahh;
 	// Use this for initialization

@@ -44,7 +44,7 @@ public class AppConfig
 	{
 		public const float REPAIR_TIME = 2;
 		/// <summary>
-		/// Unit of time not shown here; REPAIR_TIME and EXPIRY_TIME are plain numbers.
+		/// Neither this nor REPAIR_TIME is read anywhere.
 		/// </summary>
 		public const float EXPIRY_TIME = 48;
 
