@@ -20,7 +20,7 @@ public class ParseUpdateStats : MonoBehaviour
 
    public bool loginWithFb = false;
 
-   static Action<Task> alo;
+   static Action<Task> taskCallback;
 
    /// <summary>
    /// Only these object ids count as an admin session already in progress; any other signed-in user
