@@ -303,9 +303,7 @@ public class ParseUpdateStats : MonoBehaviour
    int GetScore(ParseRanking celebRanking)
    {
       // Score is fans plus half of fame, truncated: 3 fans and 7 fame give (int)6.5 = 6.
-      var result = (int)(celebRanking.Fans + .5f * celebRanking.Fame);
-
-      return result;
+      return (int)(celebRanking.Fans + .5f * celebRanking.Fame);
    }
 
    void DecorateRanking(List<ParseRanking> toSave)
