@@ -17,8 +17,7 @@ public class GlobalCoinsUI : MonoBehaviour
 
     public void AddCoinsDefault(Currency currency, int value, int saleCoins = 0, float animationStartDelay = 0, bool ignoreTimeScale = false)
     {
-        bool ignoreTimeScaleLocal = ignoreTimeScale;
-        AddCoins(currency, defaultPosition.position, value, saleCoins, animationStartDelay, 2f, 0f, 1.25f, ignoreTimeScaleLocal);
+        AddCoins(currency, defaultPosition.position, value, saleCoins, animationStartDelay, 2f, 0f, 1.25f, ignoreTimeScale);
     }
 
     public void AddCoins(Currency currency, Vector3 spawnPosition, int value, int saleCoins = 0, float animationStartDelay = 0, float animationTime = 2f, float spawnDelay = 0f, float saleAddSpawnDelay = 1.25f, bool ignoreTimeScale = false)
