@@ -147,8 +147,8 @@ public class LevelUpThanks : MonoBehaviour
 	private float Speak(string text)
 	{
 		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
-		float num = 0.04f * (float)text.Length;
-		float num2 = 0.03f * (float)text.Length;
+		float num = 0.04f * text.Length;
+		float num2 = 0.03f * text.Length;
 		if (AppData.Instance.TestDialog)
 		{
 			num = 0.5f;
