@@ -147,19 +147,19 @@ public class LevelUpThanks : MonoBehaviour
 	private float Speak(string text)
 	{
 		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
-		float num = 0.04f * text.Length;
-		float num2 = 0.03f * text.Length;
+		float duration = 0.04f * text.Length;
+		float stopDuration = 0.03f * text.Length;
 		if (AppData.Instance.TestDialog)
 		{
-			num = 0.5f;
-			num2 = 0.5f;
+			duration = 0.5f;
+			stopDuration = 0.5f;
 		}
-		CanvasUISingletonSafe<HostCanvas>.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, num);
-		LeanTween.delayedCall(base.gameObject, num, delegate()
+		CanvasUISingletonSafe<HostCanvas>.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, duration);
+		LeanTween.delayedCall(base.gameObject, duration, delegate()
 		{
 			CanvasUISingletonSafe<HostCanvas>.Instance.Stop();
 		}
 		);
-		return num + num2;
+		return duration + stopDuration;
 	}
 }
