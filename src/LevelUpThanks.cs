@@ -44,15 +44,13 @@ public class LevelUpThanks : MonoBehaviour
 
 	public bool Check()
 	{
-		bool result;
 		if (!this.test)
 		{
 			// Skips when this milestone was already thanked or training is running; the test flag
 			// bypasses both checks.
 			if (this.lastLevelWelcomed >= this.LevelToWelcome() || HelpScreenConfig.Instance.IsTrainingActive())
 			{
-				result = false;
-				return result;
+				return false;
 			}
 		}
 		if (this.mainCanvas != null)
@@ -71,8 +69,7 @@ public class LevelUpThanks : MonoBehaviour
 			this.giftUI.Show(GiftUI.GiftType.RED, GiftValue.DIAMOND, new Action(this.GiftUsed), null);
 		}
 		);
-		result = true;
-		return result;
+		return true;
 	}
 
 	private void OnApplicationQuit()
