@@ -39,7 +39,7 @@ public class LevelUpThanks : MonoBehaviour
 
 	private void Awake()
 	{
-		this.lastLevelWelcomed = ObscuredPrefs.GetInt("LastLevelThanked", 0);
+		this.lastLevelWelcomed = ObscuredPrefs.GetInt(PP_LAST_LEVEL, 0);
 	}
 
 	public bool Check()
@@ -113,7 +113,7 @@ public class LevelUpThanks : MonoBehaviour
 			}
 		}
 		);
-		ObscuredPrefs.SetInt("LastLevelThanked", this.lastLevelWelcomed);
+		ObscuredPrefs.SetInt(PP_LAST_LEVEL, this.lastLevelWelcomed);
 	}
 
 	/// <summary>
