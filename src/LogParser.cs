@@ -4,7 +4,7 @@ public class LogParser : MonoBehaviour {
 
 	public UnityEngine.UI.Text CBLog;
 	public UnityEngine.UI.Text cbStack;
-	string hello;
+	string lastLog;
 	// Use this for initialization
 	void Start () {
 		// Registered with the main-thread variant, as HandleLog sets UI texts and the field OnGUI
@@ -21,7 +21,7 @@ public class LogParser : MonoBehaviour {
 	/// store link resolved from it.
 	/// </summary>
 	void HandleLog(string logString, string stackTrace, LogType type) {
-		hello = logString;
+		lastLog = logString;
 
 		if (logString.Contains ("/interstitial/get")) {
 			CBLog.text = type.ToString () + " : " + logString + " : " + stackTrace;
@@ -165,7 +165,7 @@ public class LogParser : MonoBehaviour {
 
 	void OnGUI()
 	{
-		GUI.Label (new Rect (0, 0, 600, 100), hello);
+		GUI.Label (new Rect (0, 0, 600, 100), lastLog);
 	}
 
 }
