@@ -62,8 +62,8 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     }
 
     public void Hide(bool showGold = false, bool showHome = false) {
-        foreach (var obj2 in allChilds)
-            obj2.SetActive(false);
+        foreach (var child in allChilds)
+            child.SetActive(false);
 
         if (showGold)
             goldLeftAlternate.SetActive(true);
@@ -82,9 +82,9 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         var showGold = false;
         var showHome = false;
 
-        foreach (var obj2 in allChilds) {
+        foreach (var child in allChilds) {
             // One hidden child is enough to treat the bar as partly hidden.
-            if (!obj2.activeInHierarchy) {
+            if (!child.activeInHierarchy) {
                 found = true;
                 break;
             }
@@ -105,8 +105,8 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     /// full bar shows its own gold button.
     /// </summary>
     public void Show(bool animate = false) {
-        foreach (var obj2 in allChilds)
-            obj2.SetActive(true);
+        foreach (var child in allChilds)
+            child.SetActive(true);
 
         goldLeftAlternate.SetActive(false);
     }
