@@ -232,19 +232,19 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     /// </summary>
     public void HomeButtonClicked() {
         AnyButtonClicked();
-        if (Application.loadedLevel == 2) {
+        if (Application.loadedLevel == Constants.Levels.WELCOME) {
             // Open panels are hidden before the car moves so none stays over the drive.
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(3));
+            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(Constants.Levels.PRE_BOLLYWOOD));
         }
-        else if (Application.loadedLevel == 4) {
+        else if (Application.loadedLevel == Constants.Levels.BOLLYWOOD) {
             if (storeUI != null) {
                 storeUI.Show(WelrinorShop.Tag.VEHICLE);
             }
         }
         else {
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(4));
+            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(Constants.Levels.BOLLYWOOD));
         }
     }
 

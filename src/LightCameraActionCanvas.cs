@@ -69,7 +69,7 @@ public class LightCameraActionCanvas : MonoBehaviour
 	private void OnDisable()
 	{
 		LeanTween.cancel(base.gameObject);
-		Application.LoadLevel(4);
+		Application.LoadLevel(Constants.Levels.BOLLYWOOD);
 	}
 
 	public void Applause(bool value)

@@ -100,16 +100,16 @@ public class Loader : MonoBehaviour
 		// Scene order: 1 picks a celebrity, 2 picks a host, 3 is the main game.
 		if (AppData.Instance.MyCelebrity == MyCelebrityState.NotDefined)
 		{
-			Application.LoadLevel(1);
+			Application.LoadLevel(Constants.Levels.PICK_CELEBRITY);
 		}
 		else if (AppData.Instance.MyHost == MyHostState.NotDefined)
 		{
 			AppData.Instance.TransitionWelcomeJumpToHost = true;
-			Application.LoadLevel(2);
+			Application.LoadLevel(Constants.Levels.WELCOME);
 		}
 		else
 		{
-			Application.LoadLevel(3);
+			Application.LoadLevel(Constants.Levels.PRE_BOLLYWOOD);
 		}
 	}
 }

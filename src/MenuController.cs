@@ -6,21 +6,21 @@ public class MenuController : MonoBehaviour {
 	public void Bedroom()
   {
     // Scene build indices; reordering the build settings changes which game loads.
-    Application.LoadLevel (5);
+    Application.LoadLevel (Constants.Levels.BEDROOM);
   }
 
   public void BalloonPopper()
   {
-    Application.LoadLevel (6);
+    Application.LoadLevel (Constants.Levels.BALLOON_POPPER);
   }
 
   public void Quiz()
   {
-    Application.LoadLevel (7);
+    Application.LoadLevel (Constants.Levels.QUIZ);
   }
 
   public void CardMatcher()
   {
-    Application.LoadLevel (8);
+    Application.LoadLevel (Constants.Levels.CARD_MATCHER);
   }
 }

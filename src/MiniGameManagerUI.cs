@@ -180,15 +180,15 @@ public class MiniGameManagerUI : MonoBehaviour
 	/// </summary>
 	void SetEventTypeFromLevel ()
 	{
-		if(Application.loadedLevel == 6)
+		if(Application.loadedLevel == Constants.Levels.BALLOON_POPPER)
 		{
 			eventType = PlayEventManager.Event.BalloonPopperBonus;
 		}
-		else if(Application.loadedLevel == 7)
+		else if(Application.loadedLevel == Constants.Levels.QUIZ)
 		{
 			eventType = PlayEventManager.Event.QuizBonus;
 		}
-		else if(Application.loadedLevel == 8)
+		else if(Application.loadedLevel == Constants.Levels.CARD_MATCHER)
 		{
 			eventType = PlayEventManager.Event.CardMatcherBonus;
 		}
