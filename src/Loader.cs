@@ -71,7 +71,7 @@ public class Loader : MonoBehaviour
 			ParseConfigDownloader.Instance.name,
 			BuyDialog.Instance.name
 		}), null);
-		GoogleAnalytics.Client.SetCustomDimension(11, LocalAnalytics.Instance.GetAppSessionCount().ToString());
+		GoogleAnalytics.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.SESSION_COUNT, LocalAnalytics.Instance.GetAppSessionCount().ToString());
 		// A cached user only triggers an automatic guest login when testLogin is set.
 		if (ParseUser.CurrentUser != null)
 		{

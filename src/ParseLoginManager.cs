@@ -197,7 +197,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 		{
 			
 			GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
-			GoogleAnalytics.Client.SetCustomDimension(10, ParseUser.CurrentUser.ObjectId);
+			GoogleAnalytics.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.PARSE_ID, ParseUser.CurrentUser.ObjectId);
 			GoogleAnalytics.Client.SetEventCategory("Login");
 			GoogleAnalytics.Client.SetEventAction("Parse");
 			GoogleAnalytics.Client.Send();
