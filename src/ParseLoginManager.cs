@@ -210,7 +210,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 	void Logout()
 	{
 		// Clears the sync marker so the next account starts syncing from scratch.
-		ObscuredPrefs.DeleteKey("LastSync");
+		ObscuredPrefs.DeleteKey(ParseManager.PP_KEY_LAST_SYNC);
 		ParseUser.LogOut();
 	}
 }
