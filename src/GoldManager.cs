@@ -96,7 +96,7 @@ public class GoldManager : BaseCoinManager
     {
         // Sets up the balance with a starting amount of 1500 gold, stored under the key
         // "GoldCount".
-        Initialize(1500, "GoldCount");
+        Initialize(AppConfig.StartingGold, "GoldCount");
         Debug.Log("-------" + gameObject.name + " --- Initialize--");
 
     }
