@@ -117,9 +117,9 @@ public class GoldManager : BaseCoinManager
     {
         // While training is active the saved balance never drops below 250, so 100 coins are saved
         // as 250.
-        if (HelpScreenConfig.Instance.IsTrainingActive() && (int)numCoins < 250)
+        if (HelpScreenConfig.Instance.IsTrainingActive() && (int)numCoins < AppConfig.MIN_TRAINING_COINS)
         {
-            numCoins = 250;
+            numCoins = AppConfig.MIN_TRAINING_COINS;
         }
         base.Save();
     }
