@@ -180,8 +180,8 @@ public class MenuTrainer : MonoBehaviour {
 
     isSpeaking = true;
     CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim (HostTriggerNames.Talk, pos, AnimCharacter.HOST);
-    float duration = 0.025f * text.Length;
-    float stopDuration = 0.032f * text.Length;
+    float duration = AppConfig.Dialog.TYPE_SPEED * text.Length;
+    float stopDuration = AppConfig.Dialog.READ_SPEED * text.Length;
     // Test dialog mode fixes both parts at half a second whatever the length.
     if (AppData.Instance.TestDialog) {
       duration = 0.5f;
