@@ -58,11 +58,11 @@ public class JsonTest : MonoBehaviour
         CelebrityRankingLocalList.Add(new CelebrityRankingLocal() { Rank = 3, Celebrity = 3, Fame = 300, Fans = 300 });
 
         // Serializes to a JSON array of three objects with the property names as keys.
-        string r = JsonConvert.SerializeObject(CelebrityRankingLocalList);
-        Debug.Log(r);
+        string json = JsonConvert.SerializeObject(CelebrityRankingLocalList);
+        Debug.Log(json);
         // Deserializing needs the parameterless constructor and public setters this class has.
-        List<CelebrityRankingLocal> R = JsonConvert.DeserializeObject<List<CelebrityRankingLocal>>(r);
-        foreach (var rank in R)
+        List<CelebrityRankingLocal> readBack = JsonConvert.DeserializeObject<List<CelebrityRankingLocal>>(json);
+        foreach (var rank in readBack)
         {
             Debug.Log("rank = " + rank);
         }
