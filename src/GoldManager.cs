@@ -96,7 +96,7 @@ public class GoldManager : BaseCoinManager
     {
         // Sets up the balance with a starting amount of 1500 gold, stored under the key
         // "GoldCount".
-        Initialize(1500, "GoldCount");
+        Initialize(AppConfig.StartingGold, "GoldCount");
         Debug.Log("-------" + gameObject.name + " --- Initialize--");
 
     }
@@ -117,9 +117,9 @@ public class GoldManager : BaseCoinManager
     {
         // While training is active the saved balance never drops below 250, so 100 coins are saved
         // as 250.
-        if (HelpScreenConfig.Instance.IsTrainingActive() && (int)numCoins < 250)
+        if (HelpScreenConfig.Instance.IsTrainingActive() && (int)numCoins < AppConfig.MIN_TRAINING_COINS)
         {
-            numCoins = 250;
+            numCoins = AppConfig.MIN_TRAINING_COINS;
         }
         base.Save();
     }

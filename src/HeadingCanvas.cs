@@ -62,8 +62,8 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     }
 
     public void Hide(bool showGold = false, bool showHome = false) {
-        foreach (var obj2 in allChilds)
-            obj2.SetActive(false);
+        foreach (var child in allChilds)
+            child.SetActive(false);
 
         if (showGold)
             goldLeftAlternate.SetActive(true);
@@ -82,9 +82,9 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         var showGold = false;
         var showHome = false;
 
-        foreach (var obj2 in allChilds) {
+        foreach (var child in allChilds) {
             // One hidden child is enough to treat the bar as partly hidden.
-            if (!obj2.activeInHierarchy) {
+            if (!child.activeInHierarchy) {
                 found = true;
                 break;
             }
@@ -105,8 +105,8 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     /// full bar shows its own gold button.
     /// </summary>
     public void Show(bool animate = false) {
-        foreach (var obj2 in allChilds)
-            obj2.SetActive(true);
+        foreach (var child in allChilds)
+            child.SetActive(true);
 
         goldLeftAlternate.SetActive(false);
     }
@@ -232,19 +232,19 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
     /// </summary>
     public void HomeButtonClicked() {
         AnyButtonClicked();
-        if (Application.loadedLevel == 2) {
+        if (Application.loadedLevel == Constants.Levels.WELCOME) {
             // Open panels are hidden before the car moves so none stays over the drive.
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(3));
+            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(Constants.Levels.PRE_BOLLYWOOD));
         }
-        else if (Application.loadedLevel == 4) {
+        else if (Application.loadedLevel == Constants.Levels.BOLLYWOOD) {
             if (storeUI != null) {
                 storeUI.Show(WelrinorShop.Tag.VEHICLE);
             }
         }
         else {
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(4));
+            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(Constants.Levels.BOLLYWOOD));
         }
     }
 

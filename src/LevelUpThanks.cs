@@ -39,20 +39,18 @@ public class LevelUpThanks : MonoBehaviour
 
 	private void Awake()
 	{
-		this.lastLevelWelcomed = ObscuredPrefs.GetInt("LastLevelThanked", 0);
+		this.lastLevelWelcomed = ObscuredPrefs.GetInt(PP_LAST_LEVEL, 0);
 	}
 
 	public bool Check()
 	{
-		bool result;
 		if (!this.test)
 		{
 			// Skips when this milestone was already thanked or training is running; the test flag
 			// bypasses both checks.
 			if (this.lastLevelWelcomed >= this.LevelToWelcome() || HelpScreenConfig.Instance.IsTrainingActive())
 			{
-				result = false;
-				return result;
+				return false;
 			}
 		}
 		if (this.mainCanvas != null)
@@ -71,8 +69,7 @@ public class LevelUpThanks : MonoBehaviour
 			this.giftUI.Show(GiftUI.GiftType.RED, GiftValue.DIAMOND, new Action(this.GiftUsed), null);
 		}
 		);
-		result = true;
-		return result;
+		return true;
 	}
 
 	private void OnApplicationQuit()
@@ -116,7 +113,7 @@ public class LevelUpThanks : MonoBehaviour
 			}
 		}
 		);
-		ObscuredPrefs.SetInt("LastLevelThanked", this.lastLevelWelcomed);
+		ObscuredPrefs.SetInt(PP_LAST_LEVEL, this.lastLevelWelcomed);
 	}
 
 	/// <summary>
@@ -147,19 +144,19 @@ public class LevelUpThanks : MonoBehaviour
 	private float Speak(string text)
 	{
 		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
-		float num = 0.04f * (float)text.Length;
-		float num2 = 0.03f * (float)text.Length;
+		float duration = 0.04f * text.Length;
+		float stopDuration = 0.03f * text.Length;
 		if (AppData.Instance.TestDialog)
 		{
-			num = 0.5f;
-			num2 = 0.5f;
+			duration = 0.5f;
+			stopDuration = 0.5f;
 		}
-		CanvasUISingletonSafe<HostCanvas>.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, num);
-		LeanTween.delayedCall(base.gameObject, num, delegate()
+		CanvasUISingletonSafe<HostCanvas>.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, duration);
+		LeanTween.delayedCall(base.gameObject, duration, delegate()
 		{
 			CanvasUISingletonSafe<HostCanvas>.Instance.Stop();
 		}
 		);
-		return num + num2;
+		return duration + stopDuration;
 	}
 }

@@ -197,7 +197,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 		{
 			
 			GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
-			GoogleAnalytics.Client.SetCustomDimension(10, ParseUser.CurrentUser.ObjectId);
+			GoogleAnalytics.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.PARSE_ID, ParseUser.CurrentUser.ObjectId);
 			GoogleAnalytics.Client.SetEventCategory("Login");
 			GoogleAnalytics.Client.SetEventAction("Parse");
 			GoogleAnalytics.Client.Send();
@@ -210,7 +210,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 	void Logout()
 	{
 		// Clears the sync marker so the next account starts syncing from scratch.
-		ObscuredPrefs.DeleteKey("LastSync");
+		ObscuredPrefs.DeleteKey(ParseManager.PP_KEY_LAST_SYNC);
 		ParseUser.LogOut();
 	}
 }

@@ -20,7 +20,7 @@ public class ParseUpdateStats : MonoBehaviour
 
    public bool loginWithFb = false;
 
-   static Action<Task> alo;
+   static Action<Task> taskCallback;
 
    /// <summary>
    /// Only these object ids count as an admin session already in progress; any other signed-in user
@@ -303,9 +303,7 @@ public class ParseUpdateStats : MonoBehaviour
    int GetScore(ParseRanking celebRanking)
    {
       // Score is fans plus half of fame, truncated: 3 fans and 7 fame give (int)6.5 = 6.
-      var result = (int)(((float)celebRanking.Fans) + .5f * ((float)celebRanking.Fame));
-
-      return result;
+      return (int)(celebRanking.Fans + .5f * celebRanking.Fame);
    }
 
    void DecorateRanking(List<ParseRanking> toSave)
