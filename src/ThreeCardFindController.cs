@@ -19,22 +19,22 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 	/// </summary>
 	public bool GetResult(float stake)
 	{
-    	float sessioA = 1f;
+    	float sessionFactor = 1f;
     	if(LocalAnalytics.Instance.GetAppSessionCount() < 2)
     	{
-    		sessioA *= 1.2f;
+    		sessionFactor *= 1.2f;
     	}
     	else if(LocalAnalytics.Instance.GetAppSessionCount() < 10)
     	{
-    		sessioA *= 1f;
+    		sessionFactor *= 1f;
     	}
     	else if(LocalAnalytics.Instance.GetAppSessionCount() < 25)
     	{
-    		sessioA *= 0.85f;
+    		sessionFactor *= 0.85f;
     	}
     	else
     	{
-    		sessioA *= 0.7f;
+    		sessionFactor *= 0.7f;
     	}
 
 		float betA = 1f;
@@ -71,7 +71,7 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 
 		// Example: first session 1.2 × stake 5% 1.2 × training 1.15 × even record 1 × 50 = 82.8,
 		// clamped to 66.
-		float chance = Mathf.Clamp(sessioA * betA * trainA * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
+		float chance = Mathf.Clamp(sessionFactor * betA * trainA * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
 		var result = WelrinorRandom.getRandomWeightageBool(chance);
 		if(result)
 			++wins;
