@@ -59,10 +59,10 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 			betA = 0.75f;
 		}
 
-        float trainA = 1f;
+        float trainingFactor = 1f;
         if(!HelpScreenConfig.Instance.UserTraining.ThreeCardFind || !HelpScreenConfig.Instance.UserTraining.Bedroom)
         {
-            trainA = 1.15f;
+            trainingFactor = 1.15f;
         }
         
 		// Each net win lowers the factor by 0.03. Five more wins than losses gives 0.85. The
@@ -71,7 +71,7 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 
 		// Example: first session 1.2 × stake 5% 1.2 × training 1.15 × even record 1 × 50 = 82.8,
 		// clamped to 66.
-		float chance = Mathf.Clamp(sessionFactor * betA * trainA * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
+		float chance = Mathf.Clamp(sessionFactor * betA * trainingFactor * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
 		var result = WelrinorRandom.getRandomWeightageBool(chance);
 		if(result)
 			++wins;
