@@ -37,26 +37,26 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
     		sessionFactor *= 0.7f;
     	}
 
-		float betA = 1f;
+		float stakeFactor = 1f;
 		if(stake < 10)
 		{
-			betA *= 1.2f;
+			stakeFactor *= 1.2f;
 		}
 		else if(stake < 20)
 		{
-			betA *= 1.1f;
+			stakeFactor *= 1.1f;
 		}
 		else if(stake < 50)
 		{
-			betA = 1f;
+			stakeFactor = 1f;
 		}
 		else if(stake < 80)
 		{
-			betA = 0.85f;
+			stakeFactor = 0.85f;
 		}
 		else
 		{
-			betA = 0.75f;
+			stakeFactor = 0.75f;
 		}
 
         float trainingFactor = 1f;
@@ -71,7 +71,7 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 
 		// Example: first session 1.2 × stake 5% 1.2 × training 1.15 × even record 1 × 50 = 82.8,
 		// clamped to 66.
-		float chance = Mathf.Clamp(sessionFactor * betA * trainingFactor * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
+		float chance = Mathf.Clamp(sessionFactor * stakeFactor * trainingFactor * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
 		var result = WelrinorRandom.getRandomWeightageBool(chance);
 		if(result)
 			++wins;
