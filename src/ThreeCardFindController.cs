@@ -67,11 +67,11 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
         
 		// Each net win lowers the factor by 0.03. Five more wins than losses gives 0.85. The
 		// counts are kept per instance.
-		float linearA = 1f - SESSION_ADDITIVE * (wins - lose);
+		float balanceFactor = 1f - SESSION_ADDITIVE * (wins - lose);
 
 		// Example: first session 1.2 × stake 5% 1.2 × training 1.15 × even record 1 × 50 = 82.8,
 		// clamped to 66.
-		float chance = Mathf.Clamp(sessionFactor * stakeFactor * trainingFactor * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
+		float chance = Mathf.Clamp(sessionFactor * stakeFactor * trainingFactor * balanceFactor * CHANCE, MIN_CHANCE, MAX_CHANCE);
 		var result = WelrinorRandom.getRandomWeightageBool(chance);
 		if(result)
 			++wins;
