@@ -11,7 +11,7 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
 	/// <summary>
 	/// Serves both as the default delay before a question and as the close delay inside ShowItem.
 	/// </summary>
-	private const float MIN_PENDING_QUESTIONS = 0.4f;
+	private const float QUESTION_DELAY = 0.4f;
 
     /// <summary>
     /// The fourth wrong answer ends the game. Each continue costs continueCount × ContinueDiamond.
@@ -97,7 +97,7 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
     public void StartGame () {
         level = 1;
         CloneInventory();
-        ShowItem(MIN_PENDING_QUESTIONS);
+        ShowItem(QUESTION_DELAY);
 
 		timer.Initialize(AppConfig.Quiz.PLAY_TIME,false);
         timer.ActivateAddTimeButton(AppConfig.Quiz.BoostCost.AddTimeGold, AppConfig.Quiz.ADD_TIME);
@@ -140,8 +140,8 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
         return result;
 	}
 
-    public void ShowItem (float delay = MIN_PENDING_QUESTIONS){
-        float closeDelay = MIN_PENDING_QUESTIONS;
+    public void ShowItem (float delay = QUESTION_DELAY){
+        float closeDelay = QUESTION_DELAY;
         if (TEST_MODE) {
             closeDelay = 0.1f;
             delay = 0.2f;
@@ -325,7 +325,7 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
         TimeScalor.Instance.StartTime();
         if (value) {	
             // The missed question was already removed from the pool, so a new one is shown.
-            ShowItem(MIN_PENDING_QUESTIONS);
+            ShowItem(QUESTION_DELAY);
         } else {
             GameOver();
         }
