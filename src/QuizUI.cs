@@ -177,8 +177,8 @@ public class QuizUI : WelrinorSingletonScene<QuizUI>, IGameController {
             level++;
             WelrinorLog.Warn("-------Quiz Level up: " + level);
             // True when the new level had no questions of its own and the whole table was reused.
-            bool didCloneInventorySucceed = !CloneInventory();
-            if (didCloneInventorySucceed)
+            bool wholeTableReused = !CloneInventory();
+            if (wholeTableReused)
             {
                 ParticleEffects.Instance.ShowAll();
             }
