@@ -45,7 +45,7 @@ public class SetAspectRatio : MonoBehaviour {
         // Without a sprite the fitter keeps its current ratio.
         if(sprite != null) {
             // Ratio comes from the sprite rect: 200 × 100 gives 2.
-            float newRatio = (float)sprite.rect.width / (float)sprite.rect.height;
+            float newRatio = sprite.rect.width / sprite.rect.height;
             if(newRatio != existingRatio) {
                 myFitter.aspectRatio = newRatio;
                 existingRatio = newRatio;
