@@ -8,7 +8,7 @@ public class ShowUserId : MonoBehaviour {
 	/// </summary>
 	void OnGUI () {
 		if (ParseManager.HasInstance && ParseManager.Instance.HasUser) {
-			GUI.Label (new Rect (100, 200, 500, 200), ((Parse.ParseObject)ParseManager.Instance.User).ObjectId); 
+			GUI.Label (new Rect (100, 200, 500, 200), ParseManager.Instance.User.ObjectId); 
 		}
 	}
 }
