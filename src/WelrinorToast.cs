@@ -9,7 +9,7 @@ public class WelrinorToast : WelrinorSingletonSafe<WelrinorToast> {
 		public string message;
 		public float time;
 
-		public ToastMessage(string message, float time = 4f)
+		public ToastMessage(string message, float time = SHOW_TIME)
 		{
 			this.message = message;
 			this.time = time;
@@ -36,7 +36,7 @@ public class WelrinorToast : WelrinorSingletonSafe<WelrinorToast> {
 		SA_Singleton<AndroidNotificationManager>.instance.ShowToastNotification (text);
 	}
 
-	public void ShowWelrinor (string text, float time = 4){
+	public void ShowWelrinor (string text, float time = SHOW_TIME){
 
 		ShowWelrinor(new ToastMessage(text, time));
 	}
@@ -70,11 +70,11 @@ public class WelrinorToast : WelrinorSingletonSafe<WelrinorToast> {
 		LeanTween.value(canvasGroup.gameObject, (float v) => {
 			
 			canvasGroup.alpha = v;
-		}, 0, 1, 0.5f);
+		}, 0, 1, APPEAR_TIME);
 		
 		// The wait covers the 0.5 s fade-in plus the display time; the default of 4 gives 4.5 s
 		// before the fade-out starts.
-		yield return new WaitForSeconds(toastMessage.time + 0.5f);
+		yield return new WaitForSeconds(toastMessage.time + APPEAR_TIME);
 
 		LeanTween.value(canvasGroup.gameObject, (float v) => {
 			
