@@ -191,8 +191,8 @@ public class WelcomeController : MonoBehaviour
 
         // Times scale with length. A 40-character line types in 1.0 s and then stays up 1.28 s
         // more.
-        float typeTime = 0.025f * text.Length;
-        float readTime = 0.032f * text.Length;
+        float typeTime = AppConfig.Dialog.TYPE_SPEED * text.Length;
+        float readTime = AppConfig.Dialog.READ_SPEED * text.Length;
         // Test mode uses fixed short times whatever the length.
         if (AppData.Instance.TestDialog)
         {
