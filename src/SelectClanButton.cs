@@ -7,6 +7,6 @@ public class SelectClanButton : WelrinorButtonInteractable {
 		base.OnClick ();
 		AppData.Instance.SetMyCelebrity(celeb);
 		// Saves the choice first, then loads the scene at build index 2.
-		Application.LoadLevel(2);
+		Application.LoadLevel(Constants.Levels.WELCOME);
 	}
 }
