@@ -7,7 +7,7 @@ public class SwitchToLoader : MonoBehaviour
         // Returns to the first scene when FacebookManager does not exist yet.
         if (!FacebookManager.HasInstance)
         {
-            Application.LoadLevel(0);
+            Application.LoadLevel(Constants.Levels.LOADER);
         }
     }
 }
