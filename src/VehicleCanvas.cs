@@ -23,7 +23,6 @@ public class VehicleCanvas : CanvasUISingletonSafe<VehicleCanvas>
         }
         if(manager != null)
         {
-            // 2.6f matches VehicleManager's TRAVEL_TIME.
             manager.Move(to, delegate {
                 Hide();
                 if(HeadingCanvas.HasInstance)
@@ -33,7 +32,7 @@ public class VehicleCanvas : CanvasUISingletonSafe<VehicleCanvas>
                 if(onComplete != null)
                     onComplete();
                 isMoving = false;            
-            }, 2.6f);
+            }, VehicleManager.TRAVEL_TIME);
         }
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class VehicleManager : MonoBehaviour 
 {
-    private const float TRAVEL_TIME = 2.6f;
+    public const float TRAVEL_TIME = 2.6f;
 	public GameObject movingCarObject;
 	public RectTransform[] startPosition;
 
