@@ -40,8 +40,7 @@ public class ShareScreenshotButton : WelrinorButtonBase
 
     void Refresh()
     {
-        Theme myTheme = AppData.Instance.MyTheme;
-        switch (myTheme)
+        switch (AppData.Instance.MyTheme)
         {
             case Theme.GREEN_LEAVES:
                 {
