@@ -19,59 +19,59 @@ public class ThreeCardFindController : WelrinorSingleton<ThreeCardFindController
 	/// </summary>
 	public bool GetResult(float stake)
 	{
-    	float sessioA = 1f;
+    	float sessionFactor = 1f;
     	if(LocalAnalytics.Instance.GetAppSessionCount() < 2)
     	{
-    		sessioA *= 1.2f;
+    		sessionFactor *= 1.2f;
     	}
     	else if(LocalAnalytics.Instance.GetAppSessionCount() < 10)
     	{
-    		sessioA *= 1f;
+    		sessionFactor *= 1f;
     	}
     	else if(LocalAnalytics.Instance.GetAppSessionCount() < 25)
     	{
-    		sessioA *= 0.85f;
+    		sessionFactor *= 0.85f;
     	}
     	else
     	{
-    		sessioA *= 0.7f;
+    		sessionFactor *= 0.7f;
     	}
 
-		float betA = 1f;
+		float stakeFactor = 1f;
 		if(stake < 10)
 		{
-			betA *= 1.2f;
+			stakeFactor *= 1.2f;
 		}
 		else if(stake < 20)
 		{
-			betA *= 1.1f;
+			stakeFactor *= 1.1f;
 		}
 		else if(stake < 50)
 		{
-			betA = 1f;
+			stakeFactor = 1f;
 		}
 		else if(stake < 80)
 		{
-			betA = 0.85f;
+			stakeFactor = 0.85f;
 		}
 		else
 		{
-			betA = 0.75f;
+			stakeFactor = 0.75f;
 		}
 
-        float trainA = 1f;
+        float trainingFactor = 1f;
         if(!HelpScreenConfig.Instance.UserTraining.ThreeCardFind || !HelpScreenConfig.Instance.UserTraining.Bedroom)
         {
-            trainA = 1.15f;
+            trainingFactor = 1.15f;
         }
         
 		// Each net win lowers the factor by 0.03. Five more wins than losses gives 0.85. The
 		// counts are kept per instance.
-		float linearA = 1f - SESSION_ADDITIVE * (wins - lose);
+		float balanceFactor = 1f - SESSION_ADDITIVE * (wins - lose);
 
 		// Example: first session 1.2 × stake 5% 1.2 × training 1.15 × even record 1 × 50 = 82.8,
 		// clamped to 66.
-		float chance = Mathf.Clamp(sessioA * betA * trainA * linearA * CHANCE, MIN_CHANCE, MAX_CHANCE);
+		float chance = Mathf.Clamp(sessionFactor * stakeFactor * trainingFactor * balanceFactor * CHANCE, MIN_CHANCE, MAX_CHANCE);
 		var result = WelrinorRandom.getRandomWeightageBool(chance);
 		if(result)
 			++wins;
