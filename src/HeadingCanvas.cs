@@ -235,7 +235,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         if (Application.loadedLevel == Constants.Levels.WELCOME) {
             // Open panels are hidden before the car moves so none stays over the drive.
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(Constants.Levels.PRE_BOLLYWOOD));
+            VehicleCanvas.Instance.Move(homeCarDestination.position, () => Application.LoadLevelAsync(Constants.Levels.PRE_BOLLYWOOD));
         }
         else if (Application.loadedLevel == Constants.Levels.BOLLYWOOD) {
             if (storeUI != null) {
@@ -244,7 +244,7 @@ public class HeadingCanvas : WelrinorSingletonSafe<HeadingCanvas>
         }
         else {
             MovingToHome();
-            CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(Constants.Levels.BOLLYWOOD));
+            VehicleCanvas.Instance.Move(homeCarDestination.position , () => Application.LoadLevel(Constants.Levels.BOLLYWOOD));
         }
     }
 

@@ -9,7 +9,7 @@ public class LevelButton : WelrinorButtonBase {
     protected override void OnClick()
     {
         // Scene loading is deferred to the callback given to Move.
-        CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(destination.position, 
+        VehicleCanvas.Instance.Move(destination.position, 
 		                                                   () => Application.LoadLevel(levelName) );
     }
 }

@@ -57,7 +57,7 @@ public class LevelUpThanks : MonoBehaviour
 		{
 			this.mainCanvas.HidePrefab();
 		}
-		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Hello, HostPosition.RIGHT, AnimCharacter.HERO);
+		HostCanvas.Instance.ShowAnim(HostTriggerNames.Hello, HostPosition.RIGHT, AnimCharacter.HERO);
 		// Set before the gift is opened, but only persisted in GiftUsed, so quitting before
 		// opening repeats the thanks next session.
 		this.lastLevelWelcomed = this.LevelToWelcome();
@@ -65,7 +65,7 @@ public class LevelUpThanks : MonoBehaviour
 		// Tied to this object so OnDestroy can cancel it before the gift appears.
 		LeanTween.delayedCall(base.gameObject, delay, delegate()
 		{
-			CanvasUISingletonSafe<HostCanvas>.Instance.TriggerAnim(HostTriggerNames.Hello, AnimCharacter.HERO);
+			HostCanvas.Instance.TriggerAnim(HostTriggerNames.Hello, AnimCharacter.HERO);
 			this.giftUI.Show(GiftUI.GiftType.RED, GiftValue.DIAMOND, new Action(this.GiftUsed), null);
 		}
 		);
@@ -82,9 +82,9 @@ public class LevelUpThanks : MonoBehaviour
 		if (!this.isQuitting)
 		{
 			LeanTween.cancel(base.gameObject);
-			if (CanvasUISingletonSafe<HostCanvas>.HasInstance)
+			if (HostCanvas.HasInstance)
 			{
-				CanvasUISingletonSafe<HostCanvas>.Instance.Hide();
+				HostCanvas.Instance.Hide();
 			}
 		}
 	}
@@ -103,9 +103,9 @@ public class LevelUpThanks : MonoBehaviour
 		// itself.
 		LeanTween.delayedCall(delay, delegate()
 		{
-			if (CanvasUISingletonSafe<HostCanvas>.HasInstance)
+			if (HostCanvas.HasInstance)
 			{
-				CanvasUISingletonSafe<HostCanvas>.Instance.Hide();
+				HostCanvas.Instance.Hide();
 			}
 			if (this.mainCanvas != null)
 			{
@@ -143,7 +143,7 @@ public class LevelUpThanks : MonoBehaviour
 	/// </summary>
 	private float Speak(string text)
 	{
-		CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
+		HostCanvas.Instance.ShowAnim(HostTriggerNames.Talk, HostPosition.RIGHT, AnimCharacter.HERO);
 		float duration = 0.04f * text.Length;
 		float stopDuration = 0.03f * text.Length;
 		if (AppData.Instance.TestDialog)
@@ -151,10 +151,10 @@ public class LevelUpThanks : MonoBehaviour
 			duration = 0.5f;
 			stopDuration = 0.5f;
 		}
-		CanvasUISingletonSafe<HostCanvas>.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, duration);
+		HostCanvas.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, duration);
 		LeanTween.delayedCall(base.gameObject, duration, delegate()
 		{
-			CanvasUISingletonSafe<HostCanvas>.Instance.Stop();
+			HostCanvas.Instance.Stop();
 		}
 		);
 		return duration + stopDuration;

@@ -98,7 +98,7 @@ public class MenuTrainer : MonoBehaviour {
               LoginManager.Instance.FbPromptRejected ();
               Check ();
             }
-            CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
+            HostCanvas.Instance.Hide ();
           };
         });
       } else if (!HelpScreenConfig.Instance.UserTraining.CardMatcher) {
@@ -135,7 +135,7 @@ public class MenuTrainer : MonoBehaviour {
     + PlayEventManager.Instance[PlayEventManager.Event.LocalGiftBonus].totalPlayTimeSec
     + " seconds", HostPosition.RIGHT)));
     yield return StartCoroutine (Wait (2));
-    CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
+    HostCanvas.Instance.Hide ();
     ActivateAllButton ();
   }
 
@@ -160,7 +160,7 @@ public class MenuTrainer : MonoBehaviour {
     }, null);
 
     yield return StartCoroutine (Wait (3));
-    CanvasUISingletonSafe<HostCanvas>.Instance.Hide ();
+    HostCanvas.Instance.Hide ();
     // Completion is recorded before the next check is scheduled, so the check moves past this
     // step.
     HelpScreenConfig.Instance.CompletedFinalBye ();
@@ -179,7 +179,7 @@ public class MenuTrainer : MonoBehaviour {
   private float Speak (string text, HostPosition pos = HostPosition.LEFT) {
 
     isSpeaking = true;
-    CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim (HostTriggerNames.Talk, pos, AnimCharacter.HOST);
+    HostCanvas.Instance.ShowAnim (HostTriggerNames.Talk, pos, AnimCharacter.HOST);
     float duration = AppConfig.Dialog.TYPE_SPEED * text.Length;
     float stopDuration = AppConfig.Dialog.READ_SPEED * text.Length;
     // Test dialog mode fixes both parts at half a second whatever the length.
@@ -187,10 +187,10 @@ public class MenuTrainer : MonoBehaviour {
       duration = 0.5f;
       stopDuration = 0.5f;
     }
-    CanvasUISingletonSafe<HostCanvas>.Instance.Talk (text, pos, AnimCharacter.HOST, duration);
+    HostCanvas.Instance.Talk (text, pos, AnimCharacter.HOST, duration);
 
     LeanTween.delayedCall (gameObject, duration, () => {
-      CanvasUISingletonSafe<HostCanvas>.Instance.Stop ();
+      HostCanvas.Instance.Stop ();
       isSpeaking = false;
       ResetTime ();
     });

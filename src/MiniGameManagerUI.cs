@@ -41,15 +41,15 @@ public class MiniGameManagerUI : MonoBehaviour
 		switch (eventType) 
 		{
 			case PlayEventManager.Event.BalloonPopperBonus:
-				miniGameManager = MiniGameManager<BalloonPopperManager>.Instance;
+				miniGameManager = BalloonPopperManager.Instance;
 				gameController = BalloonGameController.Instance;
 				break;
 			case PlayEventManager.Event.QuizBonus:
-				miniGameManager = MiniGameManager<QuizManager>.Instance;
+				miniGameManager = QuizManager.Instance;
 				gameController = QuizUI.Instance;
 				break;
 			case PlayEventManager.Event.CardMatcherBonus:
-				miniGameManager = MiniGameManager<CardMatcherManager>.Instance;
+				miniGameManager = CardMatcherManager.Instance;
 				gameController = CardMatchNewGUI.CardMatcherGameManager.Instance;
 				break;
 		}

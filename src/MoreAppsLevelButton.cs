@@ -63,7 +63,7 @@ public class MoreAppsLevelButton : WelrinorButtonInteractable
 
 		WelrinorToast.Instance.Show(Communicator.LevelUnlocked());
 		
-		CanvasUISingletonSafe<VehicleCanvas>.Instance.Move(destination.position, () => 
+		VehicleCanvas.Instance.Move(destination.position, () => 
 		{ 
 			// The more-apps screen opens 0.6 s after the interstitial is requested.
 			AdvManager.Instance.ShowInterstitial(true);

@@ -41,13 +41,13 @@ public class ShowAdPopup : MonoBehaviour
         // popup appears per session start. The gift popup needs a Facebook login and 20 hours
         // since the last one.
         if (FB.IsLoggedIn &&
-            !CanvasUISingletonSafe<FbGiftsUI>.Instance.SendGiftDialogShown &&
+            !FbGiftsUI.Instance.SendGiftDialogShown &&
             WelrinorRandom.getRandomWeightageBool(70) &&
             System.DateTime.UtcNow.Subtract(lastFbGiftPopupShown).TotalHours > FB_POPUP_HOURS_GAP)
         {
             // The time is stored before showing, so the 20 hour gap counts from this moment.
             WelrinorPlayerPrefs.SetDate(FB_POPUP_PP_KEY, System.DateTime.UtcNow);
-            CanvasUISingletonSafe<FbGiftsUI>.Instance.ShowFbGiftsPopup(null);
+            FbGiftsUI.Instance.ShowFbGiftsPopup(null);
         }
         else if (WelrinorRandom.getRandomWeightageBool(65) &&
             !AdvManager.Instance.IsPremiumUser() &&

@@ -67,19 +67,19 @@ public class TriggerHostAnimation : MonoBehaviour
 
     private void Update()
     {
-        if(toAct != Action.NONE && CanvasUISingletonSafe<HostCanvas>.HasInstance)
+        if(toAct != Action.NONE && HostCanvas.HasInstance)
         {
             if(toAct == Action.TO_ENABLE)
             {
-                CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(trigger, position);
+                HostCanvas.Instance.ShowAnim(trigger, position);
                 currentState = State.ENABLED;
             }
             else if(toAct == Action.TO_DISABLE)
             {
                 if(hideHostOnDisable)
-                    CanvasUISingletonSafe<HostCanvas>.Instance.Hide();
+                    HostCanvas.Instance.Hide();
                 else
-                    CanvasUISingletonSafe<HostCanvas>.Instance.Stop();
+                    HostCanvas.Instance.Stop();
 
                 currentState = State.DISABLED;
             }

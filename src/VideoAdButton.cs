@@ -67,7 +67,7 @@ public class VideoAdButton : WelrinorButtonInteractable
 
 	void OnGUI ()
 	{
-		if (WelrinorSingletonSafe <AdvManager>.HasInstance && AdvManager.Instance.test)
+		if (AdvManager.HasInstance && AdvManager.Instance.test)
 		{
 			int w = 200;
 			int h = 100;
@@ -76,7 +76,7 @@ public class VideoAdButton : WelrinorButtonInteractable
 			int yOffset = 150;
 				
 			// As in AdvManager, the button is drawn before CBInited is checked.
-			if (GUI.Button (new Rect (x, y, w, h), "chartboost video") && WelrinorSingletonSafe <AdvManager>.Instance.CBInited)
+			if (GUI.Button (new Rect (x, y, w, h), "chartboost video") && AdvManager.Instance.CBInited)
 			{
 				ChartboostSDK.Chartboost.showRewardedVideo (ChartboostSDK.CBLocation.Default);
 			}

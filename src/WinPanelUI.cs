@@ -117,13 +117,13 @@ public class WinPanelUI : MonoBehaviour
         if(iWin)
         {
 			sessionQueenCount++;
-            CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Hello);
+            HostCanvas.Instance.ShowAnim(HostTriggerNames.Hello);
             ManaManager.Instance.Add(AppConfig.ThreeCardFind.ManaBonus.Win);
 			AudioManager.Instance.ThreeCardFindHit();
         }
         else
         {
-            CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.GameOver);
+            HostCanvas.Instance.ShowAnim(HostTriggerNames.GameOver);
             ManaManager.Instance.Add(AppConfig.ThreeCardFind.ManaBonus.Lose);
             AudioManager.Instance.ThreeCardFindMiss();
         }
@@ -165,8 +165,8 @@ public class WinPanelUI : MonoBehaviour
 		// round.
 		if(HelpScreenConfig.Instance.CanShowTraining && !HelpScreenConfig.Instance.UserTraining.Bedroom && sessionQueenCount >= 2)
         {
-            CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.Talk);
-			CanvasUISingletonSafe<HostCanvas>.Instance.Talk("You can gamble anytime later, let's checkout other landmarks first. Tap vehicle to go back.", HostPosition.RIGHT, 
+            HostCanvas.Instance.ShowAnim(HostTriggerNames.Talk);
+			HostCanvas.Instance.Talk("You can gamble anytime later, let's checkout other landmarks first. Tap vehicle to go back.", HostPosition.RIGHT, 
 				AnimCharacter.HOST);
 			HeadingCanvas.Instance.home.ShowHelp(true);
 			if(sessionQueenCount < 4)
@@ -195,7 +195,7 @@ public class WinPanelUI : MonoBehaviour
     /// </summary>
     public void Initialize()
     {
-        CanvasUISingletonSafe<HostCanvas>.Instance.ShowAnim(HostTriggerNames.None);
+        HostCanvas.Instance.ShowAnim(HostTriggerNames.None);
 
         highScore = (int)ScoreManager.Instance.GetHighScore("ThreeCardFind");
 
