@@ -63,10 +63,10 @@ public class LevelUpThanks : MonoBehaviour
 		this.lastLevelWelcomed = this.LevelToWelcome();
 		float delay = this.Speak(Communicator.GetLevelUpThanksMessage());
 		// Tied to this object so OnDestroy can cancel it before the gift appears.
-		LeanTween.delayedCall(base.gameObject, delay, delegate()
+		LeanTween.delayedCall(gameObject, delay, delegate()
 		{
 			HostCanvas.Instance.TriggerAnim(HostTriggerNames.Hello, AnimCharacter.HERO);
-			this.giftUI.Show(GiftUI.GiftType.RED, GiftValue.DIAMOND, new Action(this.GiftUsed), null);
+			this.giftUI.Show(GiftUI.GiftType.RED, GiftValue.DIAMOND, GiftUsed, null);
 		}
 		);
 		return true;
@@ -81,7 +81,7 @@ public class LevelUpThanks : MonoBehaviour
 	{
 		if (!this.isQuitting)
 		{
-			LeanTween.cancel(base.gameObject);
+			LeanTween.cancel(gameObject);
 			if (HostCanvas.HasInstance)
 			{
 				HostCanvas.Instance.Hide();
@@ -152,7 +152,7 @@ public class LevelUpThanks : MonoBehaviour
 			stopDuration = 0.5f;
 		}
 		HostCanvas.Instance.Talk(text, HostPosition.RIGHT, AnimCharacter.HOST, duration);
-		LeanTween.delayedCall(base.gameObject, duration, delegate()
+		LeanTween.delayedCall(gameObject, duration, delegate()
 		{
 			HostCanvas.Instance.Stop();
 		}

@@ -31,7 +31,7 @@ public class LightCameraActionCanvas : MonoBehaviour
 		// the scene at once.
 		if (AppConfig.DEV)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			LoginManager.Instance.Connect();
 			return;
 		}
@@ -39,25 +39,25 @@ public class LightCameraActionCanvas : MonoBehaviour
 		this.background.gameObject.SetActive(false);
 		// Timeline measured from spawning the prefab: applause at 4.5 s, curtain at 6 s, prefab
 		// removed at 8 s, object deactivated at 9.5 s.
-		LeanTween.delayedCall(base.gameObject, 2f, delegate()
+		LeanTween.delayedCall(gameObject, 2f, delegate()
 		{
-			GameObject spawnedObj = PrefabInitializer.SpawnPrefab(this.prefab, base.transform);
-			LeanTween.delayedCall(base.gameObject, 4.5f, delegate()
+			GameObject spawnedObj = PrefabInitializer.SpawnPrefab(this.prefab, transform);
+			LeanTween.delayedCall(gameObject, 4.5f, delegate()
 			{
 				this.Applause(true);
 			});
-			LeanTween.delayedCall(base.gameObject, 6f, delegate()
+			LeanTween.delayedCall(gameObject, 6f, delegate()
 			{
 				this.curtain.ShowAnimated();
 				this.background.gameObject.SetActive(true);
 			});
-			LeanTween.delayedCall(base.gameObject, 8f, delegate()
+			LeanTween.delayedCall(gameObject, 8f, delegate()
 			{
 				UnityEngine.Object.Destroy(spawnedObj);
 			});
-			LeanTween.delayedCall(base.gameObject, 9.5f, delegate()
+			LeanTween.delayedCall(gameObject, 9.5f, delegate()
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			});
 		});
 	}
@@ -68,7 +68,7 @@ public class LightCameraActionCanvas : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
-		LeanTween.cancel(base.gameObject);
+		LeanTween.cancel(gameObject);
 		Application.LoadLevel(Constants.Levels.BOLLYWOOD);
 	}
 

@@ -47,7 +47,7 @@ public class Loader : MonoBehaviour
 		// -1 keeps the screen from sleeping.
 		Screen.sleepTimeout = -1;
 		// Subscribed before the services start so a fast user-data load is not missed.
-		ParseManager.UserDataLoaded += new Action(this.OnParseUserLoaded);
+		ParseManager.UserDataLoaded += OnParseUserLoaded;
 		SA_Singleton<ImmersiveMode>.instance.EnableImmersiveMode();
 		AppData.Instance.Initialize();
 		FacebookManager.Instance.Initialize();
@@ -90,13 +90,13 @@ public class Loader : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		ParseManager.UserDataLoaded -= new Action(this.OnParseUserLoaded);
+		ParseManager.UserDataLoaded -= OnParseUserLoaded;
 	}
 
 	private void OnParseUserLoaded()
 	{
 		// Unsubscribes at once so a second load event cannot start another scene change.
-		ParseManager.UserDataLoaded -= new Action(this.OnParseUserLoaded);
+		ParseManager.UserDataLoaded -= OnParseUserLoaded;
 		// Scene order: 1 picks a celebrity, 2 picks a host, 3 is the main game.
 		if (AppData.Instance.MyCelebrity == MyCelebrityState.NotDefined)
 		{

@@ -129,8 +129,8 @@ public class LocalGiftManager : MonoBehaviour
 	{
 		// Estimated time keeps the hide working while timeScale is 0. An auto-hide still pending
 		// is cancelled, so it cannot close a panel opened again.
-		LeanTween.cancel(base.gameObject);
-		LeanTween.delayedCall(base.gameObject, time, delegate()
+		LeanTween.cancel(gameObject);
+		LeanTween.delayedCall(gameObject, time, delegate()
 		{
 			// The flag makes an earlier, stale auto-hide do nothing once the panel was already
 			// closed.

@@ -30,20 +30,20 @@ public class LoginButtonUI : MonoBehaviour
 		this.facebookButton.SetActive(false);
 		this.guestLogin.SetActive(false);
 		this.progressObj.SetActive(false);
-		this.cg = base.GetComponent<CanvasGroup>();
-		SPFacebook.instance.OnInitCompleteAction += new Action(this.FbOnInit);
-		SPFacebook.instance.OnAuthCompleteAction += new Action<FBResult>(this.OnAuth);
-		ParseLoginManager.ParseLoginStarted += new Action(this.LoggingIntoParse);
+		this.cg = GetComponent<CanvasGroup>();
+		SPFacebook.instance.OnInitCompleteAction += FbOnInit;
+		SPFacebook.instance.OnAuthCompleteAction += OnAuth;
+		ParseLoginManager.ParseLoginStarted += LoggingIntoParse;
 	}
 
 	private void OnDestroy()
 	{
 		if (SPFacebook.HasInstance)
 		{
-			SPFacebook.instance.OnInitCompleteAction -= new Action(this.FbOnInit);
-			SPFacebook.instance.OnAuthCompleteAction -= new Action<FBResult>(this.OnAuth);
+			SPFacebook.instance.OnInitCompleteAction -= FbOnInit;
+			SPFacebook.instance.OnAuthCompleteAction -= OnAuth;
 		}
-		ParseLoginManager.ParseLoginStarted -= new Action(this.LoggingIntoParse);
+		ParseLoginManager.ParseLoginStarted -= LoggingIntoParse;
 	}
 
 	private void Start()

@@ -48,7 +48,7 @@ public class ParseLoginManager : WelrinorSingleton<ParseLoginManager>
 						
 			WelrinorLog.Info("Signing up, creating new user in Parse", null);
 						
-			WelrinorQuick.Instance.Execute(user.SignUpAsync(), new Action<Task>(OnSignUp));
+			WelrinorQuick.Instance.Execute(user.SignUpAsync(), OnSignUp);
 		}
 		else
 		{
