@@ -68,18 +68,18 @@ public class CelebrityClan : MonoBehaviour
         this.fameText.text = WelrinorStringLib.getNumberString(fameCount, true);
 
         // Picks what the buttons do: no team yet means SELECT, another team means CHANGE, and the
-        // player's own team disables the buttons.
+        // player's own team disables the buttons (a slot redrawn with another team enables them).
+        foreach (Button b in this.selectButtons)
+        {
+            if (b != null)
+            {
+                b.interactable = AppData.Instance.MyCelebrity != myCelebrity;
+            }
+        }
         if (AppData.Instance.MyCelebrity != WelrinorEnumContainer.NO_CELEBRITY)
         {
             if (AppData.Instance.MyCelebrity == myCelebrity)
             {
-                foreach (Button b in this.selectButtons)
-                {
-                    if (b != null)
-                    {
-                        b.interactable = false;
-                    }
-                }
                 this.currentMode = Mode.NONE;
             }
             else

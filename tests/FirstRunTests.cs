@@ -124,6 +124,22 @@ public class FirstRunTests : GameTest
 	}
 
 	[Fact]
+	public void TheTeamNowWhereTheOwnTeamStoodCanBeChosen()
+	{
+		// The phone cached the new server's ranking (ACE, SALLU, KING); the server's now reads SALLU, KING, ACE.
+		ToMap(PastTheTutorial);
+		EditServer(s =>
+		{
+			int rank = 0;
+			foreach (string row in new[] { "rank000002", "rank000003", "rank000001" })
+				s["classes"]["ParseRanking"][row]["rank"] = ++rank;
+		});
+		Restart();
+		Do("call Loader.GuestLoginClicked", "wait 16", "tap Clan", "tap Clan2Select", "tap Yes", "wait 1");
+		Assert.Equal(Celebrity.SHAHRUKH, AppData.Instance.MyCelebrity);
+	}
+
+	[Fact]
 	public void WelcomeTourPicksTheHostAndDrivesOnToTheIntro()
 	{
 		Start();
